@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AdvertisementManager : MonoBehaviour {
+
+    /// <summary>
+    /// Unity constructs components itself, so keep this constructor free of Unity API calls.
+    /// </summary>
+    public AdvertisementManager() { }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class AnimateIllusion : MonoBehaviour {
+	private AnimationHelper ah;
+	// Use this for initialization
+	void Start () {
+		ah = GetComponent<AnimationHelper>();
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	// Arguments pass straight to AnimationHelper, which defines their meaning.
+	ah.AnimateSprite(2, 2, 0, 0, 4, 8);
+	
+	}
+}

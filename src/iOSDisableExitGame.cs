@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class iOSDisableExitGame : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+}

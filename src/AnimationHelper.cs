@@ -1,5 +1,3 @@
-using Holoville.HOTween;
-
 using UnityEngine;
 
 /// <summary>

@@ -1,11 +1,6 @@
 using UnityEngine;
 
 
-public enum AskStatus
-{
-    Erase,
-    Escape
-}
 
 
 /// <summary>

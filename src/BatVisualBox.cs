@@ -57,7 +57,7 @@ public class BatVisualBox : MonoBehaviour {
 	{
 		// Any other selected power counts as not held, so switching power mid-hold removes the
 		// bats.
-		if(VampGirl.selectedStaticPower != Power.BatMorf)
+		if(VampGirl.selectedStaticPower != BatPowerStatic.BAT_POWER)
 		{
 			return false;
 		}

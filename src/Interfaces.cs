@@ -50,6 +50,10 @@ public interface IInteractiveObject
     void OnContact(Event e);
 }
 
+public interface IManipulableObject
+{
+}
+
 public interface IMouse
 {
     void OnMouseEnter();

@@ -240,8 +240,8 @@ public class AskMenu : MonoBehaviour {
 			        break;
 			    case AskStatus.Erase:
 			    
-			    	// Clears the per-level keys for indices 0 to 80 inclusive.
-			    	for(int i = 0; i <= 80; i++)
+			    	// Clears the per-level keys of every level.
+			    	for(int i = 0; i < DataConst.NUMBER_OF_LEVELS; i++)
 			    	{
 			    	    PlayerPrefs.DeleteKey("numberofgarlic" + i);
 			    	    PlayerPrefs.DeleteKey("checkpoint" + i);

@@ -38,6 +38,7 @@ public class Audio : MonoBehaviour {
     /// <param name="i">The index.</param>
     public void play(int i, float vol)
     {
+        if (!SoundsManager.Sounds) return;
         // Plays through the component's own audio source, not the assigned source field. An index
         // outside clipArray throws.
         audio.PlayOneShot(clipArray[i], vol);
@@ -49,6 +50,7 @@ public class Audio : MonoBehaviour {
     /// <param name="i">The index.</param>
     public void loop(int i, float vol)
     {
+        if (!SoundsManager.Sounds) return;
         // Setting the clip on a source that is already playing does not restart it, because of the
         // isPlaying check below.
         source.clip = clipArray [i];
@@ -74,6 +76,7 @@ public class Audio : MonoBehaviour {
     /// </summary>
     public void seqPlay(float vol)
     {
+        if (!SoundsManager.Sounds) return;
         // Advances before playing so the counter always names the clip last played.
         seqCounter++;
         if (seqCounter >= clipArray.Length) {
@@ -89,6 +92,7 @@ public class Audio : MonoBehaviour {
     /// <param name="delay">Delay.</param>
     public void playDelayed(int i, float delay, float vol)
     {
+        if (!SoundsManager.Sounds) return;
         source.clip = clipArray[i];
         source.volume = vol;
         source.loop = false;
@@ -126,6 +130,7 @@ public class Audio : MonoBehaviour {
     /// <param name="i">The index.</param>
     public void singlePlay(int i, float vol)
     {
+        if (!SoundsManager.Sounds) return;
 
         source.clip = clipArray[i];
         source.volume = vol;

@@ -22,6 +22,11 @@ public class ButtonBack : EchoButton
 		}
 	}
 	
+	public override void buttonFunction()
+	{
+		translateCam();
+	}
+
 	public void translateCam()
 	{	
 		mc = GameObject.FindWithTag("MainCamera");

@@ -37,8 +37,8 @@ public class MusicSwitch : MonoBehaviour {
 	/// Update this instance.
 	/// </summary>
 	void Update () {
-		// Zero volume pauses the music, so it resumes where it left off.
-		if(Music_volume != 0.0f) {
+		// Zero volume or the music switched off pauses the music, so it resumes where it left off.
+		if(Music_volume != 0.0f && SoundsManager.Musics) {
 			if(!audio.isPlaying) {
 				audio.Play ();	
 			}

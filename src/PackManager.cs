@@ -90,9 +90,9 @@ public class PackManager : MonoBehaviour
 	
 	private void Update()
 	{
-		// Music resumes only in play states; a zero volume pauses rather than stops, keeping the
-		// clip position.
-		if(Music_volume!=0)
+		// Music resumes only in play states; a zero volume or the music switched off pauses rather
+		// than stops, keeping the clip position.
+		if(Music_volume!=0 && SoundsManager.Musics)
 		{
 			if(!audio.isPlaying)
 			{

@@ -17,7 +17,6 @@ namespace UnityEngine
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static int pendingLevel = -1;
 		static bool loading;
-		internal static bool buildingPrefab;
 		internal static int frame;
 		static float fixedAcc;
 		/// <summary>Exceptions the game's methods threw; the engine logs them and goes on, as Unity does.</summary>

@@ -13,7 +13,7 @@ namespace UnityEngine
 		string tagName = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, Engine.buildingPrefab) { }
+		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool prefab)
 		{
 			this.name = name;

@@ -13,6 +13,10 @@ public abstract class SceneTest : IDisposable
 	{
 		Engine.Reset();
 		LevelEventManager.ClearEvents();
+		SoundsManager.Sounds = SoundsManager.Musics = true;
+		BackHelper.lasPosition = BackHelper.LastPosition.MENU;
+		GlobalVariables.lastSelectedCh = 0;
+		GlobalVariables.wasRestart = false;
 	}
 
 	/// <summary>Builds a scene as its file would hold it, loads it, and runs its first frame.</summary>

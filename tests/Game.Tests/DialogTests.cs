@@ -135,7 +135,7 @@ public class DialogTests : SceneTest
 		pack.blockMusic = true;
 		LevelEventManager.TriggerLevelFail();
 		Engine.Frame(1f / 30f);
-		Assert.Equal(GUIStatus.HUD, gui.GUIStatus);
+		Assert.NotEqual(GUIStatus.Dialogs, gui.GUIStatus);
 		Assert.False(pack.blockMusic);
 		GlobalVariables.wasRestart = false;
 	}

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using pl.belrabex.vamptale.models;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +6,6 @@ public class LevelHudTests : SceneTest
 {
 	LevelGUIManager gui;
 	VampGirl girl;
-	IList<Chapter> story;
 
 	// The menu scene writes the default keys: Power0..3 = Q W E R, Item0..1 = Alpha1 Alpha2.
 	static void Keys()
@@ -17,7 +14,8 @@ public class LevelHudTests : SceneTest
 	}
 
 	// Loads level scene index; the next one is the same level, scene 0 the (empty) menu.
-	void Level(int index, int levels = 100)
+	// Loads level scene index; its start dialog, if any, is clicked through unless talk.
+	void Level(int index, int levels = 100, bool talk = false)
 	{
 		Application.levelCount = levels;
 		Inventory.resetInv();
@@ -28,6 +26,12 @@ public class LevelHudTests : SceneTest
 		Engine.RegisterScene(0, () => { });
 		Engine.RegisterScene(index + 1, Build);
 		Load(index, Build);
+		if (!talk) Talk();
+	}
+
+	void Talk()
+	{
+		for (int i = 0; i < 20 && gui.GUIStatus == GUIStatus.Dialogs; i++) Engine.PressKey(KeyCode.Space);
 	}
 
 	void Build()
@@ -43,7 +47,6 @@ public class LevelHudTests : SceneTest
 		d.GetComponent<Audio>().clipArray = new AudioClip[1];
 		d.GetComponent<Audio>().source = d.GetComponent<AudioSource>();
 		DialogManager dm = d.GetComponent<DialogManager>();
-		dm.Chapters = story;
 		dm.lol = Engine.Make("Text", typeof(GUIText)).GetComponent<GUIText>();
 		dm.leftNameGT = Engine.Make("LeftName", typeof(GUIText)).GetComponent<GUIText>();
 		dm.centerNameGT = Engine.Make("CenterName", typeof(GUIText)).GetComponent<GUIText>();
@@ -93,6 +96,8 @@ public class LevelHudTests : SceneTest
 	{
 		Engine.ClickButton("Start");
 		Touch(Thing("Light", "light"));
+		Engine.Frame(1f / 30f);
+		Talk();
 		Engine.Seconds(1.1f);
 	}
 
@@ -111,22 +116,11 @@ public class LevelHudTests : SceneTest
 	[Fact]
 	public void ADialogBlocksTheLevelAndAClickOrKeyMovesItOn()
 	{
-		Conversation c = new Conversation { GameState = LevelStatus.GameStatic };
-		foreach(string text in new[] { "Hello.", "Go!" })
-		{
-			c.ConversationStatements.Add(new ConversationStatement { Text = text });
-			c.ConversationStatements[c.ConversationStatements.Count - 1].ConversationStages.Add(new ConversationStage());
-		}
-		Mission m = new Mission { Name = "1" };
-		m.Conversations.Add(c);
-		story = new List<Chapter> { new Chapter() };
-		story[0].Missions.Add(m);
-		Level(1);
+		Level(1, talk: true);
 		Assert.Equal(GUIStatus.Dialogs, gui.GUIStatus);
 		Assert.True(gui.GUIBlock);
 		Assert.False(Engine.Shows("Start"));
-		Engine.Click(Vector2.zero);
-		Engine.PressKey(KeyCode.Space);
+		for (int i = 0; i < 2; i++) { Engine.Click(Vector2.zero); Engine.PressKey(KeyCode.Space); }
 		Engine.Click(Vector2.zero);
 		Assert.Equal(GUIStatus.Dialogs, gui.GUIStatus);
 		Engine.PressKey(KeyCode.Space);

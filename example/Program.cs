@@ -67,8 +67,71 @@ public static class Program
 		Step("Level 1 pressed");
 		Host.Press(Level(grid, 1));
 		Console.WriteLine("Loaded scene " + Application.loadedLevel);
+		Engine.Frame(DT);
+
+		Step("Level 1: the start dialog");
+		DialogManager dm = DialogManager.Instance;
+		LevelGUIManager hud = LevelGUIManager.Instance;
+		Console.WriteLine("HUD screen: " + hud.GUIStatus);
+		string last = "", printed = null;
+		for (int i = 0, still = 0; i < 900 && hud.GUIStatus == GUIStatus.Dialogs; i++)
+		{
+			Engine.Frame(DT);
+			still = dm.lol.text == last ? still + 1 : 0;
+			last = dm.lol.text;
+			// A statement typed out in full: show it, then click on to the next.
+			if (still == 10 && last.Length > 0 && last != printed)
+			{
+				printed = last;
+				Console.WriteLine("  \"" + last.Replace("\n", " ") + "\"  (click)");
+				Engine.Click(Vector2.zero);
+			}
+		}
+		Console.WriteLine("HUD screen: " + hud.GUIStatus);
+
+		Step("Start the run");
+		Engine.ClickButton("Start");
+		Console.WriteLine("Level status: " + LevelEventManager.LevelStatus);
+		VampGirl girl = VampGirl.Instance;
+		Walk(girl, GameObject.Find("Garlic"));
+		Console.WriteLine("Garlic picked: " + girl.garlicCount);
+		Walk(girl, GameObject.FindWithTag(GamePreferences.LEVEL_END_TAG));
+		Console.WriteLine("Level status: " + LevelEventManager.LevelStatus);
+		Engine.Seconds(1.2f, DT);
+		Console.WriteLine("End screen: " + string.Join(" | ", Engine.Shown.ConvertAll(g => g.Text)));
+		Console.WriteLine("Saved garlic of level 1: " + PlayerPrefs.GetInt("numberofgarlic0"));
+
+		Step("Exit to the menu");
+		Engine.ClickButton("Exit");
+		Console.WriteLine(string.Join(" | ", Engine.Shown.ConvertAll(g => g.Text)));
+		Engine.ClickButton("Yes");
+		Engine.Frames(2, DT);
+		Console.WriteLine("Loaded scene " + Application.loadedLevel + ", camera on " + Board());
+		grid = GameObject.FindWithTag("levelsmanager").transform;
+		foreach (Transform box in grid)
+		{
+			LevelBox lb = box.GetComponent<LevelBox>();
+			if (lb.Nr > 3) continue;
+			bool locked = false;
+			int garlic = 0;
+			foreach (Transform c in box)
+			{
+				Texture t = c.renderer != null ? c.renderer.material.mainTexture : null;
+				if (t != null && t.name == "lock") locked = true;
+				if (t != null && t.name.StartsWith("garlic")) garlic++;
+			}
+			Console.WriteLine("Level " + lb.Nr + ": " + (locked ? "locked" : "open" + (garlic > 0 ? ", done" : "")));
+		}
 		foreach (Exception e in Engine.Exceptions) Console.WriteLine("Game exception: " + e);
-		return Application.loadedLevel == 1 && Engine.Exceptions.Count == 0 ? 0 : 1;
+		return Application.loadedLevel == 0 && PlayerPrefs.GetInt("numberofgarlic0") == 2 && Engine.Exceptions.Count == 0 ? 0 : 1;
+	}
+
+	/// <summary>Runs frames while she walks; when she reaches the object, sends the engine's trigger message.</summary>
+	static void Walk(VampGirl girl, GameObject to)
+	{
+		for (int i = 0; i < 600 && girl.transform.position.x < to.transform.position.x; i++) Engine.Frame(DT);
+		Console.WriteLine("She reached " + to.name + " at x " + girl.transform.position.x.ToString("0.00") + ", t " + Time.timeSinceLevelLoad.ToString("0.0") + " s");
+		girl.SendMessage("OnTriggerEnter", to.collider);
 	}
 
 	static GameObject Level(Transform grid, int nr)

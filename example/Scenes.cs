@@ -12,6 +12,7 @@ public static class Scenes
 	{
 		Application.levelCount = 101;
 		Engine.RegisterScene(0, Menu);
+		Engine.RegisterScene(1, Level);
 	}
 
 	public static GameObject Make(string name, string tag, Vector3 pos, params Type[] components)
@@ -124,6 +125,55 @@ public static class Scenes
 		Transform back = Button<ButtonBack>("ButtonBack", Vector3.zero).transform;
 		back.parent = cam.transform;
 		back.localPosition = new Vector3(4.5f, -4, 10);
+	}
+
+	static GameObject Child(GameObject parent, string name, Vector3 local, params Type[] components)
+	{
+		GameObject g = Make(name, null, Vector3.zero, components);
+		g.transform.parent = parent.transform;
+		g.transform.localPosition = local;
+		return g;
+	}
+
+	/// <summary>Level 1: the HUD camera, the level's managers, the dialog board, the girl, a garlic and the level's end.</summary>
+	public static void Level()
+	{
+		GameObject cam = Make("Main Camera", "MainCamera", new Vector3(0, 0, -10), typeof(Camera), typeof(LevelGUIManager));
+		cam.GetComponent<Camera>().orthographicSize = 3;
+		Make("LevelManager", null, Vector3.zero, typeof(LevelManager));
+		Make("DataManager", "dataManager", Vector3.zero, typeof(DataManager));
+		Make("GameVariables", null, Vector3.zero, typeof(GameVariables));
+		GameObject pack = Make("PackManager", null, Vector3.zero, typeof(PackManager));
+		Sound(pack, 2);
+		pack.GetComponent<PackManager>().mp = new AudioClip { name = "level theme" };
+
+		GameObject board = Make("Dialog", "dialogmanager", new Vector3(0, 0, -22), typeof(MeshRenderer));
+		Sound(board, 1);
+		DialogManager dm = board.AddComponent<DialogManager>();
+		foreach (string side in new[] { "Left", "Center", "Right" })
+		{
+			Child(board, side + "Character", Vector3.zero, typeof(MeshRenderer));
+			TextMesh plate = Child(Child(board, side + "Plate", Vector3.zero, typeof(MeshRenderer)), side + "Name", Vector3.zero, typeof(MeshRenderer), typeof(TextMesh)).GetComponent<TextMesh>();
+			GUIText label = Make(side + "NameText", null, Vector3.zero, typeof(GUIText)).GetComponent<GUIText>();
+			if (side == "Left") { dm.leftName = plate; dm.leftNameGT = label; }
+			if (side == "Center") { dm.centerName = plate; dm.centerNameGT = label; }
+			if (side == "Right") { dm.rightName = plate; dm.rightNameGT = label; }
+		}
+		dm.lol = Make("DialogText", null, Vector3.zero, typeof(GUIText)).GetComponent<GUIText>();
+		dm.fadeBackground = Make("DialogBackground", null, Vector3.zero, typeof(MeshRenderer)).transform;
+
+		GameObject girl = Make("VampGirl", "Player", Vector3.zero, typeof(MeshRenderer), typeof(Rigidbody), typeof(CapsuleCollider), typeof(VampGirl), typeof(LaunchManager));
+		girl.rigidbody.isKinematic = true;
+		Sound(girl, 7);
+		girl.GetComponent<LaunchManager>().ball = Engine.Prefab("Ball").transform;
+		girl.GetComponent<LaunchManager>().aimRing = Engine.Prefab("AimRing").transform;
+		Child(girl, "SunblockEffectParticles", Vector3.zero);
+		Child(girl, "MagicSmoke", Vector3.zero, typeof(MeshRenderer), typeof(MagicSmoke));
+		Child(girl, "Emote", Vector3.up, typeof(MeshRenderer), typeof(EmoteManager)).GetComponent<EmoteManager>().emotesTex = new Texture[5];
+
+		GameObject garlic = Make("Garlic", "pickupitem", new Vector3(2, 0, 0), typeof(BoxCollider), typeof(MeshRenderer), typeof(PickUpItems));
+		Child(garlic, "Window", Vector3.zero, typeof(ItemTrigger));
+		Make("LevelEnd", GamePreferences.LEVEL_END_TAG, new Vector3(4, 0, 0), typeof(BoxCollider));
 	}
 
 	/// <summary>The grid's tile: a face, its number label, its checkpoint mark and the overlay plane it copies.</summary>

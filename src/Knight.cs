@@ -265,6 +265,7 @@ public class Knight : MonoBehaviour, IInteractiveObject {
             break;
             case BatPowerStatic.ILLUSION_POWER:
             if(LevelEventManager.LevelStatus == LevelStatus.START){
+                inIllusion();
             }
             break;
         }

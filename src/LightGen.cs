@@ -152,7 +152,7 @@ public class LightGen : MonoBehaviour
 
     void OnBecameInvisible()
     {
-        isVisible = true;
+        isVisible = false;
     }
 
     void FixedUpdate()

@@ -64,9 +64,7 @@ public class Audio : MonoBehaviour {
     /// </summary>
     public void stopLoop()
     {
-        // Stops the component's own audio source, not source, so a loop started on source keeps
-        // going unless they are the same component.
-        audio.Stop();
+        source.Stop();
     }
 
     /// <summary>

@@ -265,6 +265,7 @@ public class Witcher : MonoBehaviour, IBagHarvester, IInteractiveObject {
 
     void OnCollisionEnter(Collision collision)
     {
+        addGround(collision.collider);
         if (collision.collider.tag == "Player")
         {
             em.setEmote(EmoteStatus.EXCLAMATION, DEFEAT_TIME);
@@ -279,8 +280,7 @@ public class Witcher : MonoBehaviour, IBagHarvester, IInteractiveObject {
 
     protected void addGround(Collider g)
     {
-        // Only ground-layer colliders are tracked; addGround has no caller here, so the list fills
-        // only through other code.
+        // Only ground-layer colliders are tracked.
         if (g.gameObject.layer == 10)
         {
             groundsList.Add(g);

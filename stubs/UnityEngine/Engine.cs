@@ -103,6 +103,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in Behaviours()) if (b.started && Runs(b)) Call(b, "FixedUpdate", null);
 				foreach (GameObject g in Live())
 				{
+					foreach (HingeJoint j in g.GetComponents<HingeJoint>()) if (j.breakForce <= 0f) DestroyNow(j);
 					Rigidbody r = g.GetComponent<Rigidbody>();
 					if (r == null || r.isKinematic || !g.activeInHierarchy) continue;
 					if (r.useGravity) r.velocity += Physics.gravity * Time.fixedDeltaTime;

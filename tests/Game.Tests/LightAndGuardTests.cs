@@ -85,16 +85,17 @@ static class Lvl
 		kn.isKnight = true;
 		return kn;
 	}
+	static GameObject G(UnityEngine.Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 	/// <summary>What the engine does when two colliders overlap: each side gets OnTriggerEnter.</summary>
-	public static void Meet(Component a, Component b)
+	public static void Meet(UnityEngine.Object a, UnityEngine.Object b)
 	{
-		Collider x = a.GetComponent<Collider>(), y = b.GetComponent<Collider>();
+		Collider x = G(a).collider, y = G(b).collider;
 		if (!x.enabled || !y.enabled || !x.bounds.Intersects(y.bounds)) return;
 		Msg(a, "OnTriggerEnter", y);
 		Msg(b, "OnTriggerEnter", x);
 	}
-	public static void Msg(Component to, string m, object arg) { to.SendMessage(m, arg, SendMessageOptions.DontRequireReceiver); }
-	public static Collision Hit(Component other) { return new Collision(other.GetComponent<Collider>()); }
+	public static void Msg(UnityEngine.Object to, string m, object arg) { G(to).SendMessage(m, arg, SendMessageOptions.DontRequireReceiver); }
+	public static Collision Hit(UnityEngine.Object other) { return new Collision(G(other).collider); }
 	public static readonly Event Click = new Event { type = EventType.MouseDown };
 	public static LevelStatus Status { get { return LevelEventManager.LevelStatus; } }
 }

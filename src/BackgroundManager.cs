@@ -23,6 +23,7 @@ public class BackgroundManager : MonoBehaviour {
 	public bool allDiffuse; //this is a tag used in forest. 
 	public Material diffMat; //use it for forest background.
 	public Texture [] clouds; //hack. only used with cloud manager.
+	private Vector3 camPos; //where the camera holding us was last frame
 
 	void Start () {
 		// Each layer's parallax share; the eight tenths total for levels above 40 slows all
@@ -55,9 +56,12 @@ public class BackgroundManager : MonoBehaviour {
 			}
 			planes[i].parent = transform;
 		}
+		camPos = transform.parent.position;
 	}
 	
 	void Update () {
+		updatePos(transform.parent.position - camPos); //parallax for the camera move
+		camPos = transform.parent.position;
 		// Every index in offsets must point to a textured plane, since cloud holders have no
 		// renderer; nearer layers, with lower index, scroll faster.
 		for(int i = 0; i < offsets.Length; i ++) //this implementation was originally designed for the jungle level... quite literally all planes moved fraction to background. Easier to make tag system.
@@ -73,7 +77,7 @@ public class BackgroundManager : MonoBehaviour {
 		//when buffer exceeds random time to next xyz cloud distances, a new cloud is generated in random place relative to main cloud manager in a holder
 		if(cldTimeBuf > nextCldDis) {
 			// New clouds spawn 10 units right of the holder, the same edge cloudStart fills from.
-			createCloud(cm, cm.position.x + 10);
+			createCloud(cm, 10);
 			cldTimeBuf = 0;
 			//random distance to next cloud
 			nextCldDis = CLD_SPACE + Random.value * CLD_SPW_TOL;

@@ -10,7 +10,7 @@ public class RainParticleManager : MonoBehaviour
 		float rightBoundLim = GameObject.Find("RightBoundary").transform.position.x;
 
 		Vector3 newPos = transform.position;
-		newPos.x = leftBoundLim + (rightBoundLim - leftBoundLim);
+		newPos.x = leftBoundLim + (rightBoundLim - leftBoundLim) * 0.5f;
 		transform.position = newPos;
 
 		Vector3 newScl = transform.localScale;

@@ -6,7 +6,7 @@ using Xunit;
 public class BossTests : SceneTest
 {
 	VampGirl girl; GameObject bag; FirstBoss first; Transform cage; Level lever;
-	Witch witch; GameObject[] balls; GameObject button, floor; Witcher witcher;
+	Witch witch; GameObject[] balls; GameObject button, floor, rayEnd; Witcher witcher;
 
 	static GameObject Boss(string name, float x, float y, params Type[] c)
 	{
@@ -162,8 +162,11 @@ public class BossTests : SceneTest
 			witch.witchPos = Marks("W", 4, 2, 1);
 			witch.changePos = Marks("C", 3, 1, 0.25f);
 			witch.attackPos = Marks("A", 4, 0.5f, 0.25f);
-			balls = Enumerable.Range(0, 4).Select(i => Lvl.Go("Ball" + i, 9, 0.25f, typeof(BallAttack))).ToArray();
+			balls = Enumerable.Range(0, 4).Select(i => Lvl.Go("Attack" + i, 9, 0.25f, i == 1 ? typeof(RayAttack) : typeof(BallAttack))).ToArray();
 			foreach (GameObject b in balls) Lvl.Sound(b);
+			rayEnd = Lvl.Go("RayEnd", 9, 0.25f, typeof(RayAttack));
+			rayEnd.SetActive(false);
+			balls[1].GetComponent<RayAttack>().chain = rayEnd.transform;
 			witch.attacks = balls.Select(b => b.transform).ToArray();
 			button = Lvl.Body("Button", 8, 0.25f, 0.5f, 0.5f, typeof(MeshRenderer), typeof(ButtonColapser));
 			floor = Lvl.Body("Floor", 6, 0, 1, 0.2f, typeof(HingeJoint), typeof(FloorDestroyer));
@@ -179,6 +182,7 @@ public class BossTests : SceneTest
 		{
 			Walk(2 * k + 1.5f);
 			Assert.True(balls[k].activeSelf);
+			if (k == 2) Assert.True(rayEnd.activeSelf && !balls[1].activeSelf);
 			Engine.Seconds(0.7f);
 		}
 		Assert.Equal(witch.witchPos[3].position, witch.transform.position);

@@ -146,6 +146,7 @@ public class LightAndGuardTests : SceneTest
 		Engine.Frames(5);
 		Assert.True(strip.enabled);
 		Assert.Equal(0f, light.shadowRatio);
+		Assert.NotEqual(0, light.getRaysAm());
 		Lvl.Meet(strip, skin);
 		Assert.Equal(LevelStatus.Failed, Lvl.Status);
 	}

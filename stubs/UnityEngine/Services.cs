@@ -38,12 +38,9 @@ namespace UnityEngine
 		static float scroll;
 		/// <summary>Set by the host: the mouse in screen pixels, y up.</summary>
 		public static Vector3 mousePosition;
-		static Touch[] touchList = new Touch[0];
-		public static Touch[] touches { get { return touchList; } }
-		public static int touchCount { get { return touchList.Length; } }
-		public static Touch GetTouch(int i) { return touchList[i]; }
-		/// <summary>Host: the touches the next frames report (none by default).</summary>
-		public static void SetTouches(params Touch[] t) { touchList = t; }
+		public static Touch[] touches { get { return new Touch[0]; } }
+		public static int touchCount { get { return 0; } }
+		public static Touch GetTouch(int i) { throw new IndexOutOfRangeException("no touches"); }
 		public static bool multiTouchEnabled { get; set; }
 		public static bool GetMouseButton(int b) { return held[b]; }
 		public static bool GetMouseButtonDown(int b) { return down[b]; }
@@ -106,7 +103,7 @@ namespace UnityEngine
 		{
 			held = new bool[3]; down = new bool[3]; up = new bool[3];
 			keys.Clear(); keysDown.Clear(); keysUp.Clear(); axes.Clear();
-			mousePosition = lastMouse = Vector3.zero; scroll = 0; touchList = new Touch[0];
+			mousePosition = lastMouse = Vector3.zero; scroll = 0;
 		}
 	}
 

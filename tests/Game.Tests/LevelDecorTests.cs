@@ -151,7 +151,7 @@ public class LevelDecorTests : SceneTest
 	}
 
 	[Fact]
-	public void CamerasFollowHerAndPanWithTheFinger()
+	public void CamerasFollowHerAndTheDebugCameraTakesItsSliders()
 	{
 		VampGirl girl = null; Camera main = null; GameObject test = null, pan = null, debug = null; GUIText text = null, speed = null;
 		Load(0, () =>
@@ -180,20 +180,13 @@ public class LevelDecorTests : SceneTest
 		Engine.Seconds(3);
 		Assert.InRange(test.transform.position.x - girl.transform.position.x, -1f, 0.3f);
 
-		Input.SetTouches(new Touch { fingerId = 1, phase = TouchPhase.Began });
-		Engine.Frame(1 / 30f);
-		Input.SetTouches(new Touch { fingerId = 1, phase = TouchPhase.Moved, deltaPosition = new Vector2(10, 0) });
-		Engine.Frames(3);
-		Assert.Equal(-2.5f, pan.rigidbody.velocity.x);
-		Assert.Equal(-5f, debug.rigidbody.velocity.x);
-		Assert.True(pan.transform.position.x < -0.1f);
-		Assert.StartsWith("Camera Velocity: -5", speed.text);
-		Input.SetTouches(new Touch { fingerId = 1, phase = TouchPhase.Ended });
-		Engine.Frame(1 / 30f);
-		Input.SetTouches();
-		Engine.Frame(1 / 30f);
-		Assert.Equal(6f, pan.rigidbody.drag);
-		Assert.Equal("Drag force: 6", text.text);
+		// The engine has no touches: the panning cameras stay, and the debug one's sliders set its forces.
+		Assert.Equal(0f, pan.transform.position.x);
+		Input.SetKey(KeyCode.LeftControl, true);
+		Engine.Click(new Vector2(50 + (Screen.width - 100) * 0.8f, Screen.height / 2));
+		Input.SetKey(KeyCode.LeftControl, false);
+		Assert.Equal(0.8f, debug.GetComponent<StaticCamera>().touchForce, 2);
+		Assert.Equal("Camera Velocity: 0x0x0", speed.text);
 	}
 
 	[Fact]

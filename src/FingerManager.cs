@@ -19,7 +19,7 @@ public class FingerManager : MonoBehaviour
 	public delegate void FingerEventHandler(Object sender, FingerEventArgs args);
 	public event FingerEventHandler OnManipulableObjectHit;
 	public delegate void ScreenEventHandler(Object sender,GameObject target,Event inputEvent);
-	public static event ScreenEventHandler OnScreenHit;
+	public static event ScreenEventHandler OnScreenHit = delegate { };
 	public delegate void CameraZoomHandler(float zoom);
 	public static event CameraZoomHandler OnCameraZoom;
 	public static FingerManager Instance;
@@ -276,6 +276,10 @@ public class FingerManager : MonoBehaviour
 						lastDownEvent = null;
 						GameObject.FindGameObjectWithTag("Player").GetComponent<VampGirl>().tryDash();
 					}
+				}
+				else if (VampGirl.selectedDynamicPower == BatPowerDynamic.ILLUSION_POWER && LevelEventManager.LevelStatus == LevelStatus.GameDynamic)
+				{
+					ei.trigIllusion(inputEvent);
 				}
 				else
 				{

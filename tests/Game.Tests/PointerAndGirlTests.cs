@@ -1,0 +1,161 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A level as its scene holds it: camera with the HUD, pointer, the girl, the bat, ground.</summary>
+public abstract class LevelTest : SceneTest
+{
+	protected const float DT = 1f / 30f;
+	protected VampGirl vg;
+	protected LevelGUIManager gui;
+	protected FingerManager finger;
+	protected GameObject ground;
+
+	protected static GameObject Obj(string name, string tag, Vector3 pos, Transform parent, params Type[] types)
+	{
+		GameObject g = Engine.Make(name, types);
+		g.tag = tag;
+		if (parent != null) g.transform.parent = parent;
+		g.transform.position = pos;
+		Audio a = g.GetComponent<Audio>();
+		if (a != null) { a.clipArray = new AudioClip[8]; a.source = g.AddComponent<AudioSource>(); }
+		return g;
+	}
+	protected static T Box<T>(GameObject g, Vector3 size) where T : Collider
+	{
+		T c = g.GetComponent<T>() ?? g.AddComponent<T>();
+		if (c is BoxCollider) ((BoxCollider)(Collider)c).size = size;
+		return c;
+	}
+	protected static GameObject Prefab(string name, params Type[] types)
+	{
+		GameObject g = Engine.Prefab(name);
+		foreach (Type t in types) g.AddComponent(t);
+		Audio a = g.GetComponent<Audio>();
+		if (a != null) { a.clipArray = new AudioClip[8]; a.source = g.AddComponent<AudioSource>(); }
+		return g;
+	}
+
+	/// <summary>Builds and loads the level; extra adds the objects of one test. The level starts in its static phase.</summary>
+	protected void Level(Action extra = null)
+	{
+		Inventory.resetInv();
+		VampGirl.selectedStaticPower = BatPowerStatic.BAT_POWER;
+		VampGirl.selectedDynamicPower = BatPowerDynamic.BAT_POWER;
+		Load(1, () =>
+		{
+			GameObject cam = Obj("Main Camera", "MainCamera", new Vector3(0, 0, -10), null, typeof(Camera), typeof(LevelGUIManager));
+			cam.GetComponent<Camera>().orthographicSize = 2f;
+			Obj("GameVariables", "gamevariables", Vector3.zero, null, typeof(GameVariables));
+			Obj("LevelManager", "Untagged", Vector3.zero, null, typeof(LevelManager));
+			GameObject f = Obj("Finger", "finger", new Vector3(0, 0, -10), null, typeof(FingerManager), typeof(InputManager), typeof(TeleportRod), typeof(IllusionRod), typeof(Audio));
+			f.GetComponent<TeleportRod>().particle = Obj("TeleportParticles", "Untagged", new Vector3(0, 0, -20), null, typeof(ParticleSystem)).transform;
+			f.GetComponent<IllusionRod>().crystalPrefab = Prefab("Crystal", typeof(MeshRenderer)).transform;
+			f.GetComponent<IllusionRod>().illPrefab = Prefab("Hologram", typeof(MeshRenderer)).transform;
+			GameObject bat = Obj("Bat", "Untagged", new Vector3(0, 0, -14), null, typeof(BatGenerator), typeof(ParticleSystem), typeof(BoxCollider), typeof(Audio));
+			foreach (string s in new[] { "LeftBat", "RightBat", "TopBat", "BottomBat" }) Obj(s, "Untagged", bat.transform.position, bat.transform);
+			ground = Obj("Ground", "Untagged", new Vector3(0, -0.5f, 0), null);
+			ground.layer = 10;
+			Box<BoxCollider>(ground, new Vector3(40, 0.6f, 2));
+			GameObject p = Obj("VampGirl", "Player", Vector3.zero, null, typeof(Rigidbody), typeof(CapsuleCollider), typeof(MeshRenderer), typeof(Audio), typeof(EvilIllusion), typeof(VampGirl));
+			p.GetComponent<Rigidbody>().useGravity = false;
+			CapsuleCollider cc = p.GetComponent<CapsuleCollider>(); cc.radius = 0.1f; cc.height = 0.4f;
+			Obj("SunblockEffectParticles", "Untagged", Vector3.zero, p.transform);
+			Obj("MagicSmoke", "Untagged", Vector3.zero, p.transform, typeof(MeshRenderer), typeof(AnimationHelper), typeof(MagicSmoke));
+			Obj("Emote", "Untagged", Vector3.zero, p.transform, typeof(MeshRenderer), typeof(EmoteManager)).GetComponent<EmoteManager>().emotesTex = new Texture[5];
+			GameObject lc = Obj("LightCollider", "Untagged", Vector3.zero, p.transform, typeof(LightCollider));
+			Box<BoxCollider>(lc, new Vector3(0.1f, 0.1f, 0.1f)).isTrigger = true;
+			VampGirl v = p.GetComponent<VampGirl>();
+			v.demon = Obj("Demon", "Untagged", Vector3.zero, p.transform, typeof(MeshRenderer)).transform;
+			v.lightCollider = lc.GetComponent<Collider>();
+			p.GetComponent<EvilIllusion>().evil = Obj("Evil", "Untagged", new Vector3(0, 0, 5), null, typeof(MeshRenderer)).transform;
+			if (extra != null) extra();
+		});
+		vg = VampGirl.Instance;
+		gui = LevelGUIManager.Instance;
+		finger = FingerManager.Instance;
+	}
+
+	protected static Vector3 Scr(float x, float y) { return Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)); }
+	protected static void Press(float x, float y) { Input.mousePosition = Scr(x, y); Input.SetButton(0, true); Engine.Frame(DT); }
+	protected static void Move(float x, float y) { Input.mousePosition = Scr(x, y); Engine.Frame(DT); }
+	protected static void Release() { Input.SetButton(0, false); Engine.Frame(DT); }
+	protected static void Tap(float x, float y) { Press(x, y); Release(); }
+	protected static Collision Hit(Collider other, Vector3 point)
+	{
+		return new Collision(other) { contacts = new[] { new ContactPoint { point = point, otherCollider = other } } };
+	}
+	/// <summary>Starts the run and waits out the girl's three seconds of standing still.</summary>
+	protected void Run()
+	{
+		LevelEventManager.TriggerGameDynamicStart();
+		Engine.Seconds(3.1f, DT);
+	}
+	protected static GameObject ManipBox(string name, Vector3 pos, Type type = null)
+	{
+		GameObject b = Obj(name, "manipulableObject", pos, null, typeof(Rigidbody), typeof(BoxCollider), typeof(Audio), type ?? typeof(ManipulationBox));
+		b.GetComponent<Rigidbody>().useGravity = false;
+		Box<BoxCollider>(b, new Vector3(0.4f, 0.4f, 0.4f));
+		return b;
+	}
+}
+
+public class PointerAndGirlTests : LevelTest
+{
+	[Fact]
+	public void J18_PointerHandsAPressOnABoxToItsBatMove()
+	{
+		GameObject box = null;
+		Level(() => box = ManipBox("Crate", new Vector3(0.5f, 0, 1)));
+		Press(0.5f, 0);
+		Assert.Same(box, finger.target);
+		Assert.True(box.rigidbody.isKinematic);
+		Move(1.5f, 0.3f);
+		Assert.Equal(1.5f, box.transform.position.x, 2);
+		Assert.Equal(0f, box.transform.position.y, 2);
+		Release();
+		Assert.False(box.rigidbody.isKinematic);
+		Assert.Null(finger.target);
+		Assert.Equal(finger.CameraLayerDepth, finger.transform.position.z);
+	}
+
+	[Fact]
+	public void J19_GirlWalksInTheRunTurnsAtAWallAndCompletesAtLevelEnd()
+	{
+		Collider wall = null, end = null;
+		Level(() =>
+		{
+			wall = Box<BoxCollider>(Obj("Wall", "Untagged", new Vector3(3, 0.2f, 0), null), new Vector3(0.2f, 1, 1));
+			end = Box<BoxCollider>(Obj("End", "levelend", new Vector3(-3, 0, 0), null), Vector3.one);
+		});
+		Engine.Seconds(1, DT);
+		Assert.Equal(0f, vg.transform.position.x);
+		Run();
+		Engine.Seconds(2, DT);
+		float x = vg.transform.position.x;
+		Assert.True(x > 0.1f);
+		Engine.Call(vg, "OnCollisionEnter", Hit(wall, new Vector3(x + 0.1f, 0, 0)));
+		Assert.True(vg.BackwardMove);
+		Engine.Seconds(1, DT);
+		Assert.True(vg.transform.position.x < x);
+		Engine.Call(vg, "OnTriggerEnter", end);
+		Assert.Equal(LevelStatus.Complete, LevelEventManager.LevelStatus);
+	}
+
+	[Fact]
+	public void J20_ADraggedBoxCarriesTheBoxOnItAndStopsAtTheNextBox()
+	{
+		GameObject a = null, b = null, c = null;
+		Level(() => { a = ManipBox("A", new Vector3(0.5f, 0, 1)); b = ManipBox("B", new Vector3(0.5f, 0.4f, 1)); c = ManipBox("C", new Vector3(2, 0, 1)); });
+		Engine.Call(b.GetComponent<ManipulationBox>(), "OnCollisionEnter", new Collision(a.collider));
+		Engine.Frame(DT);
+		Assert.Same(a.transform, b.GetComponent<ManipulationBox>().waitingParent);
+		Press(0.5f, 0);
+		Assert.Same(a.transform, b.transform.parent);
+		Move(3, 0);
+		Assert.Equal(2 - 0.4f - 0.01f, a.transform.position.x, 2);
+		Assert.Equal(a.transform.position.x, b.transform.position.x, 3);
+		Release();
+		Assert.Null(b.transform.parent);
+	}
+}

@@ -123,7 +123,7 @@ public class LaunchManager : MonoBehaviour {
 				if(isFirst) {
 					// Default aim on the first frame with no press: half a unit ahead of the
 					// facing direction and TAB_DELAY above the player.
-					tP = new Vector2(sP.x + 0.5f * (GetComponent<VampGirl>().ForwardMove ? 1 : -1) , sP.y + TAB_DELAY);
+					tP = new Vector2(sP.x + 0.5f * (vpScript.ForwardMove ? 1 : -1) , sP.y + TAB_DELAY);
 					isFirst = false;
 				}
 			}

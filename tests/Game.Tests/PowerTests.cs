@@ -99,4 +99,67 @@ public class PowerTests : LevelTest
 		Assert.True(vg.transform.position.x > x + 1.5f);
 		Assert.False(gui.powerIsEnable(BatPowerDynamic.TELEPORT_POWER));
 	}
+
+	LaunchManager Launcher()
+	{
+		GameObject l = Obj("Launcher", "Untagged", Vector3.zero, GameObject.FindWithTag("Player").transform, typeof(LaunchManager));
+		LaunchManager lm = l.GetComponent<LaunchManager>();
+		lm.ball = Prefab("Ball").transform;
+		lm.aimRing = Prefab("AimRing").transform;
+		GameObject g = Prefab("Grenade", typeof(Rigidbody), typeof(SphereCollider), typeof(Audio), typeof(LaunchGrenade));
+		g.GetComponent<LaunchGrenade>().smoke = Prefab("Smoke", typeof(Audio), typeof(Smoke)).transform;
+		lm.grenade = g.transform;
+		return lm;
+	}
+
+	[Fact]
+	public void J26_TheGrenadeIsAimedAheadOfHerAndATapThrowsItIntoSmoke()
+	{
+		LaunchManager lm = null;
+		Level(() => lm = Launcher());
+		LevelEventManager.TriggerGameDynamicStart();
+		lm.onSelect();
+		gui.GUIStatus = GUIStatus.Launch;
+		Engine.Frame(DT);
+		Vector3 ring = GameObject.Find("AimRing(Clone)").transform.position;
+		Assert.True(ring.x > 0.5f && ring.x < 1.5f);
+		Assert.Equal(-0.2f + 0.05f, ring.y, 2);
+		Tap(-1.5f, 1);
+		Rigidbody gr = GameObject.Find("Grenade(Clone)").rigidbody;
+		Assert.True(gr.velocity.x > 1.9f);
+		Assert.Equal(GUIStatus.HUD, gui.GUIStatus);
+		Assert.False(GameVariables.Instance.grenadeBlock);
+		Assert.True(vg.stopFlag);
+		Engine.Seconds(0.5f, DT);
+		Assert.Null(GameObject.Find("Grenade(Clone)"));
+		Assert.InRange(GameObject.Find("Smoke(Clone)").transform.position.x, ring.x - 0.1f, ring.x + 0.1f);
+		Assert.False(vg.stopFlag);
+	}
+
+	[Fact]
+	public void J27_ASunBlockPickedUpAndUsedKeepsTheLightOffHerForAWhile()
+	{
+		GameObject item = null; Collider light = null;
+		Level(() =>
+		{
+			item = Obj("SunBlock", "pickupitem", new Vector3(1, 0, 0), null, typeof(BoxCollider), typeof(MeshRenderer), typeof(PickUpItems));
+			Obj("ItemTrigger", "Untagged", item.transform.position, item.transform, typeof(ItemTrigger));
+			light = Obj("Ray", "light", Vector3.zero, null, typeof(BoxCollider)).collider;
+		});
+		Run();
+		Engine.Call(vg, "OnTriggerEnter", item.collider);
+		Assert.False(item.activeSelf);
+		Assert.Equal(1, Inventory.GetItemAmount(Inventory.Items.SunBlock));
+		Inventory.RemoveItem(Inventory.Items.SunBlock);
+		vg.useSunBlock();
+		Assert.Equal(0, Inventory.GetItemAmount(Inventory.Items.SunBlock));
+		Assert.True(vg.transform.Find("SunblockEffectParticles").gameObject.activeSelf);
+		LightCollider lc = vg.GetComponentInChildren<LightCollider>();
+		Engine.Call(lc, "OnTriggerEnter", light);
+		Assert.Equal(LevelStatus.GameDynamic, LevelEventManager.LevelStatus);
+		Engine.Seconds(4.6f, DT);
+		Assert.False(vg.transform.Find("SunblockEffectParticles").gameObject.activeSelf);
+		Engine.Call(lc, "OnTriggerStay", light);
+		Assert.Equal(LevelStatus.Failed, LevelEventManager.LevelStatus);
+	}
 }

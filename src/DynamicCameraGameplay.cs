@@ -71,6 +71,11 @@ public class DynamicCameraGameplay : MonoBehaviour {
     float yVelocity = 0.0f;
 
     /// <summary>
+    /// The orthographic size the level starts with, the closest zoom.
+    /// </summary>
+    float startSize;
+
+    /// <summary>
     /// Start this instance.
     /// </summary>
     void Start () {
@@ -81,6 +86,19 @@ public class DynamicCameraGameplay : MonoBehaviour {
         localPos.x = player.transform.localPosition.x;
         localPos.y = player.transform.localPosition.y;
         transform.localPosition = localPos;
+        startSize = camera.orthographicSize;
+        FingerManager.OnCameraZoom += zoom;
+    }
+
+    /// <summary>
+    /// Takes the pointer's zoom, scaled up by CAMERA_ZOOM_FACTOR_SCALAR, into the orthographic size, up to MAX_ZOOM.
+    /// </summary>
+    void zoom(float zoomFactor) {
+        camera.orthographicSize = Mathf.Clamp(camera.orthographicSize + zoomFactor / GamePreferences.CAMERA_ZOOM_FACTOR_SCALAR, startSize, GamePreferences.MAX_ZOOM);
+    }
+
+    void OnDestroy () {
+        FingerManager.OnCameraZoom -= zoom;
     }
 
 	void Update () {

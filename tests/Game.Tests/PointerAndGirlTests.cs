@@ -93,7 +93,7 @@ public abstract class LevelTest : SceneTest
 	}
 	protected static GameObject ManipBox(string name, Vector3 pos, Type type = null)
 	{
-		GameObject b = Obj(name, "manipulableObject", pos, null, typeof(Rigidbody), typeof(BoxCollider), typeof(Audio), type ?? typeof(ManipulationBox));
+		GameObject b = Obj(name, "manipulableObject", pos, null, typeof(Rigidbody), typeof(BoxCollider), typeof(Audio), typeof(ScriptWrapper), type ?? typeof(ManipulationBox));
 		b.GetComponent<Rigidbody>().useGravity = false;
 		Box<BoxCollider>(b, new Vector3(0.4f, 0.4f, 0.4f));
 		return b;
@@ -157,5 +157,111 @@ public class PointerAndGirlTests : LevelTest
 		Assert.Equal(a.transform.position.x, b.transform.position.x, 3);
 		Release();
 		Assert.Null(b.transform.parent);
+	}
+
+	[Fact]
+	public void J21_ATapOnAHangingChandelierBreaksItsJointAndItFallsAway()
+	{
+		GameObject ch = null;
+		Level(() =>
+		{
+			ch = ManipBox("Chandelier", new Vector3(1, 1, 1), typeof(ManipulationChal));
+			ch.AddComponent<HingeJoint>();
+		});
+		Tap(1, 1);
+		Assert.Equal(0f, ch.hingeJoint.breakForce);
+		Engine.Seconds(3.9f, DT);
+		Assert.NotNull(GameObject.Find("Chandelier"));
+		Engine.Seconds(0.2f, DT);
+		Assert.Null(GameObject.Find("Chandelier"));
+	}
+
+	[Fact]
+	public void J22_TheCrankOpensOnTheFirstTouchAndTurningItRaisesTheLift()
+	{
+		Transform lift = null, wheel = null, gears = null;
+		Level(() =>
+		{
+			GameObject m = Obj("Machine", "Untagged", new Vector3(-2, 0, 1), null);
+			Obj("glow", "Untagged", m.transform.position, m.transform, typeof(MeshRenderer));
+			GameObject holder = Obj("GearHolder", "Untagged", m.transform.position, m.transform);
+			gears = Obj("Gears", "Untagged", m.transform.position, holder.transform, typeof(GearManager)).transform;
+			Obj("Gear1", "Untagged", m.transform.position, gears, typeof(MeshRenderer));
+			lift = Obj("Elevator", "elevator", new Vector3(-2, -0.3f, 0), null, typeof(Elevator)).transform;
+			Box<BoxCollider>(lift.gameObject, new Vector3(1, 0.2f, 1));
+			Transform f0 = Obj("Floor0", "Untagged", new Vector3(-3, -0.5f, 0), null, typeof(BoxCollider)).transform;
+			Transform f1 = Box<BoxCollider>(Obj("Floor1", "Untagged", new Vector3(-3, 1.5f, 0), null), new Vector3(1, 0.2f, 1)).transform;
+			Box<BoxCollider>(f0.gameObject, new Vector3(1, 0.6f, 1));
+			lift.GetComponent<Elevator>().flors = new[] { f0, f1 };
+			wheel = Obj("Wheel", "interactiveObject", new Vector3(-1, 1, 1), null, typeof(BoxCollider), typeof(MeshRenderer), typeof(Audio), typeof(ManipulationWheel)).transform;
+			Box<BoxCollider>(wheel.gameObject, new Vector3(0.4f, 0.4f, 0.4f));
+			Obj("VirtualManiWheel", "Untagged", wheel.position, wheel);
+			ManipulationWheel w = wheel.GetComponent<ManipulationWheel>();
+			w.vgm = Obj("VirtualGearManager", "Untagged", wheel.position, wheel, typeof(GearManager)).transform;
+			w.gm = gears; w.el = lift;
+		});
+		Tap(-1, 1);
+		Assert.True(GameObject.Find("glow").renderer.enabled);
+		Engine.Frame(DT);
+		Vector3 c = wheel.position;
+		Assert.Equal(new Vector3(1.6f, 0, -1.2f), c);
+		Press(c.x + 0.5f, c.y);
+		for (int a = 10; a <= 90; a += 10) Move(c.x + 0.5f * Mathf.Cos(-a * Mathf.Deg2Rad), c.y + 0.5f * Mathf.Sin(-a * Mathf.Deg2Rad));
+		Release();
+		Assert.Equal(-0.3f + 1.8f * 90 / 720, lift.position.y, 3);
+		Assert.True(lift.GetComponent<Elevator>().inMove);
+		Assert.Equal(-90f, gears.GetChild(0).eulerAngles.z - 360, 1);
+		Engine.Seconds(3.2f, DT);
+		Assert.False(lift.GetComponent<Elevator>().inMove);
+		Assert.False(GameObject.Find("glow").renderer.enabled);
+		Assert.Equal(new Vector3(-1, 1, -1.1f), wheel.position);
+	}
+
+	[Fact]
+	public void J23_ASignDraggedLeftTurnsTheGirlBack()
+	{
+		GameObject sign = null;
+		Level(() => sign = Obj("Sign", "arrow", new Vector3(1, 0.5f, 0.5f), null, typeof(BoxCollider), typeof(MeshRenderer), typeof(Audio), typeof(SignManager)));
+		Press(1, 0.5f);
+		Move(0, 0.6f);
+		Release();
+		Assert.Equal(SignStatus.LEFT, sign.GetComponent<SignManager>().currentdir);
+		Assert.Equal(180f, sign.transform.eulerAngles.z, 1);
+		Run();
+		Engine.Call(vg, "OnTriggerEnter", sign.collider);
+		Assert.True(vg.BackwardMove);
+		Assert.True(vg.transform.localScale.x < 0);
+	}
+
+	[Fact]
+	public void Pointer_ScrollZoomsTheGameplayCameraBetweenItsStartSizeAndMaxZoom()
+	{
+		Level(() => Camera.main.gameObject.AddComponent<DynamicCameraGameplay>());
+		Camera cam = Camera.main;
+		Input.SetScroll(25); Engine.Frame(DT);
+		Assert.Equal(2.1f, cam.orthographicSize, 3);
+		for (int i = 0; i < 20; i++) { Input.SetScroll(25); Engine.Frame(DT); }
+		Assert.Equal(GamePreferences.MAX_ZOOM, cam.orthographicSize);
+		gui.GUIBlock = true;
+		Input.SetScroll(-50); Engine.Frame(DT);
+		Assert.Equal(GamePreferences.MAX_ZOOM, cam.orthographicSize);
+		gui.GUIBlock = false;
+		for (int i = 0; i < 20; i++) { Input.SetScroll(-50); Engine.Frame(DT); }
+		Assert.Equal(2f, cam.orthographicSize);
+	}
+
+	[Fact]
+	public void Pointer_AimingTheGrenadeOrAnotherPowerLeavesTheBoxWhereItIs()
+	{
+		GameObject box = null;
+		Level(() => box = ManipBox("Crate", new Vector3(0.5f, 0, 1)));
+		GameVariables.Instance.grenadeBlock = true;
+		Press(0.5f, 0); Move(1.5f, 0); Release();
+		Assert.Equal(0.5f, box.transform.position.x);
+		GameVariables.Instance.grenadeBlock = false;
+		VampGirl.selectedStaticPower = BatPowerStatic.SHEEP_POWER;
+		Press(0.5f, 0); Move(1.5f, 0); Release();
+		Assert.Equal(0.5f, box.transform.position.x);
+		Assert.False(box.rigidbody.isKinematic);
 	}
 }

@@ -264,4 +264,149 @@ public class PointerAndGirlTests : LevelTest
 		Assert.Equal(0.5f, box.transform.position.x);
 		Assert.False(box.rigidbody.isKinematic);
 	}
+
+	[Fact]
+	public void Girl_BurnsOnlyInTheRunDiesOnceAndDiesToAHardLandingOrAnEnemy()
+	{
+		Collider light = null, knight = null;
+		Level(() => { light = Obj("Ray", "light", Vector3.zero, null, typeof(BoxCollider)).collider; knight = Obj("Knight", "enemy", Vector3.zero, null, typeof(BoxCollider)).collider; });
+		int fails = 0;
+		LevelEventManager.OnLevelFail += () => fails++;
+		LightCollider lc = vg.GetComponentInChildren<LightCollider>();
+		Engine.Call(lc, "OnTriggerEnter", light);
+		Assert.Equal(0, fails);
+		Run();
+		Engine.Call(lc, "OnTriggerEnter", light);
+		Engine.Call(lc, "OnTriggerStay", light);
+		Assert.Equal(1, fails);
+		LevelEventManager.TriggerCheckpoint();
+		Run();
+		vg.rigidbody.velocity = new Vector3(0, -3, 0);
+		Engine.Frame(DT);
+		vg.rigidbody.velocity = Vector3.zero;
+		Engine.Call(vg, "OnCollisionEnter", new Collision(ground.collider));
+		Assert.Equal(2, fails);
+		LevelEventManager.TriggerCheckpoint();
+		Run();
+		Engine.Call(vg, "OnCollisionEnter", new Collision(knight));
+		Assert.Equal(3, fails);
+	}
+
+	[Fact]
+	public void Girl_ASignUpTakesHerOntoTheStairsAndSheClimbs()
+	{
+		GameObject sign = null, stairs = null;
+		Level(() =>
+		{
+			sign = Obj("Sign", "arrow", Vector3.zero, null, typeof(BoxCollider), typeof(MeshRenderer), typeof(Audio), typeof(SignManager));
+			SignManager sm = sign.GetComponent<SignManager>(); sm.updir = true; sm.currentdir = SignStatus.UP; sm.onLeft = true;
+			stairs = Obj("Stairs", "stairs", new Vector3(1, 0.5f, 0), null, typeof(BoxCollider));
+		});
+		Run();
+		Engine.Call(vg, "OnTriggerEnter", sign.collider);
+		Assert.True(vg.UpMove && vg.ForwardMove);
+		Engine.Call(vg, "OnTriggerEnter", stairs.collider);
+		Assert.True(vg.verticalMove && vg.rigidbody.isKinematic);
+		Vector3 p = vg.transform.position;
+		Engine.Seconds(2, DT);
+		Vector3 d = vg.transform.position - p;
+		Assert.True(d.x > 0.01f);
+		Assert.Equal(d.x * Mathf.Tan(30 * Mathf.Deg2Rad), d.y, 3);
+		Engine.Call(vg, "OnTriggerExit", stairs.collider);
+		Assert.False(vg.verticalMove || vg.rigidbody.isKinematic);
+	}
+
+	[Fact]
+	public void Girl_RidesALiftAndFollowsItsArrowOnceTheArrowHasSettled()
+	{
+		GameObject lift = null, arrow = null;
+		Level(() =>
+		{
+			lift = Obj("Elevator", "elevator", new Vector3(0, -0.3f, 0), null, typeof(BoxCollider), typeof(Elevator));
+			GameObject sign = Obj("LiftSign", "Untagged", new Vector3(0, 1, 0), null, typeof(MeshRenderer), typeof(Audio), typeof(SignManager));
+			arrow = Obj("LiftArrow", "elevatorarrow", Vector3.zero, sign.transform, typeof(BoxCollider), typeof(EleTrigger));
+		});
+		Run();
+		Engine.Call(vg, "OnCollisionEnter", new Collision(lift.collider));
+		Assert.Same(lift.transform, vg.transform.parent);
+		GameObject.Find("LiftSign").GetComponent<SignManager>().currentdir = SignStatus.LEFT;
+		Engine.Frame(DT);
+		Engine.Call(vg, "OnTriggerStay", arrow.collider);
+		Assert.True(vg.eleVerMove && vg.ForwardMove);
+		Engine.Seconds(0.9f, DT);
+		Engine.Call(vg, "OnTriggerStay", arrow.collider);
+		Assert.True(vg.BackwardMove);
+		Assert.False(vg.eleVerMove);
+		Engine.Call(vg, "OnCollisionExit", new Collision(lift.collider));
+		Assert.Null(vg.transform.parent);
+	}
+
+	[Fact]
+	public void Girl_PicksGarlicAndItemsInSightAndACheckpointPutsThemBack()
+	{
+		GameObject garlic = null, grenade = null, hidden = null, crate = null;
+		Func<string, float, GameObject> item = (n, x) =>
+		{
+			GameObject g = Obj(n, "pickupitem", new Vector3(x, 0, 0), null, typeof(BoxCollider), typeof(MeshRenderer), typeof(PickUpItems));
+			Obj("ItemTrigger", "Untagged", g.transform.position, g.transform, typeof(ItemTrigger));
+			return g;
+		};
+		Level(() => { garlic = item("Garlic", 1); grenade = item("Grenade", 2); hidden = item("Invisibility", 3); crate = ManipBox("Crate", new Vector3(3, 0, 0)); });
+		Engine.Call(hidden.GetComponentInChildren<ItemTrigger>(), "OnTriggerEnter", crate.collider);
+		Vector3 start = vg.transform.position;
+		Run();
+		foreach (GameObject g in new[] { garlic, grenade, hidden }) Engine.Call(vg, "OnTriggerEnter", g.collider);
+		Assert.Equal(1, vg.garlicCount);
+		Assert.Equal(1, Inventory.GetItemAmount(Inventory.Items.Grenade));
+		Assert.Equal(0, Inventory.GetItemAmount(Inventory.Items.Invisibility));
+		Assert.True(hidden.activeSelf);
+		Assert.False(garlic.activeSelf || grenade.activeSelf);
+		Engine.Frame(DT);
+		Assert.True(vg.em.renderer.enabled);
+		LevelEventManager.TriggerCheckpoint();
+		Assert.Equal(0, vg.garlicCount);
+		Assert.Equal(0, Inventory.GetItemAmount(Inventory.Items.Grenade));
+		Assert.True(garlic.activeSelf && grenade.activeSelf);
+		Assert.Equal(start, vg.transform.position);
+	}
+
+	[Fact]
+	public void Box_HeldBoxShowsItsBatsWhileHeldAndRidesAMovingLift()
+	{
+		GameObject box = null; Elevator lift = null;
+		Level(() =>
+		{
+			box = ManipBox("Crate", new Vector3(-1, 0, 1), typeof(ManipulationBox));
+			box.AddComponent<BatVisualBox>().bat = Prefab("MiniBat").transform;
+			lift = Obj("Elevator", "elevator", new Vector3(3, -0.3f, 1), null, typeof(BoxCollider), typeof(Elevator)).GetComponent<Elevator>();
+			Transform f0 = Obj("Floor0", "Untagged", new Vector3(-3, -0.5f, 0), null, typeof(BoxCollider)).transform;
+			lift.flors = new[] { f0, Obj("Floor1", "Untagged", new Vector3(-3, 1.5f, 0), null, typeof(BoxCollider)).transform };
+		});
+		Press(-1, 0);
+		Engine.Frame(DT);
+		Assert.Equal(8, Bats().Count);
+		Move(0, 0);
+		Engine.Frame(DT);
+		foreach (Transform b in Bats()) Assert.InRange(b.position.x, -0.21f, 0.21f);
+		Release();
+		Engine.Frame(DT);
+		Assert.Empty(Bats());
+		Engine.Call(box.GetComponent<ManipulationBox>(), "OnCollisionEnter", new Collision(lift.collider));
+		lift.transform.position = new Vector3(0, -0.3f, 1);
+		Assert.True(lift.trySetPosition(0.5f));
+		Engine.Frame(DT);
+		Assert.Same(lift.transform, box.transform.parent);
+		float yb = box.transform.position.y, yl = lift.transform.position.y;
+		lift.SetPosition = 0.5f;
+		Assert.Equal(lift.transform.position.y - yl, box.transform.position.y - yb, 3);
+		Assert.True(lift.transform.position.y > yl + 0.5f);
+		Engine.Seconds(0.2f, DT);
+		Assert.Null(box.transform.parent);
+	}
+	static System.Collections.Generic.List<Transform> Bats()
+	{
+		var r = new System.Collections.Generic.List<Transform>();
+		foreach (Transform t in GameObject.FindObjectsOfType(typeof(Transform))) if (t.name == "MiniBat(Clone)") r.Add(t);
+		return r;
+	}
 }

@@ -125,7 +125,7 @@ public class ManipulationWagon : MonoBehaviour, IManipulableObject , IBatManipul
 
     public void BatMove(Event e)
 	{
-        isHold = true;
+        isHold = e.type != EventType.mouseUp;
         Vector3 pos = transform.position;
         tP = Camera.main.ScreenToWorldPoint(new Vector3(e.mousePosition.x, e.mousePosition.y, 0.0f));
         // A push is applied only while the pointer is beyond half the cart's width from its pivot,

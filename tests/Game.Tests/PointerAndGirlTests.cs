@@ -409,4 +409,66 @@ public class PointerAndGirlTests : LevelTest
 		foreach (Transform t in GameObject.FindObjectsOfType(typeof(Transform))) if (t.name == "MiniBat(Clone)") r.Add(t);
 		return r;
 	}
+
+	[Fact]
+	public void Handled_AWagonIsPushedTowardThePointerThroughItsHandleAndAHangerBreaksOnTheSecondTouch()
+	{
+		GameObject wagon = null, hanger = null; FingerGame fg = null;
+		Level(() =>
+		{
+			wagon = ManipBox("Wagon", new Vector3(1, 0, 1), typeof(ManipulationWagon));
+			wagon.AddComponent<BatVisualBox>().bat = Prefab("MiniBat").transform;
+			foreach (string w in new[] { "wheelF", "wheelB" }) Obj("wheeltex", "Untagged", wagon.transform.position, Obj(w, "Untagged", new Vector3(1, -0.2f, 1), wagon.transform, typeof(WheelCollider)).transform);
+			Obj("Handle", "manipulableObject", new Vector3(1, 0.3f, 0.5f), wagon.transform, typeof(BoxCollider), typeof(ScriptWrapper), typeof(ManipulationChild)).GetComponent<BoxCollider>().size = Vector3.one * 0.2f;
+			fg = Obj("FingerGame", "Untagged", Vector3.zero, null, typeof(FingerGame)).GetComponent<FingerGame>();
+			fg.camera = GameObject.FindWithTag("MainCamera").GetComponent<Camera>();
+			hanger = Obj("Hanger", "manipulatebox", new Vector3(-2, 1, 1), null, typeof(Rigidbody), typeof(SphereCollider), typeof(ManipulateHanger));
+			hanger.collider.isTrigger = true;
+			Obj("Rope", "Untagged", hanger.transform.position, hanger.transform, typeof(HingeJoint));
+		});
+		Press(1, 0.3f);
+		Move(3, 0.3f);
+		Engine.Seconds(1, DT);
+		Assert.True(wagon.transform.position.x > 1.05f);
+		Assert.Equal(8, Bats().Count);
+		Release();
+		Engine.Frame(DT);
+		Assert.Empty(Bats());
+		for (int i = 0; i < 2; i++)
+		{
+			Press(-2, 1);
+			Engine.Call(fg, "OnTriggerEnter", hanger.collider);
+			Engine.Frames(6, DT);
+			Release();
+		}
+		Assert.False(hanger.collider.isTrigger);
+		Assert.Equal(0f, GameObject.Find("Rope").hingeJoint.breakForce);
+	}
+
+	[Fact]
+	public void Lift_ACounterweightRisesEmptySinksUnderALoadAndMovesItsTrapTheOtherWay()
+	{
+		GameObject cw = null, trap = null, crate = null;
+		Level(() =>
+		{
+			cw = Obj("boss_platform", "Untagged", new Vector3(5, 1, 0), null, typeof(Audio), typeof(Counterweight));
+			Box<BoxCollider>(cw, new Vector3(1, 0.2f, 1));
+			Counterweight c = cw.GetComponent<Counterweight>();
+			c.upFloor = Box<BoxCollider>(Obj("Up", "Untagged", new Vector3(6, 2, 0), null), new Vector3(1, 0.2f, 1)).transform;
+			c.downFloor = Box<BoxCollider>(Obj("Down", "Untagged", new Vector3(6, 0, 0), null), new Vector3(1, 0.2f, 1)).transform;
+			trap = Obj("Trap", "Untagged", new Vector3(7, 0, 0), null, typeof(TrapPlatform));
+			trap.GetComponent<TrapPlatform>().counter = cw.transform;
+			crate = Obj("Crate", "Untagged", new Vector3(5, 1.2f, 0), null, typeof(Rigidbody));
+			crate.rigidbody.isKinematic = true;
+		});
+		Engine.Seconds(1.5f, DT);
+		Assert.Equal(2f, cw.transform.position.y, 3);
+		Assert.Equal(2 - 2 - 0.13f, trap.transform.position.y, 3);
+		Engine.Call(cw.GetComponent<Counterweight>(), "OnCollisionEnter", new Collision(crate.AddComponent<BoxCollider>()));
+		Assert.Same(cw.transform, crate.transform.parent);
+		Engine.Seconds(1.5f, DT);
+		Assert.Equal(0f, cw.transform.position.y, 3);
+		Assert.Equal(2 - 0.13f, trap.transform.position.y, 3);
+		Assert.Single(cw.GetComponent<AudioSource>().Played);
+	}
 }

@@ -471,4 +471,32 @@ public class PointerAndGirlTests : LevelTest
 		Assert.Equal(2 - 0.13f, trap.transform.position.y, 3);
 		Assert.Single(cw.GetComponent<AudioSource>().Played);
 	}
+
+	[Fact]
+	public void Portals_TwoPortalsFacingOneWayPairAndTakeTheGirlAcrossTurningOneUnpairsThem()
+	{
+		Func<string, Vector3, GameObject> portal = (n, at) =>
+		{
+			GameObject p = Obj(n, "arrow", at, null, typeof(BoxCollider), typeof(MeshRenderer), typeof(Audio), typeof(PortalManager));
+			PortalManager pm = p.GetComponent<PortalManager>();
+			pm.portalsTex = new Texture[4]; pm.activeTex = new Texture[4];
+			for (int i = 0; i < 4; i++) { pm.portalsTex[i] = new Texture { name = "idle" + i }; pm.activeTex[i] = new Texture { name = "on" + i }; }
+			GameObject t = Obj(n + "Trig", "stairstrigger", at, p.transform, typeof(BoxCollider), typeof(StairsTrigger));
+			Obj("StairsArrow", "Untagged", at, t.transform, typeof(MeshRenderer), typeof(Audio), typeof(SignManager)).GetComponent<SignManager>().currentdir = SignStatus.UP;
+			return p;
+		};
+		GameObject a = null, b = null;
+		Level(() => { Obj("PortalPack", "Untagged", Vector3.zero, null, typeof(PortalPack)); a = portal("PortalA", new Vector3(1, 0, 0.5f)); b = portal("PortalB", new Vector3(-1.5f, 1, 0.5f)); });
+		Assert.Same(GameObject.Find("PortalBTrig").transform, GameObject.Find("PortalATrig").GetComponent<StairsTrigger>().partner);
+		Assert.Equal("on0", a.renderer.material.mainTexture.name);
+		Run();
+		Engine.Call(vg, "OnTriggerEnter", GameObject.Find("PortalATrig").collider);
+		Engine.Seconds(2.1f, DT);
+		Assert.Equal(-1.5f, vg.transform.position.x, 1);
+		Assert.Equal(1f, vg.transform.position.y, 3);
+		Press(-1.5f, 1); Move(-2.5f, 1.1f); Release();
+		Assert.Equal(SignStatus.LEFT, b.GetComponent<PortalManager>().currentdir);
+		Assert.Null(GameObject.Find("PortalATrig").GetComponent<StairsTrigger>().partner);
+		Assert.Equal("idle0", a.renderer.material.mainTexture.name);
+	}
 }

@@ -59,7 +59,9 @@ public class PowerTests : LevelTest
 		Assert.True(vg.isTrans);
 		Assert.Equal(0.2f, vg.transform.position.y, 3);
 		Assert.Equal(LevelGUIManager.COOLTIME[1], gui.coolTime[1], 0);
+		Assert.True(GameObject.Find("MagicSmoke").renderer.enabled);
 		Engine.Seconds(1, DT);
+		Assert.False(GameObject.Find("MagicSmoke").renderer.enabled);
 		Tap(vg.transform.position.x, 0.2f);
 		Assert.False(vg.isTrans);
 		Assert.Equal(0f, vg.transform.position.y, 1);
@@ -161,5 +163,86 @@ public class PowerTests : LevelTest
 		Assert.False(vg.transform.Find("SunblockEffectParticles").gameObject.activeSelf);
 		Engine.Call(lc, "OnTriggerStay", light);
 		Assert.Equal(LevelStatus.Failed, LevelEventManager.LevelStatus);
+	}
+
+	static int Count(string name) { int n = 0; foreach (GameObject g in GameObject.FindObjectsOfType(typeof(GameObject))) if (g.name == name) n++; return n; }
+	static void Hold(float x, float y, float s) { Press(x, y); Engine.Seconds(s, DT); Release(); }
+
+	[Fact]
+	public void Rods_AHologramNeedsTheFullChargeAndNoGroundUnderTheRodAndComesOnce()
+	{
+		Level();
+		VampGirl.selectedStaticPower = BatPowerStatic.HOLOGRAM_POWER;
+		Hold(1, 1, 1);
+		Hold(1, -0.5f, 2.2f);
+		Assert.Equal(0, Count("Hologram(Clone)"));
+		Hold(1, 1, 2.2f);
+		Hold(-1, 1, 2.2f);
+		Assert.Equal(1, Count("Hologram(Clone)"));
+	}
+
+	[Fact]
+	public void Rods_TheTeleportRodRefusesAPlaceInTheGroundAndWorksOnce()
+	{
+		GameObject a = null, b = null;
+		Level(() => { a = ManipBox("A", new Vector3(0.5f, 0, 1)); b = ManipBox("B", new Vector3(-0.5f, 0, 1)); });
+		VampGirl.selectedStaticPower = BatPowerStatic.TELEPORT_POWER;
+		Tap(0.5f, 0);
+		Hold(1.5f, -0.5f, 3.1f);
+		Assert.Equal(-20f, a.transform.position.z);
+		Hold(1.5f, 1, 3.1f);
+		Assert.Equal(1f, a.transform.position.z);
+		Tap(-0.5f, 0);
+		Assert.Equal(new Vector3(-0.5f, 0, 1), b.transform.position);
+	}
+
+	[Fact]
+	public void Dynamic_BatFormIsKeptOnATooQuickTapEndsByItselfAndTheDashWaitsForTheStart()
+	{
+		Level();
+		LevelEventManager.TriggerGameDynamicStart();
+		VampGirl.selectedDynamicPower = BatPowerDynamic.TELEPORT_POWER;
+		Tap(-1.5f, 1);
+		Engine.Seconds(0.6f, DT);
+		Assert.Equal(0f, vg.transform.position.x);
+		Assert.True(gui.powerIsEnable(BatPowerDynamic.TELEPORT_POWER));
+		VampGirl.selectedDynamicPower = BatPowerDynamic.TRANSFORMATION_POWER;
+		Tap(0, 0);
+		Tap(0, 0.2f);
+		Assert.True(vg.isTrans);
+		Engine.Seconds(5.1f, DT);
+		Assert.False(vg.isTrans);
+	}
+
+	[Fact]
+	public void Grenade_ADragSetsTheAimWithinReachTheNextTapThrowsAndACheckpointEndsTheAim()
+	{
+		LaunchManager lm = null;
+		Level(() => lm = Launcher());
+		lm.onSelect();
+		Engine.Frame(DT);
+		Hold(3, 2, 0.4f);
+		Assert.Null(GameObject.Find("Grenade(Clone)"));
+		Tap(-1, 1);
+		Assert.Equal(new Vector3(3.2f, 3.2f, 0), GameObject.Find("Grenade(Clone)").rigidbody.velocity);
+		lm.onSelect();
+		Engine.Frame(DT);
+		Assert.True(GameVariables.Instance.grenadeBlock);
+		LevelEventManager.TriggerCheckpoint();
+		Assert.False(GameVariables.Instance.grenadeBlock);
+		Assert.Equal(-20f, GameObject.Find("AimRing(Clone)").transform.position.z);
+	}
+
+	[Fact]
+	public void Items_InvisibilityMovesHerBackAndFadesHerForFourAndAHalfSeconds()
+	{
+		Level();
+		Run();
+		vg.useInvItem();
+		Assert.Equal(-0.3f, vg.transform.position.z);
+		Assert.Equal(0.4f, vg.renderer.material.color.a, 3);
+		Engine.Seconds(4.6f, DT);
+		Assert.Equal(0f, vg.transform.position.z);
+		Assert.Equal(1f, vg.renderer.material.color.a);
 	}
 }

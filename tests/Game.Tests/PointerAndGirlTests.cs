@@ -200,6 +200,7 @@ public class PointerAndGirlTests : LevelTest
 			w.vgm = Obj("VirtualGearManager", "Untagged", wheel.position, wheel, typeof(GearManager)).transform;
 			w.gm = gears; w.el = lift;
 		});
+		LevelEventManager.TriggerGameDynamicStart();
 		Tap(-1, 1);
 		Assert.True(GameObject.Find("glow").renderer.enabled);
 		Engine.Frame(DT);
@@ -215,6 +216,9 @@ public class PointerAndGirlTests : LevelTest
 		Assert.False(lift.GetComponent<Elevator>().inMove);
 		Assert.False(GameObject.Find("glow").renderer.enabled);
 		Assert.Equal(new Vector3(-1, 1, -1.1f), wheel.position);
+		LevelEventManager.TriggerCheckpoint();
+		Assert.Equal(-0.3f, lift.position.y, 3);
+		Assert.Equal(0f, gears.GetChild(0).eulerAngles.z, 1);
 	}
 
 	[Fact]
@@ -498,5 +502,43 @@ public class PointerAndGirlTests : LevelTest
 		Assert.Equal(SignStatus.LEFT, b.GetComponent<PortalManager>().currentdir);
 		Assert.Null(GameObject.Find("PortalATrig").GetComponent<StairsTrigger>().partner);
 		Assert.Equal("idle0", a.renderer.material.mainTexture.name);
+	}
+
+	[Fact]
+	public void Lift_RopesWheelsAndFlapsFollowTheHeight()
+	{
+		Transform lift = null, crane = null, gear = null, flap = null;
+		Level(() =>
+		{
+			lift = Obj("boss_platform", "Untagged", new Vector3(5, 0, 0), null, typeof(Audio), typeof(Counterweight)).transform;
+			Box<BoxCollider>(lift.gameObject, new Vector3(1, 0.2f, 1));
+			Counterweight c = lift.GetComponent<Counterweight>();
+			c.upFloor = Box<BoxCollider>(Obj("Up", "Untagged", new Vector3(6, 2, 0), null), new Vector3(1, 0.2f, 1)).transform;
+			c.downFloor = Box<BoxCollider>(Obj("Down", "Untagged", new Vector3(6, 0, 0), null), new Vector3(1, 0.2f, 1)).transform;
+			Obj("village_rope", "Untagged", lift.position, lift, typeof(MeshRenderer));
+			flap = Obj("Flap", "Untagged", new Vector3(5.5f, 0, 0), lift, typeof(FlapManager)).transform;
+			flap.GetComponent<FlapManager>().isRight = 1;
+			crane = Obj("Crane", "Untagged", new Vector3(5, 3, 0), null, typeof(CraneManager)).transform;
+			crane.GetComponent<CraneManager>().elevator = lift;
+			Obj("crane_rope", "Untagged", crane.position, crane, typeof(MeshRenderer));
+			Obj("village_crane_wheel", "Untagged", crane.position, crane);
+			gear = Obj("Gear", "Untagged", new Vector3(5, 3, 0), lift, typeof(ElevatorRopeManager)).transform;
+			ElevatorRopeManager e = gear.GetComponent<ElevatorRopeManager>();
+			e.isRight = 1;
+			e.upRope = Obj("UpRope", "Untagged", Vector3.zero, null, typeof(MeshRenderer)).transform;
+			e.downRope = Obj("DownRope", "Untagged", Vector3.zero, null, typeof(MeshRenderer)).transform;
+		});
+		Assert.Equal(3 + 0.42f, GameObject.Find("village_rope").renderer.material.GetFloat("_CutHeight"), 3);
+		Engine.Seconds(0.3f, DT);
+		float y = lift.position.y;
+		Assert.True(y > 0.05f && y < 0.5f);
+		Engine.Frame(DT);
+		y = lift.position.y;
+		Assert.Equal(y * 5.5f, GameObject.Find("crane_rope").renderer.material.mainTextureOffset.y, 2);
+		Assert.Equal(Mathf.Repeat(-y * 500, 360), GameObject.Find("village_crane_wheel").transform.eulerAngles.z, 0);
+		Assert.Equal(-y * 3.333f, gear.GetComponent<ElevatorRopeManager>().upRope.renderer.material.mainTextureOffset.y, 2);
+		Engine.Seconds(2, DT);
+		Assert.Equal(2f, lift.position.y, 3);
+		Assert.Equal(90f, flap.eulerAngles.z, 1);
 	}
 }

@@ -269,9 +269,11 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		public int particleCount, maxParticles = 1000;
 		bool playing;
-		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
-		public void Play() { playing = true; }
+		float playedAt;
+		// As the engine does: a system that does not loop stops once its duration and its particles' lifetime have passed.
+		public bool isPlaying { get { return playing && (loop || Time.time < playedAt + duration + startLifetime); } }
+		public bool isStopped { get { return !isPlaying; } }
+		public void Play() { playing = true; playedAt = Time.time; }
 		public void Play(bool children) { Play(); }
 		public void Stop() { playing = false; }
 		public void Stop(bool children) { Stop(); }

@@ -245,4 +245,25 @@ public class PowerTests : LevelTest
 		Assert.Equal(0f, vg.transform.position.z);
 		Assert.Equal(1f, vg.renderer.material.color.a);
 	}
+
+	[Fact]
+	public void Bats_StayAtTheirWindowUntilTheirParticlesEndAndTheCooldownHasRun()
+	{
+		Level(() =>
+		{
+			Obj("WindowA", "window", new Vector3(-1, 1, 1), null, typeof(BoxCollider));
+			Obj("WindowB", "window", new Vector3(1, 1, 1), null, typeof(BoxCollider));
+			ParticleSystem ps = GameObject.Find("Bat").GetComponent<ParticleSystem>();
+			ps.loop = false; ps.duration = 1; ps.startLifetime = 0.5f;
+		});
+		Transform bat = GameObject.Find("Bat").transform;
+		Tap(-1, 1);
+		Engine.Seconds(1, DT);
+		Tap(1, 1);
+		Assert.Equal(-1f, bat.position.x);
+		Engine.Seconds(4, DT);
+		Assert.Equal(-14f, bat.position.z);
+		Tap(1, 1);
+		Assert.Equal(new Vector3(1, 1, 1.05f), bat.position);
+	}
 }

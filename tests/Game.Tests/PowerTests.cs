@@ -6,8 +6,7 @@ public class PowerTests : LevelTest
 	[Fact]
 	public void J24_BatPowerSendsTheBatsToAClickedWindow()
 	{
-		GameObject window = null;
-		Level(() => window = Obj("Window", "window", new Vector3(-1, 1, 1), null, typeof(BoxCollider)));
+		Level(() => Obj("Window", "window", new Vector3(-1, 1, 1), null, typeof(BoxCollider)));
 		Tap(-1, 1);
 		BatGenerator bat = GameObject.Find("Bat").GetComponent<BatGenerator>();
 		Assert.True(bat.isBatActive);

@@ -446,7 +446,7 @@ public class PointerAndGirlTests : LevelTest
 			Release();
 		}
 		Assert.False(hanger.collider.isTrigger);
-		Assert.Equal(0f, GameObject.Find("Rope").hingeJoint.breakForce);
+		Assert.Null(GameObject.Find("Rope").hingeJoint);
 	}
 
 	[Fact]

@@ -26,6 +26,7 @@ static class Lvl
 		VampGirl.selectedStaticPower = BatPowerStatic.BAT_POWER;
 		VampGirl.selectedDynamicPower = BatPowerDynamic.BAT_POWER;
 		Go("GameVariables", 0, 0, typeof(GameVariables));
+		Go("DataManager", 0, 0, typeof(DataManager)).tag = "dataManager";
 		GameObject c = Go("Main Camera", 0, 0, typeof(Camera), typeof(LevelGUIManager));
 		c.tag = "MainCamera";
 		c.transform.position = new Vector3(0, 0, -10);

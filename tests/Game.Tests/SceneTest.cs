@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,12 @@ public abstract class SceneTest : IDisposable
 		BackHelper.lasPosition = BackHelper.LastPosition.MENU;
 		GlobalVariables.lastSelectedCh = 0;
 		GlobalVariables.wasRestart = false;
+		// The singletons of the last test's scene are gone with it.
+		foreach (Type t in typeof(DataManager).Assembly.GetTypes())
+		{
+			FieldInfo f = t.GetField("Instance", BindingFlags.Public | BindingFlags.Static);
+			if (f != null && f.FieldType == t) f.SetValue(null, null);
+		}
 	}
 
 	/// <summary>Builds a scene as its file would hold it, loads it, and runs its first frame.</summary>

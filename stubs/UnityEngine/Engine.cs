@@ -21,7 +21,7 @@ namespace UnityEngine
 		static float fixedAcc;
 		/// <summary>Exceptions the game's methods threw; the engine logs them and goes on, as Unity does.</summary>
 		public static List<Exception> Exceptions = new List<Exception>();
-		/// <summary>What the GUI showed in the last repaint: kind (Label, Button, Box, Texture, Slider), text and rect.</summary>
+		/// <summary>What the GUI showed in the last repaint: kind (Label, Button, Texture, Slider), text and rect.</summary>
 		public static List<GuiItem> Shown = new List<GuiItem>();
 		internal static List<GuiItem> drawing = new List<GuiItem>();
 		public static List<string> OpenedUrls = new List<string>();
@@ -83,7 +83,7 @@ namespace UnityEngine
 			Input.SetKey(k, true); Frame(1f / 30f);
 			Input.SetKey(k, false); Frame(1f / 30f);
 		}
-		/// <summary>True when the last repaint showed a label, button or box whose text holds s.</summary>
+		/// <summary>True when the last repaint showed a label or button whose text holds s.</summary>
 		public static bool Shows(string s) { return Shown.Any(g => g.Text != null && g.Text.Contains(s)); }
 
 		// ---- the frame ----
@@ -121,8 +121,6 @@ namespace UnityEngine
 					Step(c);
 				}
 				b.coroutines.RemoveAll(c => c.done);
-				foreach (KeyValuePair<string, float> inv in b.invokes.ToArray())
-					if (inv.Value <= Time.time) { b.invokes.Remove(inv); Call(b, inv.Key, null); }
 			}
 			foreach (MonoBehaviour b in Behaviours()) if (b.started && Runs(b)) Call(b, "LateUpdate", null);
 			foreach (Event e in Input.GuiEvents())
@@ -150,7 +148,7 @@ namespace UnityEngine
 		{
 			int level = pendingLevel;
 			pendingLevel = -1;
-			foreach (GameObject g in Live()) if (!g.transform.root.gameObject.keep && g.transform.parent == null) DestroyNow(g);
+			foreach (GameObject g in Live()) if (g.transform.parent == null) DestroyNow(g);
 			scene.RemoveAll(g => g.destroyed);
 			toDestroy.Clear();
 			Application.loadedLevel = level;
@@ -262,7 +260,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.Name == "coroutines" || f.Name == "invokes" || f.Name == "awoken" || f.Name == "started") continue;
+					if (f.Name == "coroutines" || f.Name == "awoken" || f.Name == "started") continue;
 					object v = f.GetValue(from);
 					f.SetValue(to, Remap(v, map, f.FieldType));
 				}
@@ -322,16 +320,6 @@ namespace UnityEngine
 			object w = c.routine.Current;
 			c.waiting = w;
 			c.resumeAt = w is WaitForSeconds ? Time.time + ((WaitForSeconds)w).seconds : 0f;
-		}
-
-		internal static Type TypeByName(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t != null) return t;
-			}
-			return null;
 		}
 	}
 }

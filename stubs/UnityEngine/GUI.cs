@@ -1,41 +1,27 @@
 // Stand-in of the Unity engine (not the engine itself): the immediate-mode GUI; nothing is drawn, what is shown is recorded.
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum TextAnchor { MiddleCenter = 4 }
+	public enum ScaleMode { ScaleAndCrop = 1 }
 
 	public class GUIStyle
 	{
 		public Font font;
 		public int fontSize;
 		public TextAnchor alignment;
-		public bool wordWrap;
-		public FontStyle fontStyle;
-		public GUIStyleState normal = new GUIStyleState();
 	}
-	public class GUIStyleState { public Color textColor; public Texture2D background; }
 
 	public class GUISkin : Object
 	{
-		public Font font;
-		public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle();
-	}
-
-	public class GUIContent
-	{
-		public string text; public Texture image;
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
+		public GUIStyle label = new GUIStyle();
 	}
 
 	public static class GUI
 	{
 		static GUISkin defaultSkin = new GUISkin();
 		public static GUISkin skin { get { return defaultSkin; } set { defaultSkin = value ?? new GUISkin(); } }
-		public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
+		public static Color contentColor = Color.white;
 		public static bool enabled = true;
-		public static int depth;
 
 		static void Record(string kind, string text, Rect r)
 		{
@@ -52,18 +38,9 @@ namespace UnityEngine
 			e.Use();
 			return true;
 		}
-		public static bool Button(Rect r, Texture image) { return Button(r, image == null ? "" : image.name, null); }
-		public static bool Button(Rect r, Texture image, GUIStyle style) { return Button(r, image == null ? "" : image.name, style); }
-		public static bool Button(Rect r, GUIContent c) { return Button(r, c.text, null); }
-		public static bool Button(Rect r, GUIContent c, GUIStyle style) { return Button(r, c.text, style); }
 		public static void Label(Rect r, string text) { Record("Label", text, r); }
-		public static void Label(Rect r, string text, GUIStyle style) { Record("Label", text, r); }
-		public static void Label(Rect r, Texture image) { Record("Texture", image == null ? "" : image.name, r); }
-		public static void Box(Rect r, string text) { Record("Box", text, r); }
-		public static void Box(Rect r, string text, GUIStyle style) { Record("Box", text, r); }
 		public static void DrawTexture(Rect r, Texture image) { Record("Texture", image == null ? "" : image.name, r); }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode m) { DrawTexture(r, image); }
-		public static void DrawTexture(Rect r, Texture image, ScaleMode m, bool alpha) { DrawTexture(r, image); }
 		// A press or drag inside the rect sets the value from the pointer's x.
 		public static float HorizontalSlider(Rect r, float value, float left, float right)
 		{

@@ -8,7 +8,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
-		internal bool activeSelfFlag = true, keep, isPrefab;
+		internal bool activeSelfFlag = true, isPrefab;
 		Transform tr;
 		string tagName = "Untagged";
 
@@ -23,7 +23,6 @@ namespace UnityEngine
 			components.Add(tr);
 			if (!prefab) Engine.Register(this);
 		}
-		public GameObject(string name, params Type[] types) : this(name) { foreach (Type t in types) AddComponent(t); }
 
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return tr; } }
@@ -56,12 +55,11 @@ namespace UnityEngine
 			c.go = this;
 			components.Add(c);
 			foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1 })
 					if (need != null && GetComponent(need) == null) AddComponent(need);
 			Engine.Added(c);
 			return c;
 		}
-		public Component AddComponent(string className) { return AddComponent(Engine.TypeByName(className)); }
 
 		public T GetComponent<T>() { object c = GetComponent(typeof(T)); return c == null ? default(T) : (T)c; }
 		public Component GetComponent(Type t)
@@ -75,7 +73,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T[] GetComponents<T>() { List<T> r = new List<T>(); foreach (Component c in components) if (!c.destroyed && c is T) r.Add((T)(object)c); return r.ToArray(); }
-		public Component[] GetComponents(Type t) { return components.FindAll(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray(); }
 		public T GetComponentInChildren<T>() { object c = GetComponentInChildren(typeof(T)); return c == null ? default(T) : (T)c; }
 		public Component GetComponentInChildren(Type t)
 		{
@@ -99,7 +96,6 @@ namespace UnityEngine
 			foreach (Transform ch in tr.children) ch.gameObject.Collect(r, inactive);
 		}
 
-		public void SendMessage(string m) { SendMessage(m, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string m, object v) { SendMessage(m, v, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string m, object v, SendMessageOptions o)
 		{
@@ -107,13 +103,6 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed) any |= Engine.Call(c, m, v);
 			if (!any && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + m + " has no receiver!");
-		}
-		public void BroadcastMessage(string m) { BroadcastMessage(m, null); }
-		public void BroadcastMessage(string m, object v)
-		{
-			if (!activeInHierarchy) return;
-			SendMessage(m, v, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform ch in tr.children.ToArray()) ch.gameObject.BroadcastMessage(m, v);
 		}
 
 		public static GameObject Find(string name)
@@ -154,19 +143,15 @@ namespace UnityEngine
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0, m_Type1;
 		public RequireComponent(Type t) { m_Type0 = t; }
 		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }

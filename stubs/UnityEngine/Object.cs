@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -23,18 +22,9 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && IsNull(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
-			if (go != null) go.transform.root.gameObject.keep = true;
-		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type t) { Object[] all = FindObjectsOfType(t); return all.Length > 0 ? all[0] : null; }
 		public static Object[] FindObjectsOfType(Type t)
 		{
 			List<Object> r = new List<Object>();
@@ -47,7 +37,6 @@ namespace UnityEngine
 			return r.ToArray();
 		}
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 	}
 
@@ -63,19 +52,10 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public Component GetComponent(string t) { return go.GetComponent(t); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public Component[] GetComponents(Type t) { return go.GetComponents(t); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string m) { go.SendMessage(m); }
 		public void SendMessage(string m, object v) { go.SendMessage(m, v); }
-		public void SendMessage(string m, object v, SendMessageOptions o) { go.SendMessage(m, v, o); }
-		public void SendMessage(string m, SendMessageOptions o) { go.SendMessage(m, null, o); }
-		public void BroadcastMessage(string m) { go.BroadcastMessage(m); }
-		public void BroadcastMessage(string m, object v) { go.BroadcastMessage(m, v); }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
@@ -85,8 +65,6 @@ namespace UnityEngine
 		public Animation animation { get { return go.animation; } }
 		public ParticleSystem particleSystem { get { return go.particleSystem; } }
 		public HingeJoint hingeJoint { get { return go.hingeJoint; } }
-		public GUIText guiText { get { return go.guiText; } }
-		public Light light { get { return go.light; } }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -95,17 +73,14 @@ namespace UnityEngine
 	{
 		bool on = true;
 		public bool enabled { get { return on; } set { on = value; } }
-		public bool isActiveAndEnabled { get { return on && go.activeInHierarchy; } }
 	}
 
 	public class Coroutine
 	{
 		internal IEnumerator routine;
-		internal MonoBehaviour owner;
 		internal object waiting;
 		internal float resumeAt;
 		internal bool done;
-		internal string methodName;
 		internal int stepFrame;
 	}
 
@@ -115,35 +90,18 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
 		internal List<Coroutine> coroutines = new List<Coroutine>();
-		internal List<KeyValuePair<string, float>> invokes = new List<KeyValuePair<string, float>>();
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { routine = routine, owner = this };
+			Coroutine c = new Coroutine { routine = routine };
 			coroutines.Add(c);
 			Engine.Step(c);
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName);
-			Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, null));
-			c.methodName = methodName;
-			return c;
-		}
-		public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines) if (c.methodName == methodName) c.done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
-		public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time)); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(p => p.Key == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Exists(p => p.Key == methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

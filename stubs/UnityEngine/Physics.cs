@@ -8,23 +8,20 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
-	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+	public struct ContactPoint { public Vector3 point; public Collider otherCollider; }
 
 	public class Collision
 	{
 		public Collider collider;
 		public ContactPoint[] contacts = new ContactPoint[0];
-		public Vector3 relativeVelocity;
 		public Collision(Collider other) { collider = other; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class Collider : Component
@@ -32,13 +29,6 @@ namespace UnityEngine
 		bool on = true;
 		public bool enabled { get { return on; } set { on = value; } }
 		public bool isTrigger;
-		public PhysicMaterial material;
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-		internal T GetComponentInParent<T>() where T : Component
-		{
-			for (Transform t = transform; t != null; t = t.parent) { T c = t.GetComponent<T>(); if (c != null) return c; }
-			return null;
-		}
 		internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.one); }
 		/// <summary>The world box of the local shape, through the transform's position, rotation and scale.</summary>
 		public Bounds bounds
@@ -55,11 +45,6 @@ namespace UnityEngine
 				return w;
 			}
 		}
-		public bool Raycast(Ray ray, out RaycastHit hit, float distance)
-		{
-			return Physics.Cast(ray.origin, Vector3.zero, ray.direction, out hit, distance, -1, this, true);
-		}
-		public Vector3 ClosestPointOnBounds(Vector3 p) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
 	}
 	public class BoxCollider : Collider
 	{
@@ -81,35 +66,22 @@ namespace UnityEngine
 			return new Bounds(center, s);
 		}
 	}
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-		public bool convex;
-		internal override Bounds LocalBounds()
-		{
-			Mesh m = sharedMesh ?? (GetComponent<MeshFilter>() != null ? GetComponent<MeshFilter>().sharedMesh : null);
-			return m != null && m.vertices.Length > 0 ? m.bounds : new Bounds(Vector3.zero, Vector3.one);
-		}
-	}
 	public class WheelCollider : Collider
 	{
-		public float radius = 0.5f, motorTorque, brakeTorque, rpm;
+		public float radius = 0.5f, rpm;
 		internal override Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.one * radius * 2); }
 	}
-	public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
+	public enum ForceMode { Force, Acceleration, Impulse }
+	public enum RigidbodyConstraints { FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public bool isKinematic, useGravity = true, freezeRotation, detectCollisions = true;
-		public float mass = 1f, drag, angularDrag = 0.05f;
+		public Vector3 velocity, centerOfMass;
+		public bool isKinematic, useGravity = true;
+		public float mass = 1f, drag;
 		public RigidbodyConstraints constraints;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void AddForce(Vector3 f, ForceMode m)
 		{
 			if (isKinematic) return;
@@ -119,9 +91,7 @@ namespace UnityEngine
 			else velocity += f;
 		}
 		public void WakeUp() { }
-		public void Sleep() { }
 		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 		/// <summary>Sweeps this body's colliders along direction; the nearest other collider they would touch.</summary>
 		public bool SweepTest(Vector3 direction, out RaycastHit hit) { return SweepTest(direction, out hit, Mathf.Infinity); }
 		public bool SweepTest(Vector3 direction, out RaycastHit hit, float distance)
@@ -130,7 +100,6 @@ namespace UnityEngine
 			hit = all.Length > 0 ? all[0] : new RaycastHit();
 			return all.Length > 0;
 		}
-		public RaycastHit[] SweepTestAll(Vector3 direction) { return SweepTestAll(direction, Mathf.Infinity); }
 		public RaycastHit[] SweepTestAll(Vector3 direction, float distance)
 		{
 			List<RaycastHit> r = new List<RaycastHit>();
@@ -145,44 +114,21 @@ namespace UnityEngine
 		}
 	}
 
-	public class JointSpring { public float spring, damper, targetPosition; }
-	public class JointMotor { public float targetVelocity, force; public bool freeSpin; }
-	public class JointLimits { public float min, max; }
 	public class HingeJoint : Component
 	{
-		public Rigidbody connectedBody;
-		public Vector3 anchor, axis = Vector3.right, connectedAnchor;
-		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
-		public bool useSpring, useMotor, useLimits;
-		public JointSpring spring = new JointSpring();
-		public JointMotor motor = new JointMotor();
-		public JointLimits limits = new JointLimits();
-		public float angle { get { return 0f; } }
+		public float breakForce = Mathf.Infinity;
 	}
 
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 1 << 2;
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(origin, direction, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Raycast(origin, direction, out h, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Cast(origin, Vector3.zero, direction, out hit, distance, layerMask, null, false); }
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hit, distance, layerMask); }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, distance, layerMask); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return CastAll(ray.origin, Vector3.zero, ray.direction, distance, layerMask, null); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return CastAll(origin, Vector3.zero, direction, distance, layerMask, null); }
 
 		public static bool SphereCast(Ray ray, float radius, float distance, int layerMask) { RaycastHit h; return SphereCast(ray.origin, radius, ray.direction, out h, distance, layerMask); }
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance, int layerMask) { return SphereCast(ray.origin, radius, ray.direction, out hit, distance, layerMask); }
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance) { return SphereCast(origin, radius, direction, out hit, distance, DefaultRaycastLayers); }
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
 		{
 			return Cast(origin, Vector3.one * radius, direction, out hit, distance, layerMask, null, false);
@@ -227,7 +173,7 @@ namespace UnityEngine
 				if (Mathf.Abs(p[i] - b.min[i]) < 1e-4f) n[i] = -1;
 				else if (Mathf.Abs(p[i] - b.max[i]) < 1e-4f) n[i] = 1;
 			}
-			return new[] { new RaycastHit { collider = c, distance = d, point = p - Vector3.Scale(n, half), normal = n.normalized } };
+			return new[] { new RaycastHit { collider = c, distance = d, point = p - Vector3.Scale(n, half) } };
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -18,7 +17,6 @@ namespace UnityEngine
 		public static float time { get { return t; } }
 		public static float timeSinceLevelLoad { get { return t - levelLoadTime; } }
 		public static float realtimeSinceStartup { get { return real; } }
-		public static int frameCount { get { return Engine.frame; } }
 		internal static void Advance(float d) { dt = d * timeScale; t += dt; real += d; }
 		internal static void Reset() { dt = t = real = levelLoadTime = 0; timeScale = 1f; }
 	}
@@ -40,22 +38,12 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int i) { throw new IndexOutOfRangeException("no touches"); }
-		public static bool multiTouchEnabled { get; set; }
-		public static bool GetMouseButton(int b) { return held[b]; }
 		public static bool GetMouseButtonDown(int b) { return down[b]; }
 		public static bool GetMouseButtonUp(int b) { return up[b]; }
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
-		public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return keysUp.Contains(k); }
-		public static bool GetKey(string k) { return GetKey(KeyOf(k)); }
-		public static bool GetKeyDown(string k) { return GetKeyDown(KeyOf(k)); }
-		public static bool GetButton(string b) { return GetAxisRaw(b) != 0; }
 		public static float GetAxis(string a) { float v; return axes.TryGetValue(a, out v) ? v : 0f; }
 		public static float GetAxisRaw(string a) { return GetAxis(a); }
 		public static bool anyKey { get { return keys.Count > 0 || held.Any(h => h); } }
-		public static bool anyKeyDown { get { return keysDown.Count > 0 || down.Any(h => h); } }
-		static KeyCode KeyOf(string k) { return (KeyCode)Enum.Parse(typeof(KeyCode), k, true); }
 
 		/// <summary>Host: presses (true) or releases (false) a mouse button; it counts as down / up in the next frame.</summary>
 		public static void SetButton(int b, bool pressed)
@@ -119,29 +107,18 @@ namespace UnityEngine
 		public KeyCode keyCode;
 		public Event() { }
 		public Event(Event other) { type = other.type; mousePosition = other.mousePosition; delta = other.delta; button = other.button; keyCode = other.keyCode; }
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag; } }
-		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
 		public void Use() { type = EventType.Used; }
 	}
 
 	public static class Screen
 	{
 		public static int width = 1024, height = 768;
-		public static bool fullScreen;
-		public static float dpi { get { return 96f; } }
-		public static bool showCursor { get; set; }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { OSXEditor = 0, IPhonePlayer = 8, LinuxPlayer = 13 }
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown }
 
-	public class AsyncOperation
-	{
-		public bool isDone { get { return Application.loadedLevel == level; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
-		internal int level;
-	}
+	public class AsyncOperation { }
 
 	public static class Application
 	{
@@ -151,11 +128,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static bool isPlaying { get { return true; } }
-		public static bool isLoadingLevel { get { return false; } }
-		public static string loadedLevelName { get { return "Level" + loadedLevel; } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
-		public static AsyncOperation LoadLevelAsync(int index) { Engine.RequestLoad(index); return new AsyncOperation { level = index }; }
+		public static AsyncOperation LoadLevelAsync(int index) { Engine.RequestLoad(index); return new AsyncOperation(); }
 		public static void OpenURL(string url) { Engine.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
 		public static void Quit() { Engine.QuitRequested = true; Debug.Log("Quit"); }
 	}
@@ -163,13 +137,11 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static int vSyncCount;
-		public static int antiAliasing;
 	}
 
 	public static class SystemInfo
 	{
 		public static int systemMemorySize { get { return 8192; } }
-		public static string deviceModel { get { return "PC"; } }
 	}
 
 	public static class PlayerPrefs
@@ -178,7 +150,6 @@ namespace UnityEngine
 		public static bool HasKey(string k) { return prefs.ContainsKey(k); }
 		public static void DeleteKey(string k) { prefs.Remove(k); }
 		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() { }
 		public static void SetInt(string k, int v) { prefs[k] = v; }
 		public static void SetFloat(string k, float v) { prefs[k] = v; }
 		public static void SetString(string k, string v) { prefs[k] = v; }
@@ -194,7 +165,6 @@ namespace UnityEngine
 	{
 		internal byte[] data;
 		public byte[] bytes { get { return data; } }
-		public string text { get { return Encoding.UTF8.GetString(data); } }
 	}
 
 	public static class Resources
@@ -209,21 +179,15 @@ namespace UnityEngine
 			if (file == null) return null;
 			return new TextAsset { name = Path.GetFileName(path), data = File.ReadAllBytes(file) };
 		}
-		public static Object Load(string path, Type t) { return Load(path); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object m) { string s = m == null ? "Null" : m.ToString(); Engine.Log.Add(s); Console.WriteLine(s); }
-		public static void LogWarning(object m) { Log(m); }
 		public static void LogError(object m) { Log(m); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color c) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color c, float d) { }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
 	}
 
 	public static class Gizmos
@@ -233,7 +197,7 @@ namespace UnityEngine
 		public static void DrawCube(Vector3 c, Vector3 s) { }
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 	public static class Cursor
 	{
 		public static void SetCursor(Texture2D t, Vector2 hotspot, CursorMode mode) { }

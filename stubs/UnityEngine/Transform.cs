@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { Self = 1 }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
 		public Quaternion localRotation { get { return lrot; } set { lrot = value; } }
 		public Vector3 localScale { get { return lscale; } set { lscale = value; } }
-		public Vector3 localEulerAngles { get { return lrot.eulerAngles; } set { lrot = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -51,11 +50,8 @@ namespace UnityEngine
 		}
 		internal void SetParentRaw(Transform p) { par = p; p.children.Add(this); }
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
-		public Transform root { get { return par == null ? this : par.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.par) if (t == p) return true; return false; }
 
 		public Transform Find(string path)
 		{
@@ -78,25 +74,16 @@ namespace UnityEngine
 			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 t) { Translate(t, Space.Self); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(Vector3 t, Space s) { position += s == Space.Self ? TransformDirection(t) : t; }
 		public void Rotate(Vector3 e) { Rotate(e, Space.Self); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space s) { Rotate(new Vector3(x, y, z), s); }
 		public void Rotate(Vector3 e, Space s)
 		{
 			Quaternion q = Quaternion.Euler(e);
 			if (s == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space s)
-		{
-			if (s == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -104,8 +91,6 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Vector3 p) { rotation = Quaternion.LookRotation(p - position); }
-		public void LookAt(Transform t) { LookAt(t.position); }
 
 		// As the engine does it: an index over the live child list, so re-parenting inside the loop skips the next child.
 		public IEnumerator GetEnumerator()

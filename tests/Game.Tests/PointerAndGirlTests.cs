@@ -36,10 +36,17 @@ public abstract class LevelTest : SceneTest
 		return g;
 	}
 
+	/// <summary>Chooses power i as the player does, by its key on the HUD (saved as Power0..3 = Q W E R).</summary>
+	protected static void Choose(int power)
+	{
+		Engine.PressKey(new[] { KeyCode.Q, KeyCode.W, KeyCode.E, KeyCode.R }[power]);
+	}
+
 	/// <summary>Builds and loads the level; extra adds the objects of one test. The level starts in its static phase.</summary>
 	protected void Level(Action extra = null)
 	{
 		Inventory.resetInv();
+		for (int i = 0; i < 4; i++) PlayerPrefs.SetString("Power" + i, "QWER".Substring(i, 1));
 		VampGirl.selectedStaticPower = BatPowerStatic.BAT_POWER;
 		VampGirl.selectedDynamicPower = BatPowerDynamic.BAT_POWER;
 		Load(1, () =>
@@ -263,7 +270,7 @@ public class PointerAndGirlTests : LevelTest
 		Press(0.5f, 0); Move(1.5f, 0); Release();
 		Assert.Equal(0.5f, box.transform.position.x);
 		GameVariables.Instance.grenadeBlock = false;
-		VampGirl.selectedStaticPower = BatPowerStatic.SHEEP_POWER;
+		Choose((int)BatPowerStatic.SHEEP_POWER);
 		Press(0.5f, 0); Move(1.5f, 0); Release();
 		Assert.Equal(0.5f, box.transform.position.x);
 		Assert.False(box.rigidbody.isKinematic);

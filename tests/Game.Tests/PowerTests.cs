@@ -19,7 +19,7 @@ public class PowerTests : LevelTest
 	public void J24_HologramRodChargesTwoSecondsThenStandsAHologramOnTheGround()
 	{
 		Level();
-		VampGirl.selectedStaticPower = BatPowerStatic.HOLOGRAM_POWER;
+		Choose((int)BatPowerStatic.HOLOGRAM_POWER);
 		Press(1, 1);
 		Engine.Seconds(1, DT);
 		Assert.Null(GameObject.Find("Hologram(Clone)"));
@@ -36,7 +36,7 @@ public class PowerTests : LevelTest
 	{
 		GameObject box = null;
 		Level(() => box = ManipBox("Cupboard", new Vector3(0.5f, 0, 1)));
-		VampGirl.selectedStaticPower = BatPowerStatic.TELEPORT_POWER;
+		Choose((int)BatPowerStatic.TELEPORT_POWER);
 		Tap(0.5f, 0);
 		Assert.Equal(-20f, box.transform.position.z);
 		Press(-1.5f, 1);
@@ -52,7 +52,7 @@ public class PowerTests : LevelTest
 	{
 		Level();
 		Run();
-		VampGirl.selectedDynamicPower = BatPowerDynamic.TRANSFORMATION_POWER;
+		Choose((int)BatPowerDynamic.TRANSFORMATION_POWER);
 		float x = vg.transform.position.x;
 		Tap(x, 0);
 		Assert.True(vg.isTrans);
@@ -72,7 +72,7 @@ public class PowerTests : LevelTest
 	{
 		Level();
 		Run();
-		VampGirl.selectedDynamicPower = BatPowerDynamic.ILLUSION_POWER;
+		Choose((int)BatPowerDynamic.ILLUSION_POWER);
 		Tap(vg.transform.position.x, 0);
 		Assert.True(vg.isGhost);
 		Assert.True(vg.demon.renderer.enabled);
@@ -91,7 +91,7 @@ public class PowerTests : LevelTest
 	{
 		Level();
 		Run();
-		VampGirl.selectedDynamicPower = BatPowerDynamic.TELEPORT_POWER;
+		Choose((int)BatPowerDynamic.TELEPORT_POWER);
 		float x = vg.transform.position.x;
 		Tap(-1.5f, 1);
 		Assert.False(vg.renderer.enabled);
@@ -171,7 +171,7 @@ public class PowerTests : LevelTest
 	public void Rods_AHologramNeedsTheFullChargeAndNoGroundUnderTheRodAndComesOnce()
 	{
 		Level();
-		VampGirl.selectedStaticPower = BatPowerStatic.HOLOGRAM_POWER;
+		Choose((int)BatPowerStatic.HOLOGRAM_POWER);
 		Hold(1, 1, 1);
 		Hold(1, -0.5f, 2.2f);
 		Assert.Equal(0, Count("Hologram(Clone)"));
@@ -185,7 +185,7 @@ public class PowerTests : LevelTest
 	{
 		GameObject a = null, b = null;
 		Level(() => { a = ManipBox("A", new Vector3(0.5f, 0, 1)); b = ManipBox("B", new Vector3(-0.5f, 0, 1)); });
-		VampGirl.selectedStaticPower = BatPowerStatic.TELEPORT_POWER;
+		Choose((int)BatPowerStatic.TELEPORT_POWER);
 		Tap(0.5f, 0);
 		Hold(1.5f, -0.5f, 3.1f);
 		Assert.Equal(-20f, a.transform.position.z);
@@ -200,12 +200,12 @@ public class PowerTests : LevelTest
 	{
 		Level();
 		LevelEventManager.TriggerGameDynamicStart();
-		VampGirl.selectedDynamicPower = BatPowerDynamic.TELEPORT_POWER;
+		Choose((int)BatPowerDynamic.TELEPORT_POWER);
 		Tap(-1.5f, 1);
 		Engine.Seconds(0.6f, DT);
 		Assert.Equal(0f, vg.transform.position.x);
 		Assert.True(gui.powerIsEnable(BatPowerDynamic.TELEPORT_POWER));
-		VampGirl.selectedDynamicPower = BatPowerDynamic.TRANSFORMATION_POWER;
+		Choose((int)BatPowerDynamic.TRANSFORMATION_POWER);
 		Tap(0, 0);
 		Tap(0, 0.2f);
 		Assert.True(vg.isTrans);

@@ -51,14 +51,7 @@ public static class Program
 		Host.Press(Host.Visible("ButtonChapter"));
 		Console.WriteLine("Camera on " + Board());
 		Transform grid = GameObject.FindWithTag("levelsmanager").transform;
-		foreach (Transform box in grid)
-		{
-			LevelBox lb = box.GetComponent<LevelBox>();
-			if (lb.Nr > 3) continue;
-			bool locked = false;
-			foreach (Transform c in box) if (c.renderer != null && c.renderer.material.mainTexture != null && c.renderer.material.mainTexture.name == "lock") locked = true;
-			Console.WriteLine("Level " + lb.Nr + ": " + (locked ? "locked" : "open, label " + box.GetComponentInChildren<TextMesh>().text));
-		}
+		PrintGrid(grid);
 
 		Step("Level 2 pressed");
 		Host.Press(Level(grid, 2));
@@ -108,20 +101,7 @@ public static class Program
 		Engine.Frames(2, DT);
 		Console.WriteLine("Loaded scene " + Application.loadedLevel + ", camera on " + Board());
 		grid = GameObject.FindWithTag("levelsmanager").transform;
-		foreach (Transform box in grid)
-		{
-			LevelBox lb = box.GetComponent<LevelBox>();
-			if (lb.Nr > 3) continue;
-			bool locked = false;
-			int garlic = 0;
-			foreach (Transform c in box)
-			{
-				Texture t = c.renderer != null ? c.renderer.material.mainTexture : null;
-				if (t != null && t.name == "lock") locked = true;
-				if (t != null && t.name.StartsWith("garlic")) garlic++;
-			}
-			Console.WriteLine("Level " + lb.Nr + ": " + (locked ? "locked" : "open" + (garlic > 0 ? ", done" : "")));
-		}
+		PrintGrid(grid);
 		foreach (Exception e in Engine.Exceptions) Console.WriteLine("Game exception: " + e);
 		return Application.loadedLevel == 0 && PlayerPrefs.GetInt("numberofgarlic0") == 2 && Engine.Exceptions.Count == 0 ? 0 : 1;
 	}
@@ -132,6 +112,24 @@ public static class Program
 		for (int i = 0; i < 600 && girl.transform.position.x < to.transform.position.x; i++) Engine.Frame(DT);
 		Console.WriteLine("She reached " + to.name + " at x " + girl.transform.position.x.ToString("0.00") + ", t " + Time.timeSinceLevelLoad.ToString("0.0") + " s");
 		girl.SendMessage("OnTriggerEnter", to.collider);
+	}
+
+	/// <summary>Prints the first tiles of the grid: locked, or open with its label and whether it is done.</summary>
+	static void PrintGrid(Transform grid)
+	{
+		foreach (Transform box in grid)
+		{
+			LevelBox lb = box.GetComponent<LevelBox>();
+			if (lb.Nr > 3) continue;
+			bool locked = false, done = false;
+			foreach (Transform c in box)
+			{
+				Texture t = c.renderer != null ? c.renderer.material.mainTexture : null;
+				if (t != null && t.name == "lock") locked = true;
+				if (t != null && t.name.StartsWith("garlic")) done = true;
+			}
+			Console.WriteLine("Level " + lb.Nr + ": " + (locked ? "locked" : "open, label " + box.GetComponentInChildren<TextMesh>().text + (done ? ", done" : "")));
+		}
 	}
 
 	static GameObject Level(Transform grid, int nr)

@@ -262,10 +262,10 @@ namespace UnityEngine
 				{
 					if (f.Name == "coroutines" || f.Name == "awoken" || f.Name == "started") continue;
 					object v = f.GetValue(from);
-					f.SetValue(to, Remap(v, map, f.FieldType));
+					f.SetValue(to, Remap(v, map));
 				}
 		}
-		static object Remap(object v, Dictionary<Object, Object> map, Type type)
+		static object Remap(object v, Dictionary<Object, Object> map)
 		{
 			Object o = v as Object;
 			if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : v; }
@@ -273,7 +273,7 @@ namespace UnityEngine
 			if (a != null && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
 			{
 				Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) n.SetValue(Remap(a.GetValue(i), map, null), i);
+				for (int i = 0; i < a.Length; i++) n.SetValue(Remap(a.GetValue(i), map), i);
 				return n;
 			}
 			return v;

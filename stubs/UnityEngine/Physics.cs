@@ -125,25 +125,25 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Raycast(origin, direction, out h, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Cast(origin, Vector3.zero, direction, out hit, distance, layerMask, null, false); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Cast(origin, Vector3.zero, direction, out hit, distance, layerMask); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hit, distance, layerMask); }
 
 		public static bool SphereCast(Ray ray, float radius, float distance, int layerMask) { RaycastHit h; return SphereCast(ray.origin, radius, ray.direction, out h, distance, layerMask); }
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
 		{
-			return Cast(origin, Vector3.one * radius, direction, out hit, distance, layerMask, null, false);
+			return Cast(origin, Vector3.one * radius, direction, out hit, distance, layerMask);
 		}
 		public static bool CapsuleCast(Vector3 p1, Vector3 p2, float radius, Vector3 direction, float distance, int layerMask)
 		{
 			Bounds b = new Bounds(p1, Vector3.zero); b.Encapsulate(p2);
 			RaycastHit h;
-			return Cast(b.center, b.extents + Vector3.one * radius, direction, out h, distance, layerMask, null, false);
+			return Cast(b.center, b.extents + Vector3.one * radius, direction, out h, distance, layerMask);
 		}
 
 		// A box of the given half size swept from origin along direction: each collider's world box grown by the half size, hit by the ray.
-		internal static bool Cast(Vector3 origin, Vector3 half, Vector3 direction, out RaycastHit hit, float distance, int layerMask, Collider only, bool any)
+		internal static bool Cast(Vector3 origin, Vector3 half, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
 		{
-			RaycastHit[] all = only != null ? CastOne(only, origin, half, direction, distance) : CastAll(origin, half, direction, distance, layerMask, null);
+			RaycastHit[] all = CastAll(origin, half, direction, distance, layerMask, null);
 			hit = all.Length > 0 ? all[0] : new RaycastHit();
 			return all.Length > 0;
 		}

@@ -255,6 +255,9 @@ public class LevelGUIManager : MonoBehaviour {
 	protected void loadLevel(int level)
 	{
 		GlobalVariables.wasRestart = level == Application.loadedLevel;
+		// The chapter of the level loaded (scene 20*chapter+n); the menu keeps the last one.
+		if(level > 0)
+			GlobalVariables.lastSelectedCh = (level - 1) / DataConst.CHAPTERS_SIZE;
 		Time.timeScale = 1;
 		// Handlers of this level's objects must not run in the next scene.
 		LevelEventManager.TriggerLevelFinish();

@@ -221,6 +221,26 @@ public class LevelHudTests : SceneTest
 	}
 
 	[Fact]
+	public void NextFromAChaptersLastLevelOpensTheNextChapter()
+	{
+		Level(20);
+		Engine.RegisterScene(0, Scenes.Menu);
+		Engine.ClickButton("Start");
+		Touch(Thing("End", GamePreferences.LEVEL_END_TAG));
+		Engine.Seconds(1.1f);
+		Engine.ClickButton("Next");
+		Engine.Frame(1f / 30f);
+		Assert.Equal(21, Application.loadedLevel);
+		Assert.Equal(GUIStatus.HUD, gui.GUIStatus);
+		Engine.ClickButton("Menu");
+		Engine.ClickButton("Exit");
+		Engine.ClickButton("Yes");
+		Engine.Frame(1f / 30f);
+		// Level 20 is done, level 40 is not.
+		Assert.True(MenuTests.Locked(MenuTests.Box(20)));
+	}
+
+	[Fact]
 	public void TheLastLevelOfADemoEndsOnTheDemoScreen()
 	{
 		Level(1, 2);

@@ -19,8 +19,8 @@ public class MenuTests : SceneTest
 	static Vector3 Cam() { return Camera.main.transform.position; }
 	static void Press(string name) { Assert.True(Host.Press(Host.Visible(name)), name + " not reached"); }
 	static TextMesh Text(string tag) { return GameObject.FindWithTag(tag).GetComponent<TextMesh>(); }
-	static LevelBox Box(int nr) { return GameObject.FindWithTag("levelsmanager").GetComponentsInChildren<LevelBox>().First(b => b.Nr == nr); }
-	static bool Locked(LevelBox b) { return b.GetComponentsInChildren<MeshRenderer>().Any(r => r.material.mainTexture != null && r.material.mainTexture.name == "lock"); }
+	internal static LevelBox Box(int nr) { return GameObject.FindWithTag("levelsmanager").GetComponentsInChildren<LevelBox>().First(b => b.Nr == nr); }
+	internal static bool Locked(LevelBox b) { return b.GetComponentsInChildren<MeshRenderer>().Any(r => r.material.mainTexture != null && r.material.mainTexture.name == "lock"); }
 	static void ClickAsk(int i)
 	{
 		Rect r = Engine.Shown.Where(g => g.Kind == "Button").ElementAt(i).Rect;

@@ -140,6 +140,9 @@ public static class Scenes
 	{
 		GameObject cam = Make("Main Camera", "MainCamera", new Vector3(0, 0, -10), typeof(Camera), typeof(LevelGUIManager));
 		cam.GetComponent<Camera>().orthographicSize = 3;
+		// The pointer blockers in front of the HUD's buttons; they pin themselves to their screen spots.
+		foreach (Type blocker in new[] { typeof(GUIMenuBlocker), typeof(GUIPCHUDBlocker), typeof(GUIPowerBlocker), typeof(GUIStartBlocker) })
+			Child(cam, blocker.Name, Vector3.zero, typeof(BoxCollider), blocker);
 		Make("LevelManager", null, Vector3.zero, typeof(LevelManager));
 		Make("DataManager", "dataManager", Vector3.zero, typeof(DataManager));
 		Make("GameVariables", null, Vector3.zero, typeof(GameVariables));

@@ -16,6 +16,11 @@ public class LevelGUIManager : MonoBehaviour {
 	private const float END_WAIT = 1f;
 	private const float BUT_WID = 0.3f;
 	private const float BUT_HEI = 0.08f;
+	private const float HUD_WID = 0.12f;
+
+	// Where the HUD's buttons and their pointer blockers are pinned, as fractions of the screen from its bottom-left.
+	private static Vector2 POWER_SPOT = new Vector2(0.08f, 0.5f), START_SPOT = new Vector2(0.05f, 0.1f),
+		MENU_SPOT = new Vector2(0.9f, 0.9f), ITEM_SPOT = new Vector2(0.5f, 0.1f);
 
 	// The first four are the powers 0..3, the last two the item slots; KEYS are their saved keys.
 	private static string[] LABELS = { "Bat", "Transformation", "Illusion", "Teleport", "Item 1", "Item 2" };
@@ -29,10 +34,15 @@ public class LevelGUIManager : MonoBehaviour {
 	private float endBuf;
 	private string rebindKey;
 	private int row;
+	// The pointer blockers under this camera, which hide themselves in their Awake.
+	private GUIPowerBlocker[] powerBlockers;
+	private GUIStartBlocker[] startBlockers;
 
 	void Awake()
 	{
 		Instance = this;
+		powerBlockers = gameObject.GetComponentsInChildren<GUIPowerBlocker>(true);
+		startBlockers = gameObject.GetComponentsInChildren<GUIStartBlocker>(true);
 	}
 
 	void Update()
@@ -72,6 +82,11 @@ public class LevelGUIManager : MonoBehaviour {
 		row = 0;
 		GUI.skin.label.fontSize = Screen.height / 14;
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
+		// The blockers stand in front of the power buttons and Start while the HUD draws them.
+		foreach(GUIPowerBlocker b in powerBlockers)
+			b.gameObject.SetActive(GUIStatus == GUIStatus.HUD);
+		foreach(GUIStartBlocker b in startBlockers)
+			b.gameObject.SetActive(GUIStatus == GUIStatus.HUD && LevelEventManager.LevelStatus == LevelStatus.GameStatic);
 		switch(GUIStatus)
 		{
 			case GUIStatus.HUD:
@@ -149,7 +164,7 @@ public class LevelGUIManager : MonoBehaviour {
 		// Power i is BatPowerStatic i in the static phase and BatPowerDynamic i in the dynamic one.
 		for(int i = 0; i < 4; i++)
 		{
-			if((button(LABELS[i]) || pressed(e, KEYS[i])) && powerIsEnable((BatPowerDynamic)i))
+			if((button(LABELS[i], POWER_SPOT, 0, i - 1.5f) || pressed(e, KEYS[i])) && powerIsEnable((BatPowerDynamic)i))
 			{
 				if(isStatic)
 					VampGirl.selectedStaticPower = (BatPowerStatic)i;
@@ -157,9 +172,9 @@ public class LevelGUIManager : MonoBehaviour {
 					VampGirl.selectedDynamicPower = (BatPowerDynamic)i;
 			}
 		}
-		if(isStatic && button("Start"))
+		if(isStatic && button("Start", START_SPOT, 0, 0))
 			LevelEventManager.TriggerGameDynamicStart();
-		if(button("Menu"))
+		if(button("Menu", MENU_SPOT, 0, 0))
 		{
 			Time.timeScale = 0;
 			GUIStatus = GUIStatus.Menu;
@@ -169,7 +184,7 @@ public class LevelGUIManager : MonoBehaviour {
 		for(int i = 0; i < 2 && i < Inventory.AvailableItems.Count; i++)
 		{
 			Inventory.Items item = (Inventory.Items)Inventory.AvailableItems[i];
-			if(button(item + " x" + Inventory.GetItemAmount(item)) || pressed(e, KEYS[4 + i]))
+			if(button(item + " x" + Inventory.GetItemAmount(item), ITEM_SPOT, i - 0.5f, 0) || pressed(e, KEYS[4 + i]))
 				useItem(item);
 		}
 	}
@@ -276,10 +291,17 @@ public class LevelGUIManager : MonoBehaviour {
 		GUI.Label(new Rect(0, 0.05f * Screen.height, Screen.width, 0.12f * Screen.height), text);
 	}
 
-	// Buttons stack down the screen: at the left in the HUD, in the middle on the other screens.
+	// Buttons stack down the middle of the screen.
 	protected bool button(string text)
 	{
-		float x = GUIStatus == GUIStatus.HUD ? 0.02f * Screen.width : (Screen.width - BUT_WID * Screen.height) / 2;
+		float x = (Screen.width - BUT_WID * Screen.height) / 2;
 		return GUI.Button(new Rect(x, (0.2f + 0.1f * row++) * Screen.height, BUT_WID * Screen.height, BUT_HEI * Screen.height), text);
+	}
+
+	// A HUD button centred on its spot, moved by whole buttons across and down.
+	protected bool button(string text, Vector2 spot, float across, float down)
+	{
+		float w = HUD_WID * Screen.height, h = BUT_HEI * Screen.height;
+		return GUI.Button(new Rect(spot.x * Screen.width + (across - 0.5f) * w, (1 - spot.y) * Screen.height + (1.25f * down - 0.5f) * h, w, h), text);
 	}
 }

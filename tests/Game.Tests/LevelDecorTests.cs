@@ -235,8 +235,8 @@ public class LevelDecorTests : SceneTest
 			sheet = Lvl.Go("Sheet", 0, 0, typeof(MeshRenderer), typeof(SpriteManager)).GetComponent<SpriteManager>();
 			sheet.x = 2; sheet.y = 1;
 		});
-		Assert.False(pins[2].activeSelf || pins[3].activeSelf);
-		pins[2].SetActive(true); pins[3].SetActive(true);
+		// The static-phase HUD shows the blockers of its power buttons and of Start.
+		Assert.True(pins[2].activeSelf && pins[3].activeSelf);
 		Vector2[] before = sprites.Select(s => s.renderer.material.mainTextureOffset).ToArray();
 		Engine.Frames(4, 1 / 32f);
 		for (int i = 0; i < sprites.Length; i++) Assert.NotEqual(before[i], sprites[i].renderer.material.mainTextureOffset);
@@ -251,6 +251,17 @@ public class LevelDecorTests : SceneTest
 			Assert.Equal(spots[i, 1], v.y, 3);
 			Assert.Equal(spots[i, 2], pins[i].transform.localScale.x, 3);
 		}
+		// Menu and Start are drawn on their blockers' spots.
+		foreach (int i in new[] { 0, 3 })
+		{
+			Vector3 p = cam.WorldToScreenPoint(pins[i].transform.position);
+			Assert.True(Engine.Shown.Last(g => g.Kind == "Button" && g.Text == (i == 0 ? "Menu" : "Start")).Rect.Contains(new Vector2(p.x, Screen.height - p.y)));
+		}
+		Engine.ClickButton("Start");
+		Assert.True(pins[2].activeSelf);
+		Assert.False(pins[3].activeSelf);
+		Engine.ClickButton("Menu");
+		Assert.False(pins[2].activeSelf || pins[3].activeSelf);
 	}
 
 	[Fact]

@@ -28,15 +28,20 @@ namespace UnityEngine
 			if (Event.current != null && Event.current.type == EventType.Repaint)
 				Engine.drawing.Add(new Engine.GuiItem { Kind = kind, Text = text, Rect = r });
 		}
-		// True for a mouse-up inside the rect, as the engine's button reports a click.
+		// The button a press inside it made hot; it takes the release that follows.
+		static Rect? hot;
+		// A press inside the rect is used and makes the button hot; the release after it is used too, and is a click when it is inside, as the engine's button reports one.
 		public static bool Button(Rect r, string text) { return Button(r, text, null); }
 		public static bool Button(Rect r, string text, GUIStyle style)
 		{
 			Record("Button", text, r);
 			Event e = Event.current;
-			if (e == null || !enabled || e.type != EventType.MouseUp || !r.Contains(e.mousePosition)) return false;
+			if (e == null || !enabled) return false;
+			if (e.type == EventType.MouseDown && r.Contains(e.mousePosition)) { hot = r; e.Use(); }
+			if (e.type != EventType.MouseUp || !hot.Equals(r)) return false;
+			hot = null;
 			e.Use();
-			return true;
+			return r.Contains(e.mousePosition);
 		}
 		public static void Label(Rect r, string text) { Record("Label", text, r); }
 		public static void DrawTexture(Rect r, Texture image) { Record("Texture", image == null ? "" : image.name, r); }

@@ -127,6 +127,18 @@ public class PointerAndGirlTests : LevelTest
 	}
 
 	[Fact]
+	public void J18_AClickOnAHudButtonLeavesTheNextPressToTheLevel()
+	{
+		GameObject box = null;
+		Level(() => box = ManipBox("Crate", new Vector3(0.5f, 0, 1)));
+		Assert.True(Engine.ClickButton("Bat"));
+		Press(0.5f, 0);
+		Assert.Same(box, finger.target);
+		Assert.True(box.rigidbody.isKinematic);
+		Release();
+	}
+
+	[Fact]
 	public void J19_GirlWalksInTheRunTurnsAtAWallAndCompletesAtLevelEnd()
 	{
 		Collider wall = null, end = null;

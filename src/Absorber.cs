@@ -40,7 +40,7 @@ public class Absorber : MonoBehaviour
 	}
 
 	protected void iniCrash () {
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 		gameObject.GetComponent<Audio >().play(0, SFX_volume);
 		foreach (Transform t in this.transform) {
 			Debug.Log("check");

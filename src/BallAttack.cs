@@ -37,7 +37,7 @@ public class BallAttack : MonoBehaviour, IWitchAttack
 
 	public void attackSound()
 	{
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 		GetComponent<Audio>().playDelayed(0, 0.2f, SFX_volume);
 	}
 }

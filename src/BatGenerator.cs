@@ -75,7 +75,7 @@ public class BatGenerator : MonoBehaviour {
 			keepOnEnemy();
 		}
 		// Volume is read again every frame so that settings changes take effect straight away.
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 
 	}
 

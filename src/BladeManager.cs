@@ -25,7 +25,7 @@ public class BladeManager : MonoBehaviour
 		if(other.tag == "Player" || other.tag == "enemy")
 		{
 			//audio
-			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 			gameObject.GetComponent<Audio>().play(0, SFX_volume);
 			// Every sibling Blade swings, and the entering collider becomes the victim.
 			foreach(Transform ch in transform.parent)

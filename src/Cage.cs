@@ -46,7 +46,7 @@ public class Cage : MonoBehaviour {
 	
 	private void OnCollisionEnter(Collision col){
 		// Volume is read again on every hit so settings changed in play apply.
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 		GetComponent<Audio>().play(0, SFX_volume);
 	}
 }

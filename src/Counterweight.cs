@@ -111,7 +111,7 @@ public class Counterweight : MonoBehaviour
         // descent.
         if (lastY > ySound && ySound > actY)
         {
-            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
             gameObject.GetComponent<Audio>().play(0, SFX_volume);
         }
 

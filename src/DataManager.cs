@@ -142,12 +142,12 @@ public class DataManager : MonoBehaviour {
 	{
 		for(int lvl = 1; lvl <= DataConst.NUMBER_OF_LEVELS; lvl++)
 		{
-			// Only levels with a garlic key have their checkpoints reset. Keys are set to 0, not
-			// deleted.
+			// Every level's checkpoint is reset, and garlic where a level has its key. Keys are set
+			// to 0, not deleted.
 			if ( PlayerPrefs.HasKey(DataConst.TAG_NUMBER_OF_GARLIC_IN_LEVEL+(lvl-1))) {
 				PlayerPrefs.SetInt(DataConst.TAG_NUMBER_OF_GARLIC_IN_LEVEL+(lvl-1),0);
-				PlayerPrefs.SetInt(DataConst.TAG_CHECKPOINT+(lvl-1), 0);
 			}
+			PlayerPrefs.SetInt(DataConst.TAG_CHECKPOINT+(lvl-1), 0);
 		}
 		// Resets check animations for chapters 0 through 4.
 		for(int i = 0; i < 5; ++i)

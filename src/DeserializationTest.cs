@@ -18,9 +18,10 @@ public class DeserializationTest : MonoBehaviour
 
     public void Start()
     {
+        FileStream FS1 = null;
         try
         {
-            FileStream FS1 = new FileStream("C:\\Users\\devuser\\Desktop\\converted.uvtddir ", FileMode.Open, FileAccess.Read);
+            FS1 = new FileStream("C:\\Users\\devuser\\Desktop\\converted.uvtddir ", FileMode.Open, FileAccess.Read);
 
             IList<Chapter> chapters;
 
@@ -50,6 +51,10 @@ public class DeserializationTest : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log(e.Message);
+        }
+        finally
+        {
+            if (FS1 != null) FS1.Close();
         }
     }
 

@@ -444,7 +444,7 @@ public class DialogManager : MonoBehaviour {
 						// each time, so changes made in the settings apply mid-dialog.
 						if(currentCharNumber % 8 == 0)
 						{
-							 SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+							 SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 							gameObject.GetComponent<Audio>().loop(0,SFX_volume);
 						}
 						currentCharNumber++;

@@ -53,7 +53,7 @@ public class EchoButton : MonoBehaviour
     void OnTriggerEnter(Collider col)
     {
         // Re-read on every press so a volume change in settings applies without a reload.
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         gameObject.GetComponent<Audio>().play(0, SFX_volume);
        
         renderer.material.SetTexture("_MainTex", pressedTex);

@@ -61,7 +61,7 @@ public class EchoChapButton : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         gameObject.GetComponent<Audio>().play(0, SFX_volume);
 
         isPressed = true;

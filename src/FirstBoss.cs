@@ -153,7 +153,7 @@ public class FirstBoss : MonoBehaviour, IBagHarvester, IInteractiveObject {
 			ah.AnimateSprite(8, 8, 0, 5, 7, pushBuf / PUSH_TIME);
 		
 		// The volume is read again every frame so that changes from settings apply at once.
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 	}	
 	
 	public void moveBoss () {

@@ -68,7 +68,7 @@ public class FloorDestroyer : MonoBehaviour {
 				collider.enabled = false;
 			}
 		}
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 	}
 
 	public void OnSwitch () {

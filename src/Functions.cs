@@ -38,15 +38,15 @@ public class Functions{
 		return null;
 	}	
 	/// <summary>
-	/// Only children whose material has _Color change, and the walk goes deeper only below those
-	/// children. The Clamp01 result is discarded, so alfa is used as passed.
+	/// Only children with a renderer whose material has _Color change, and the walk goes deeper
+	/// only below those children. The Clamp01 result is discarded, so alfa is used as passed.
 	/// </summary>
 	public static void setAlpfaInChilds(Transform parent, float alfa)
 	{
 		Mathf.Clamp01 (alfa);
 		foreach (Transform child in parent)
 		{
-			if(child.renderer.material.HasProperty("_Color"))
+			if(child.renderer != null && child.renderer.material.HasProperty("_Color"))
 			{
 				Color c = child.renderer.material.color;
 				child.renderer.material.color = new Color(c.r, c.g, c.b, alfa);

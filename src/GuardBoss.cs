@@ -69,7 +69,7 @@ public class GuardBoss : MonoBehaviour, IInteractiveObject {
 	protected void tranInSheep() {
 		if (!gv.isSheeped) {
 			transform.Find("MagicSmoke").GetComponent<MagicSmoke>().turnSmoke = true;
-			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 			GetComponent<Audio>().play(0, SFX_volume);
 			gv.isSheeped = true;
 			disableEnemy();
@@ -77,7 +77,7 @@ public class GuardBoss : MonoBehaviour, IInteractiveObject {
 		} else {
 			em.resetEmote();
 			em.setEmote(EmoteStatus.ANGER, 3f);
-			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 			GetComponent<Audio>().play(1, SFX_volume);
 		}
 	}

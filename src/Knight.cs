@@ -199,7 +199,7 @@ public class Knight : MonoBehaviour, IInteractiveObject {
         // gv.isSheeped is shared through GameVariables, so only one enemy can be a sheep at a
         // time; a second attempt only plays anger and a sound.
         if(gv.isSheeped == false){                        
-			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 			gameObject.GetComponent<Audio>().play(0, SFX_volume);
 
             gv.isSheeped = true;
@@ -211,7 +211,7 @@ public class Knight : MonoBehaviour, IInteractiveObject {
         }else{
             em.resetEmote();
             em.setEmote(EmoteStatus.ANGER, 3f);
-			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
             GetComponent<Audio>().play(1, SFX_volume);
             return;
         }
@@ -243,7 +243,7 @@ public class Knight : MonoBehaviour, IInteractiveObject {
     public void OnContact(Event e){
         // Golem is impossible to kill or mage
         if(isGolem){
-            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
             GetComponent<Audio>().play(0, SFX_volume);
             return;
         }

@@ -31,9 +31,9 @@ public class LaunchGrenade : MonoBehaviour {
 		if(Time.timeSinceLevelLoad - sT > dT) {
 			detonate();
 		}
-		// Re-read every frame so a volume saved while the grenade is in flight is used; returns 0
-		// if the key was deleted.
-		SFX_volume = PlayerPrefs.GetFloat ("SFX_VOL");
+		// Re-read every frame so a volume saved while the grenade is in flight is used; a deleted
+		// key keeps the last volume.
+		SFX_volume = PlayerPrefs.GetFloat ("SFX_VOL", SFX_volume);
 	}
 
 	protected void detonate() {

@@ -63,7 +63,7 @@ public class Level : MonoBehaviour, IInteractiveObject{
 	}
 	
 	protected void changedir(){
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 		gameObject.GetComponent<Audio>().play(0, SFX_volume);
 		
 		if(isRightUp)

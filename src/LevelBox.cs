@@ -36,9 +36,10 @@ public class LevelBox : MonoBehaviour {
             nr = value;
 
 			// Nr can be set before Start runs, since it happens right after Instantiate, so dm is
-			// looked up here if it is still missing.
+			// looked up here if it is still missing and the planes take the tile's scale here.
 			if( dm == null)
 				dm = GameObject.FindGameObjectWithTag("dataManager").GetComponent<DataManager>();
+			plane.localScale = transform.localScale;
 
             // Hides the checkpoint mark when the level has no saved checkpoint.
             if (dm.getCheckpoint(nr+plvl) == 0)
@@ -110,7 +111,7 @@ public class LevelBox : MonoBehaviour {
 
      void OnTriggerEnter(Collider col)
     {
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         gameObject.GetComponent<Audio>().play(0, SFX_volume);
 
         renderer.material.SetTexture("_MainTex", pressedTex);

@@ -75,7 +75,7 @@ public class LightTrap : MonoBehaviour {
         transform.position = pos;
         transform.parent.renderer.material.mainTexture = disableTexture; 
 		
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 		GetComponent<Audio>().play(0, SFX_volume);
     }
 

@@ -90,7 +90,7 @@ public class ManipulableObject : SceneObject, ICollider, IManipulableObject, ITr
 		{		
 			// The volume is read again on each impact, so a changed SFX_VOL setting applies at
 			// once.
-			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 			gameObject.GetComponent<Audio>().play(0,SFX_volume);
 			// Disarmed here, so one fall plays one sound until FixedUpdate arms it again.
 			waitOnImp = false;

@@ -68,7 +68,7 @@ public class ManipulationChal : MonoBehaviour, IManipulableObject, IBatManipulab
 			
 			if((e.type == EventType.mouseDown))
 			{
-                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
                 GetComponent<Audio>().play(0, SFX_volume);
 				// The press timer starts at one frame and grows only while the force is active, so
 				// a release under 0.5 s counts as a tap.
@@ -107,7 +107,7 @@ public class ManipulationChal : MonoBehaviour, IManipulableObject, IBatManipulab
 
     void OnCollisionEnter(Collision col)
     {
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         GetComponent<Audio>().play(1, SFX_volume);
     }
 }

@@ -90,7 +90,7 @@ public class ManipulationWagon : MonoBehaviour, IManipulableObject , IBatManipul
             if (Mathf.Abs(rigidbody.velocity.x) > upVR)
             {
                 isDrive = true;
-                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
                 GetComponent<Audio>().loop(0, SFX_volume);
             }
         }
@@ -111,7 +111,7 @@ public class ManipulationWagon : MonoBehaviour, IManipulableObject , IBatManipul
         if (inFall)
         {
             inFall = false;
-            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
             GetComponent<Audio>().play(1, SFX_volume);
         }
     }

@@ -278,7 +278,7 @@ public class ManipulationWheel : MonoBehaviour, IInteractiveObject
 			if(Mathf.Abs(currentAngle - lastClickAngle) > STEP_CLICK )
 			{
 
-				SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+				SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 				gameObject.GetComponent<Audio>().seqPlay(SFX_volume);
 
 				// Moves one step towards the current angle per call, so a fast turn catches up
@@ -290,7 +290,7 @@ public class ManipulationWheel : MonoBehaviour, IInteractiveObject
 		else{
 			if(isInUse){
 
-				SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+				SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 				gameObject.GetComponent<Audio>().loop(0, SFX_volume);
 			}
 		}

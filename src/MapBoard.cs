@@ -13,6 +13,7 @@ public class MapBoard : MenuBoard
     #region Monobehaviours
     protected void Awake()
     {
+       base.Awake();
        Instance = this;
 
     }

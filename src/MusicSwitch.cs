@@ -49,7 +49,7 @@ public class MusicSwitch : MonoBehaviour {
 		}
 		
 		// Reread every frame so changes to the volume setting apply at once.
-		Music_volume = PlayerPrefs.GetFloat ("Music_VOL");
+		Music_volume = PlayerPrefs.GetFloat ("Music_VOL", Music_volume);
 		audio.volume = Music_volume;
 	}
 }

@@ -70,7 +70,7 @@ public class OrcBoss : MonoBehaviour, IInteractiveObject {
 
     public void OnContact(Event e){
         if(e.type == EventType.MouseDown){
-			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+			SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 			GetComponent<Audio>().play(1, SFX_volume);
         }
     }
@@ -114,7 +114,7 @@ public class OrcBoss : MonoBehaviour, IInteractiveObject {
     }
 
     private void OnCollisionEnter(Collision c) {
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         GetComponent<Audio>().play(0, SFX_volume);
         isFell = true;
         animBuf = 1f;

@@ -109,7 +109,7 @@ public class PackManager : MonoBehaviour
 	
 	
 		// Reads the saved key each frame so changes in settings apply at once.
-		Music_volume = PlayerPrefs.GetFloat("Music_VOL");
+		Music_volume = PlayerPrefs.GetFloat("Music_VOL", Music_volume);
 		
 		if(LevelEventManager.LevelStatus==LevelStatus.NextLevel || LevelEventManager.LevelStatus==LevelStatus.Checkpoint)
 		{
@@ -126,7 +126,7 @@ public class PackManager : MonoBehaviour
 	{
 		playEnd(true);
 		
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 		
 		GetComponent<Audio>().play(0, SFX_volume * 5.0f) ;
 	}
@@ -135,7 +135,7 @@ public class PackManager : MonoBehaviour
 	{
 		playEnd(false);
 		
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 		
 		GetComponent<Audio>().play(1, SFX_volume * 5.0f);
 	}

@@ -173,7 +173,7 @@ public class Sensor : MonoBehaviour {
             // out of range.
             if (Mathf.Abs(ev.x - tv.x) + Mathf.Abs(ev.y - tv.y) < STRIKE_RANGE)
             {
-                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
                 gameObject.GetComponent<Audio>().playDelayed(1, 0.4f, SFX_volume);
                 inStrike = true;
                 myEnemy.inStrike = true;
@@ -208,7 +208,7 @@ public class Sensor : MonoBehaviour {
             {
                 if (!myEnemy.isDisable)
                 {
-                    SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+                    SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
                     gameObject.GetComponent<Audio>().play(0, SFX_volume);
                     target = other;
                 }

@@ -94,7 +94,7 @@ public class SignManager : MonoBehaviour, IInteractiveObject {
                 currentdir = ns;
 
                 //SFX
-                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
                 gameObject.GetComponent<Audio>().play(0, SFX_volume);
             }
             rotateSign();

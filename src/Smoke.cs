@@ -37,7 +37,7 @@ public class Smoke : MonoBehaviour
 		{
 			OnFinish();
 		}
-		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+		SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 	}
 
     public void OnDynamicStart()

@@ -124,7 +124,7 @@ public class TeleportRod : MonoBehaviour
         // Once used, further touches only play the refusal sound.
         if (isUsed)
         {
-            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
             this.GetComponent<Audio>().singlePlay(1, SFX_volume);
             return;
         }
@@ -171,7 +171,7 @@ public class TeleportRod : MonoBehaviour
     /** Generates an explosion when the target disappears and appears in the target position. */
     public IEnumerator telExplosion(Vector3 pos)
     {
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         this.GetComponent<Audio>().play(0, SFX_volume);
         particle.position = pos;
         particle.particleSystem.enableEmission = true;

@@ -319,13 +319,13 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
                         backToVamp();
                     }else{
 
-                        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+                        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
                         gameObject.GetComponent<Audio>().play((int)SoundGetter.sounds.BAT_NO, SFX_volume);
                     }
                 }
                 else
                 {
-                    SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+                    SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
                     gameObject.GetComponent<Audio>().play((int)SoundGetter.sounds.BAT_NO, SFX_volume);
                 }
                 break;
@@ -352,7 +352,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
     }
     public void StartDash()
     {
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         gameObject.GetComponent<Audio>().play((int)SoundGetter.sounds.POWER_ACT, SFX_volume);
 
         RaycastHit hit;
@@ -438,7 +438,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
     #region ghost
     protected void trIntoGhost()
     {
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         gameObject.GetComponent<Audio>().loop((int)SoundGetter.sounds.GHOST, SFX_volume);
 
         gm.setCooldown(BatPowerDynamic.ILLUSION_POWER);
@@ -471,7 +471,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
     #region trans
     protected void trIntoBat()
     {
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         gameObject.GetComponent<Audio>().play((int)SoundGetter.sounds.BAT, SFX_volume);
 
         gm.setCooldown(BatPowerDynamic.TRANSFORMATION_POWER);
@@ -506,7 +506,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
             return;
         }
 
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         gameObject.GetComponent<Audio>().play((int)SoundGetter.sounds.humanize, SFX_volume);
 
         ms.turnSmoke = true;
@@ -1143,7 +1143,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
 
         if (other.tag == "pickupitem" && other.GetComponent<PickUpItems>().checkVisible())
         {
-            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
             gameObject.GetComponent<Audio>().play((int)SoundGetter.sounds.ITEM, SFX_volume);
 
             if (other.name == "Garlic")
@@ -1440,7 +1440,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
             // Build index above 60 plays the sound; lower indexes are the training levels.
             if (Application.loadedLevel > 60)			/*Не проигрывать этот эффект на тренировочных уровнях*/
             {
-                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+                SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
                 GetComponent<Audio>().play((int)SoundGetter.sounds.STR_ON_BUBBLE, SFX_volume);
             }
         }

@@ -146,7 +146,7 @@ public class Witch : MonoBehaviour, IInteractiveObject
         yield return new WaitForSeconds(0.6f);     
 
         curStage++;
-        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+        SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
         GetComponent<Audio>().play(1, SFX_volume);
         Debug.Log(curStage);
         isCharging = false;        
@@ -161,7 +161,7 @@ public class Witch : MonoBehaviour, IInteractiveObject
 
         if (curStage == 3)
         {
-            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+            SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
             GetComponent<Audio>().play(1, SFX_volume);
             GetComponent<Audio>().playWait(5.0f, 2, SFX_volume);
         }

@@ -68,7 +68,7 @@ public class WoodDestroyer : MonoBehaviour
 				// The break sound plays only on devices with more than 600 MB of memory.
 				if(SystemInfo.systemMemorySize > 600)
 				{
-					SFX_volume = PlayerPrefs.GetFloat("SFX_VOL");
+					SFX_volume = PlayerPrefs.GetFloat("SFX_VOL", SFX_volume);
 					gameObject.GetComponent<Audio>().play(0, SFX_volume);
 				}
 				transform.hingeJoint.breakForce = 0;

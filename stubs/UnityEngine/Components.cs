@@ -131,12 +131,14 @@ namespace UnityEngine
 		bool playing;
 		/// <summary>Every clip this source was asked to play, in order.</summary>
 		public List<AudioClip> Played = new List<AudioClip>();
+		/// <summary>The volume scale of the last one-shot.</summary>
+		public float ShotVolume;
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = clip != null; Played.Add(clip); }
 		public void PlayDelayed(float delay) { Play(); }
 		public void Stop() { playing = false; }
 		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip c, float volumeScale) { Played.Add(c); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { Played.Add(c); ShotVolume = volumeScale; }
 	}
 
 	public class AnimationClip : Object { }

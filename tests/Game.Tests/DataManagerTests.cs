@@ -38,6 +38,8 @@ public class DataManagerTests : SceneTest
 		dm.setCheckpoint(1);
 		Assert.Equal(DataConst.CHECK_START - 1, dm.availableCheck());
 		Assert.Equal(DataConst.MAX_GARLIC - DataConst.GARLIC_OFFSET, dm.garlicCount());
+		// A checkpoint spent in a level never completed is given back by the erase too.
+		dm.setCheckpoint(5);
 
 		dm.eraseData();
 		Assert.Equal(0, dm.loadGarlic(1));

@@ -60,6 +60,8 @@ public class DialogTests : SceneTest
 			}
 			dm.lol = Engine.Make("DialogText", typeof(GUIText)).GetComponent<GUIText>();
 			fade = Part("DialogBackground", null).transform;
+			// A grouping child with no renderer of its own; the fades pass over it.
+			Engine.Make("Group").transform.parent = d.transform;
 			dm.fadeBackground = fade;
 			if (changer)
 			{
@@ -75,7 +77,6 @@ public class DialogTests : SceneTest
 	public void Level1StartDialogTypesAdvancesSwapsBackgroundAndCloses()
 	{
 		PlayerPrefs.SetFloat("DIAL_SPEED", 0f);
-		PlayerPrefs.SetFloat("Music_VOL", 0.5f);
 		Level(1, true);
 		gui.GUIBlock = true;
 		Assert.Equal(GUIStatus.Dialogs, gui.GUIStatus);

@@ -104,8 +104,11 @@ public class MenuTests : SceneTest
 		Engine.Frame(1f / 30f);
 		Assert.Equal(3f, GameObject.FindWithTag("finger").transform.position.z);
 
+		// With the saved volume deleted, as the sound panel's DELETE leaves it, the click sound keeps its 0.5.
+		PlayerPrefs.DeleteKey("SFX_VOL");
 		Press("ButtonPlay");
 		Assert.Equal(Scenes.Map.x, Cam().x);
+		Assert.Equal(0.5f, GameObject.Find("ButtonPlay").audio.ShotVolume);
 		Press("ButtonBack");
 		Assert.Equal(Scenes.PCTitle.x, Cam().x);
 		Press("ButtonSettings");

@@ -49,6 +49,8 @@ public class BagDetector : MonoBehaviour
 				{
 					Bag.gameObject.active = false;
 					(transform.parent.GetComponent(typeof(IBagHarvester)) as IBagHarvester).OnBagExit(Bag);
+					Bag = null;
+					bufTime = 0;
 				}
 			}
 		}

@@ -109,9 +109,9 @@ public class FirstBoss : MonoBehaviour, IBagHarvester, IInteractiveObject {
 		
 		if (wantPush) {
 			pushBuf += Time.deltaTime;
-			// The push fires only in the window between PUSH_DELAY and PUSH_TIME (0.1 to 0.2 s),
-			// and isPushed limits it to once until a checkpoint.
-			if (pushBuf > PUSH_DELAY && pushBuf < PUSH_TIME) {
+			// The push and its sound fire once PUSH_DELAY (0.1 s) has passed, and isPushed limits
+			// them to once until a checkpoint.
+			if (pushBuf > PUSH_DELAY && !isPushed) {
 				pushGirl();
 				GetComponent<Audio>().play(1, SFX_volume);
 			}

@@ -5,6 +5,7 @@ public class FloorDestroyer : MonoBehaviour {
 
 
 	private Vector3 startPos;
+	private Quaternion startRot;
 	private bool isDestrOnStart;
 	private bool isDestroyed = false;
 	private float bufTime = 0;
@@ -28,6 +29,7 @@ public class FloorDestroyer : MonoBehaviour {
 
 	protected void OnDynamicStart (){
 		startPos = transform.position;
+		startRot = transform.rotation;
 		// Remembers whether this piece was already broken when play started, because checkpoints
 		// restore only pieces broken after that.
 		isDestrOnStart = isDestroyed;
@@ -39,6 +41,9 @@ public class FloorDestroyer : MonoBehaviour {
 			isDestroyed = false;
 			collider.enabled = true;
 			transform.position = startPos;
+			transform.rotation = startRot;
+			rigidbody.velocity = Vector3.zero;
+			rigidbody.angularVelocity = Vector3.zero;
 			// The hinge is recreated because a breakForce of 0 makes the physics break it.
 			gameObject.AddComponent<HingeJoint> ();
 		}
@@ -57,9 +62,9 @@ public class FloorDestroyer : MonoBehaviour {
 		}
 		bufTime -= Time.deltaTime;
 		if (bufTime < 0) {
-			// The sound plays and the hinge breaks once the delay runs out; while the hinge
-			// exists, both repeat every frame.
-			if(transform.hingeJoint != null ){
+			// The sound plays and the hinge breaks once the delay runs out; the zero break force
+			// keeps them from repeating until the physics step removes the hinge.
+			if(transform.hingeJoint != null && transform.hingeJoint.breakForce != 0){
 				gameObject.GetComponent<Audio >().play(0, SFX_volume);
 				transform.hingeJoint.breakForce = 0;
 			}

@@ -70,16 +70,15 @@ public class Sensor : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clears ghost fear and the target; ghostMode is reset first, so the enableEnemy branch below
-    /// never runs from here.
+    /// Clears ghost fear and the target; a knight that ghost fear disabled is enabled again.
     /// </summary>
     public void cleanMe()
     {
-        ghostMode = false;
         myEnemy.fearGhost = false;
 		target = null;
         if (ghostMode)
 			myEnemy.enableEnemy();
+        ghostMode = false;
     }
 
     private bool isTooYFar()
@@ -269,6 +268,7 @@ public class Sensor : MonoBehaviour {
     protected void abandonIllusion()
     {
         targetisIll = false;
+        target = null;
     }
 
     public bool isRightDir

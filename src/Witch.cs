@@ -104,8 +104,9 @@ public class Witch : MonoBehaviour, IInteractiveObject
 
         curVgX = vg.position;
 
-        // Assumes changePos and attackPos have at least as many entries as the stages reached.
-        if (curStage < witchPos.Length-1 && isPassed(changePos[curStage].position))
+        // Assumes changePos and attackPos have at least as many entries as the stages reached. A
+        // crossing while she charges does not start a second move.
+        if (!isCharging && curStage < witchPos.Length-1 && isPassed(changePos[curStage].position))
         {
             StartCoroutine(setWitchPos());
         }

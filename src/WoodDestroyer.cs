@@ -5,6 +5,7 @@ public class WoodDestroyer : MonoBehaviour
 	private const float BRAK_TIME = 0.15f;
 	private float SFX_volume;
 	private Vector3 startPos;
+	private Quaternion startRot;
 	private bool isDestrOnStart;
 
 	private bool isDestroyed;
@@ -27,6 +28,7 @@ public class WoodDestroyer : MonoBehaviour
 	protected void OnDynamicStart()
 	{
 		startPos = transform.position;
+		startRot = transform.rotation;
 		// The state at dynamic start is remembered so a checkpoint restores only wood broken after
 		// that.
 		isDestrOnStart = isDestroyed;
@@ -39,6 +41,9 @@ public class WoodDestroyer : MonoBehaviour
     		isDestroyed = false;
 			collider.enabled = true;
 			transform.position = startPos;
+			transform.rotation = startRot;
+			rigidbody.velocity = Vector3.zero;
+			rigidbody.angularVelocity = Vector3.zero;
 			// A new hinge replaces the broken one so the wood hangs again.
 			gameObject.AddComponent<HingeJoint>();
 		}
@@ -61,9 +66,9 @@ public class WoodDestroyer : MonoBehaviour
 
 		if(bufTime < 0)
 		{
-			// A break force of zero snaps the joint, so the sound plays once and later frames skip
-			// this block.
-			if(transform.hingeJoint != null)
+			// A break force of zero snaps the joint at the next physics step, so the sound plays
+			// once and later frames skip this block.
+			if(transform.hingeJoint != null && transform.hingeJoint.breakForce != 0)
 			{
 				// The break sound plays only on devices with more than 600 MB of memory.
 				if(SystemInfo.systemMemorySize > 600)

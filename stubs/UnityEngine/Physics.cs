@@ -77,7 +77,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, centerOfMass;
+		public Vector3 velocity, angularVelocity, centerOfMass;
 		public bool isKinematic, useGravity = true;
 		public float mass = 1f, drag;
 		public RigidbodyConstraints constraints;

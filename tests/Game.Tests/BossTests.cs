@@ -6,7 +6,7 @@ using Xunit;
 public class BossTests : SceneTest
 {
 	VampGirl girl; GameObject bag; FirstBoss first; Transform cage; Level lever;
-	Witch witch; GameObject[] balls; GameObject button, floor, rayEnd; Witcher witcher;
+	Witch witch; GameObject[] balls; GameObject button, floor, rayEnd; GameObject[] floors; Witcher witcher;
 
 	static GameObject Boss(string name, float x, float y, params Type[] c)
 	{
@@ -53,6 +53,9 @@ public class BossTests : SceneTest
 			g1.boss = g2.boss = boss.transform;
 			bat = Lvl.Body("Bat", 0, 0.25f, 3, 1);
 		});
+		// No volume is saved: the boss's sounds keep their 0.5.
+		boss.OnContact(Lvl.Click);
+		Assert.Equal(0.5f, boss.audio.ShotVolume);
 		Lvl.Meet(g1, bat);
 		Engine.Frames(10);
 		Assert.True(g1.isDisable);
@@ -61,8 +64,10 @@ public class BossTests : SceneTest
 		Assert.True(boss.isKilled);
 		Engine.Seconds(0.8f);
 		Assert.True(boss.transform.position.y < 0.8f);
+		boss.audio.ShotVolume = 0;
 		Lvl.Msg(boss, "OnCollisionEnter", Lvl.Hit(girl));
 		Engine.Frames(2);
+		Assert.Equal(0.5f, boss.audio.ShotVolume);
 		Assert.Equal(-1f, boss.transform.position.z);
 		Assert.True(boss.magicCam.gameObject.activeSelf);
 		Assert.Equal(1.5f, boss.magicCam.camera.orthographicSize);
@@ -127,6 +132,8 @@ public class BossTests : SceneTest
 		Assert.InRange(first.transform.position.x, -0.05f, 0.05f);
 		lever.OnContact(Lvl.Click);
 		Assert.False(cage.GetComponent<Cage>().isUp);
+		Lvl.Msg(cage, "OnCollisionEnter", Lvl.Hit(first));
+		Assert.Equal(0.5f, cage.audio.ShotVolume);
 		Stay(det, bag, 0.6f);
 		Assert.Equal(0.9f, first.transform.position.z, 3);
 		Assert.Equal(0.9f, cage.position.z, 3);
@@ -146,6 +153,7 @@ public class BossTests : SceneTest
 		Lvl.Msg(first, "OnTriggerStay", girl.collider);
 		Engine.Seconds(0.3f);
 		Assert.True(girl.BackwardMove);
+		Assert.Equal(0.5f, first.audio.ShotVolume);
 		Engine.Seconds(2.5f);
 		Assert.Equal(LevelStatus.GameDynamic, Lvl.Status);
 		Engine.Seconds(0.3f);
@@ -169,8 +177,10 @@ public class BossTests : SceneTest
 			balls[1].GetComponent<RayAttack>().chain = rayEnd.transform;
 			witch.attacks = balls.Select(b => b.transform).ToArray();
 			button = Lvl.Body("Button", 8, 0.25f, 0.5f, 0.5f, typeof(MeshRenderer), typeof(ButtonColapser));
-			floor = Lvl.Body("Floor", 6, 0, 1, 0.2f, typeof(HingeJoint), typeof(FloorDestroyer));
-			Lvl.Sound(floor);
+			// Three floor pieces; their hinges hold them up, which the stand-in leaves to bodies without gravity.
+			floors = Enumerable.Range(0, 3).Select(i => Lvl.Body("Floor" + i, 6 - i, 0, 1, 0.2f, typeof(Rigidbody), typeof(HingeJoint), typeof(FloorDestroyer))).ToArray();
+			foreach (GameObject f in floors) { f.rigidbody.useGravity = false; Lvl.Sound(f); }
+			floor = floors[0];
 		});
 	}
 
@@ -186,18 +196,35 @@ public class BossTests : SceneTest
 			Engine.Seconds(0.7f);
 		}
 		Assert.Equal(witch.witchPos[3].position, witch.transform.position);
+		Assert.Equal(0.5f, witch.audio.ShotVolume);
+		Assert.Equal(0.5f, balls[3].audio.volume);
 		Engine.Seconds(5);
 		AudioSource music = witch.GetComponent<Audio>().source;
 		Assert.True(music.isPlaying);
+		Assert.Equal(0.5f, music.volume);
 
 		Walk(8);
+		// The floor takes its resting pose at the dynamic start.
+		LevelEventManager.TriggerGameDynamicStart();
 		Lvl.Meet(button, girl);
 		Assert.False(music.isPlaying);
 		Assert.True(girl.stopFlag);
-		Engine.Seconds(2.1f);
+		// At 120 frames a second each piece waits its random delay over several frames.
+		Engine.Seconds(2.1f, 1 / 120f);
 		Assert.False(floor.collider.enabled);
 		Assert.Null(floor.GetComponent<HingeJoint>());
+		Assert.All(floors, f => Assert.Equal(0.5f, f.audio.ShotVolume));
 		Assert.Equal(LevelStatus.Complete, Lvl.Status);
+
+		// A checkpoint hangs the tumbling floor back as it was, at rest.
+		floor.transform.rotation = Quaternion.Euler(0, 0, 40);
+		floor.rigidbody.velocity = new Vector3(0, -3, 0);
+		floor.rigidbody.angularVelocity = new Vector3(0, 0, 2);
+		LevelEventManager.TriggerCheckpoint();
+		Assert.Equal(Quaternion.identity, floor.transform.rotation);
+		Assert.Equal(Vector3.zero, floor.rigidbody.velocity);
+		Assert.Equal(Vector3.zero, floor.rigidbody.angularVelocity);
+		Assert.NotNull(floor.GetComponent<HingeJoint>());
 	}
 
 	[Fact]
@@ -211,6 +238,9 @@ public class BossTests : SceneTest
 		Engine.Frame(1 / 30f);
 		Walk(1.5f);
 		Assert.True(balls[0].activeSelf);
+		// Crossing the marker back while she charges does not send her on a second move.
+		girl.transform.position = new Vector3(0.8f, 0.25f, 0);
+		Engine.Frame(1 / 30f);
 		Engine.Seconds(0.7f);
 		Assert.Equal(witch.witchPos[1].position, witch.transform.position);
 

@@ -77,8 +77,10 @@ public class LevelDecorTests : SceneTest
 		Load(0, () =>
 		{
 			Lvl.Cam(); girl = Lvl.Girl(0);
-			wood = Lvl.Body("Wood", 0, 0, 1, 0.2f, typeof(HingeJoint), typeof(WoodDestroyer));
-			tower = Lvl.Body("Tower", 2, 0, 1, 0.2f, typeof(HingeJoint), typeof(Tower_floor_destroyer));
+			// Their hinges hold them up, which the stand-in leaves to bodies without gravity.
+			wood = Lvl.Body("Wood", 0, 0, 1, 0.2f, typeof(Rigidbody), typeof(HingeJoint), typeof(WoodDestroyer));
+			tower = Lvl.Body("Tower", 2, 0, 1, 0.2f, typeof(Rigidbody), typeof(HingeJoint), typeof(Tower_floor_destroyer));
+			wood.rigidbody.useGravity = tower.rigidbody.useGravity = false;
 			Lvl.Sound(wood); Lvl.Sound(tower);
 			box = Lvl.Body("Box", 0, 1, 1, 1);
 			box.tag = "manipulableObject";
@@ -94,10 +96,20 @@ public class LevelDecorTests : SceneTest
 			Assert.False(f.collider.enabled);
 			Assert.Null(f.GetComponent<HingeJoint>());
 			Assert.Single(f.audio.Played);
+			// No volume is saved: the break sound keeps its 0.5.
+			Assert.Equal(0.5f, f.audio.ShotVolume);
+			// The broken piece tumbles.
+			f.transform.rotation = Quaternion.Euler(0, 0, 40);
+			f.rigidbody.velocity = new Vector3(0, -3, 0);
 		}
 		LevelEventManager.TriggerCheckpoint();
 		Assert.True(wood.collider.enabled && tower.collider.enabled);
 		Assert.NotNull(wood.GetComponent<HingeJoint>());
+		foreach (GameObject f in new[] { wood, tower })
+		{
+			Assert.Equal(Quaternion.identity, f.transform.rotation);
+			Assert.Equal(Vector3.zero, f.rigidbody.velocity);
+		}
 	}
 
 	[Fact]

@@ -189,8 +189,12 @@ public class LightAndGuardTests : SceneTest
 		VampGirl girl = null; Knight k = null;
 		Load(0, () => { Lvl.Cam(); girl = Lvl.Girl(1.2f); k = Lvl.Guard("Knight", 0); });
 		LevelEventManager.TriggerGameDynamicStart();
-		Lvl.Meet(GameObject.Find("KnightSensor").transform, girl);
+		AudioSource sensor = GameObject.Find("KnightSensor").audio;
+		Lvl.Meet(sensor, girl);
+		// No volume is saved: the alert and the strike keep their 0.5.
+		Assert.Equal(0.5f, sensor.ShotVolume);
 		Engine.Seconds(1.5f);
+		Assert.Equal(0.5f, sensor.volume);
 		Assert.True(k.hKilled);
 		Assert.InRange(k.transform.position.x, 0.8f, 1.2f);
 		Assert.Equal(LevelStatus.Failed, Lvl.Status);
@@ -253,5 +257,8 @@ public class LightAndGuardTests : SceneTest
 		Assert.True(c.transform.position.x < 1.3f);
 		Lvl.Msg(c, "OnCollisionEnter", Lvl.Hit(b));
 		Assert.Equal(LayerConts.DEAD, b.gameObject.layer);
+		// The illusion is over, so C gives up its target.
+		Engine.Frame(1 / 30f);
+		Assert.False(GameObject.Find("CSensor").GetComponent<Sensor>().isTarget());
 	}
 }

@@ -31,9 +31,9 @@ public class DustEmiter : MonoBehaviour {
 	}
 
 	protected void setParticPos (){
-		// Rotates back by the difference in the quaternion z components before placing the emitter
-		// along the vertical axis.
-		transform.RotateAround(transform.parent.transform.position, Vector3.forward, (transform.parent.transform.rotation.z - transform.rotation.z)*Mathf.Rad2Deg );
+		// Rotates back by the difference in the z angles before placing the emitter along the
+		// vertical axis.
+		transform.RotateAround(transform.parent.transform.position, Vector3.forward, transform.parent.transform.rotation.eulerAngles.z - transform.rotation.eulerAngles.z );
 		float cH = 0;
 		// Picks half-height or half-width as the drop below centre depending on the tilt; closer
 		// moves it slightly inwards.
@@ -45,6 +45,6 @@ public class DustEmiter : MonoBehaviour {
 		}
 		cH -= closer;
 		transform.position = new Vector3(transform.position.x, transform.parent.transform.position.y - cH, transform.position.z );
-		transform.RotateAround(transform.parent.transform.position, Vector3.forward, - (transform.parent.transform.rotation.z)*Mathf.Rad2Deg );
+		transform.RotateAround(transform.parent.transform.position, Vector3.forward, - transform.parent.transform.rotation.eulerAngles.z );
 	}
 }

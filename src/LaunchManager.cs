@@ -203,8 +203,8 @@ public class LaunchManager : MonoBehaviour {
 					aimRing.position = targetPos;
 					isHit = true;
 
-					// Hit time is handed to the grenade as its fuse, so with no hit the previous
-					// dT stays.
+					// Hit time is handed to the grenade as its fuse; with no hit the fuse is the
+					// whole arc's time.
 					dT = D_T * i;
 				}
 				pB = currPos;
@@ -219,6 +219,7 @@ public class LaunchManager : MonoBehaviour {
 
 		if(!isHit) {
 			aimRing.position = safePos;
+			dT = D_T * P_MAX;
 		}
 	}
 	

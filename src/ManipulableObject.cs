@@ -25,7 +25,7 @@ public class ManipulableObject : SceneObject, ICollider, IManipulableObject, ITr
 	{
 	}
 	
-	private void Awake()
+	protected void Awake()
 	{
 		Vector3 pos = transform.position;
 		// Every manipulable object is placed on depth z = 1.

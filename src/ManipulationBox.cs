@@ -38,6 +38,7 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
 
     private void Awake()
     {
+        base.Awake();
         // Awake runs before Start, so this always leaves the touch branches unused and input
         // always comes from the mouse.
         isPhone = false;
@@ -156,7 +157,7 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
             {
                 Debug.DrawLine(bcPos,cHit.point);
 
-                if(!findE)
+                if(!findE || cHit.distance < targHit.distance)
                 {
                     //---------------Global values-----------------
                     if(cHit.transform.gameObject.CompareTag("manipulableObject") || cHit.transform.gameObject.layer == 10)
@@ -177,8 +178,8 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
                 }
                 else
                 {
-                    // Once one blocking hit is found, any nearer tagged or layer-10 hit replaces
-                    // it, even if that hit does not overlap vertically.
+                    // Once one blocking hit is found, a nearer hit replaces it only through the
+                    // overlap test above.
                     if(cHit.distance < targHit.distance && (cHit.transform.gameObject.CompareTag("manipulableObject") || cHit.transform.gameObject.layer == 10))
                     {
                         targHit = cHit;
@@ -336,13 +337,14 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
     }
 
     /// <summary>
-    /// Unparents every box nested under t, depth first, so each one falls on its own; children
-    /// without ManipulationBox are left attached.
+    /// Unparents every box nested under t, depth first and last child first, so each one falls on
+    /// its own; children without ManipulationBox are left attached.
     /// </summary>
     private void releaseBoxChildren(Transform t)
     {
-        foreach (Transform cT in t)
+        for (int i = t.childCount - 1; i >= 0; i--)
         {
+            Transform cT = t.GetChild(i);
             ManipulationBox cMB = cT.GetComponent<ManipulationBox>();
             
             //box found, should not have childs

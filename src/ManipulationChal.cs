@@ -24,10 +24,11 @@ public class ManipulationChal : MonoBehaviour, IManipulableObject, IBatManipulab
 
 	void Start () 
 	{
-		// Unparents all direct children at start, so they no longer follow this object.
-		foreach(Transform pt in transform)
+		// Unparents all direct children at start, so they no longer follow this object; the last
+		// goes first so none is skipped.
+		for(int i = transform.childCount - 1; i >= 0; i--)
 		{
-			pt.parent = null;
+			transform.GetChild(i).parent = null;
 		}
       
         if (!PlayerPrefs.HasKey("SFX_VOL"))

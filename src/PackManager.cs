@@ -17,8 +17,9 @@ public class PackManager : MonoBehaviour
 	{
 		Instance = this;
 		
-		foreach(Transform child in transform)
+		for(int i = transform.childCount - 1; i >= 0; i--)
 		{
+			Transform child = transform.GetChild(i);
 			if(child.tag == "camerabackground")
 			{
 				child.parent = Camera.main.transform;

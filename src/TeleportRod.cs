@@ -129,9 +129,11 @@ public class TeleportRod : MonoBehaviour
             return;
         }
 
-        // Manipulable children are detached and woken so they stay behind under physics.
-        foreach (Transform child in fur)
+        // Manipulable children are detached and woken so they stay behind under physics; the last
+        // goes first so none is skipped.
+        for (int i = fur.childCount - 1; i >= 0; i--)
         {
+            Transform child = fur.GetChild(i);
             if (child.tag == "manipulableObject")
             {
                 child.parent = null;

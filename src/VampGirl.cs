@@ -1085,7 +1085,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
     #region collisions
 
     public void OnTriggerEnter(Collider other){
-        if (other.tag == "light")
+        if (other.tag == "light" && !isSunBlock)
         {
             _moveBurn();
         }

@@ -327,8 +327,11 @@ public class LevelHudTests : SceneTest
 		Assert.True(GameVariables.Instance.grenadeBlock);
 		Assert.Equal(0, Inventory.GetItemAmount(Inventory.Items.Grenade));
 		Assert.False(Engine.Shows("Grenade"));
-		// A fail while she aims still ends the run.
+		// The sun block shields her from the light; a trap while she aims still ends the run.
 		Touch(Thing("Light", "light"));
+		Engine.Seconds(1.1f);
+		Assert.False(Engine.Shows("Level failed"));
+		Touch(Thing("traptrig", "Untagged"));
 		Engine.Seconds(1.1f);
 		Assert.True(Engine.Shows("Level failed"));
 	}

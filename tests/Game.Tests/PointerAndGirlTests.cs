@@ -102,7 +102,8 @@ public abstract class LevelTest : SceneTest
 	{
 		GameObject b = Obj(name, "manipulableObject", pos, null, typeof(Rigidbody), typeof(BoxCollider), typeof(Audio), typeof(ScriptWrapper), type ?? typeof(ManipulationBox));
 		b.GetComponent<Rigidbody>().useGravity = false;
-		Box<BoxCollider>(b, new Vector3(0.4f, 0.4f, 0.4f));
+		// The box sits at z 1; its collider reaches the plane of the girl and the items.
+		Box<BoxCollider>(b, new Vector3(0.4f, 0.4f, 4));
 		return b;
 	}
 }
@@ -165,7 +166,9 @@ public class PointerAndGirlTests : LevelTest
 	public void J20_ADraggedBoxCarriesTheBoxOnItAndStopsAtTheNextBox()
 	{
 		GameObject a = null, b = null, c = null;
-		Level(() => { a = ManipBox("A", new Vector3(0.5f, 0, 1)); b = ManipBox("B", new Vector3(0.5f, 0.4f, 1)); c = ManipBox("C", new Vector3(2, 0, 1)); });
+		Level(() => { a = ManipBox("A", new Vector3(0.5f, 0, 1)); b = ManipBox("B", new Vector3(0.5f, 0.4f, 1)); c = ManipBox("C", new Vector3(2, 0, 0)); });
+		// Every box is placed at depth 1.
+		Assert.Equal(1f, c.transform.position.z);
 		Engine.Call(b.GetComponent<ManipulationBox>(), "OnCollisionEnter", new Collision(a.collider));
 		Engine.Frame(DT);
 		Assert.Same(a.transform, b.GetComponent<ManipulationBox>().waitingParent);
@@ -176,6 +179,25 @@ public class PointerAndGirlTests : LevelTest
 		Assert.Equal(a.transform.position.x, b.transform.position.x, 3);
 		Release();
 		Assert.Null(b.transform.parent);
+		// A hard landing sounds at the 0.5 default when no volume is saved.
+		b.rigidbody.velocity = new Vector3(0, -1.5f, 0);
+		Engine.Frame(DT);
+		Engine.Call(b.GetComponent<ManipulationBox>(), "OnCollisionEnter", new Collision(ground.collider));
+		Assert.Equal(0.5f, b.audio.ShotVolume);
+	}
+
+	[Fact]
+	public void Box_ItsDustEmitterStaysUprightUnderATiltedBox()
+	{
+		GameObject box = null, dust = null;
+		Level(() =>
+		{
+			box = ManipBox("Crate", new Vector3(0.5f, 0, 1));
+			dust = Obj("Dust", "Untagged", new Vector3(0.5f, -0.2f, 1), box.transform, typeof(ParticleSystem), typeof(DustEmiter));
+		});
+		box.transform.rotation = Quaternion.Euler(0, 0, 30);
+		Engine.Frames(3, DT);
+		Assert.Equal(0f, dust.transform.rotation.z, 3);
 	}
 
 	[Fact]
@@ -186,7 +208,11 @@ public class PointerAndGirlTests : LevelTest
 		{
 			ch = ManipBox("Chandelier", new Vector3(1, 1, 1), typeof(ManipulationChal));
 			ch.AddComponent<HingeJoint>();
+			Obj("Candle0", "Untagged", ch.transform.position, ch.transform);
+			Obj("Candle1", "Untagged", ch.transform.position, ch.transform);
 		});
+		// Its parts no longer follow it.
+		Assert.Equal(0, ch.transform.childCount);
 		Tap(1, 1);
 		Assert.Equal(0f, ch.hingeJoint.breakForce);
 		Engine.Seconds(3.9f, DT);
@@ -250,6 +276,7 @@ public class PointerAndGirlTests : LevelTest
 		Release();
 		Assert.Equal(SignStatus.LEFT, sign.GetComponent<SignManager>().currentdir);
 		Assert.Equal(180f, sign.transform.eulerAngles.z, 1);
+		Assert.Equal(0.5f, sign.audio.ShotVolume);
 		Run();
 		Engine.Call(vg, "OnTriggerEnter", sign.collider);
 		Assert.True(vg.BackwardMove);
@@ -396,10 +423,12 @@ public class PointerAndGirlTests : LevelTest
 	[Fact]
 	public void Box_HeldBoxShowsItsBatsWhileHeldAndRidesAMovingLift()
 	{
-		GameObject box = null; Elevator lift = null;
+		GameObject box = null, v = null, w = null; Elevator lift = null;
 		Level(() =>
 		{
 			box = ManipBox("Crate", new Vector3(-1, 0, 1), typeof(ManipulationBox));
+			v = ManipBox("V", new Vector3(-0.1f, 0.4f, 1));
+			w = ManipBox("W", new Vector3(0.1f, 0.4f, 1));
 			box.AddComponent<BatVisualBox>().bat = Prefab("MiniBat").transform;
 			lift = Obj("Elevator", "elevator", new Vector3(3, -0.3f, 1), null, typeof(BoxCollider), typeof(Elevator)).GetComponent<Elevator>();
 			Transform f0 = Obj("Floor0", "Untagged", new Vector3(-3, -0.5f, 0), null, typeof(BoxCollider)).transform;
@@ -414,6 +443,8 @@ public class PointerAndGirlTests : LevelTest
 		Release();
 		Engine.Frame(DT);
 		Assert.Empty(Bats());
+		// Two boxes stand on the crate where it was put and ride the lift with it.
+		foreach (GameObject g in new[] { v, w }) Engine.Call(g.GetComponent<ManipulationBox>(), "OnCollisionEnter", new Collision(box.collider));
 		Engine.Call(box.GetComponent<ManipulationBox>(), "OnCollisionEnter", new Collision(lift.collider));
 		lift.transform.position = new Vector3(0, -0.3f, 1);
 		Assert.True(lift.trySetPosition(0.5f));
@@ -423,8 +454,11 @@ public class PointerAndGirlTests : LevelTest
 		lift.SetPosition = 0.5f;
 		Assert.Equal(lift.transform.position.y - yl, box.transform.position.y - yb, 3);
 		Assert.True(lift.transform.position.y > yl + 0.5f);
+		Assert.Same(box.transform, w.transform.parent);
 		Engine.Seconds(0.2f, DT);
 		Assert.Null(box.transform.parent);
+		Assert.Null(v.transform.parent);
+		Assert.Null(w.transform.parent);
 	}
 	static System.Collections.Generic.List<Transform> Bats()
 	{
@@ -493,6 +527,7 @@ public class PointerAndGirlTests : LevelTest
 		Assert.Equal(0f, cw.transform.position.y, 3);
 		Assert.Equal(2 - 0.13f, trap.transform.position.y, 3);
 		Assert.Single(cw.GetComponent<AudioSource>().Played);
+		Assert.Equal(0.5f, cw.audio.ShotVolume);
 	}
 
 	[Fact]

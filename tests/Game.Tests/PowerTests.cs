@@ -10,6 +10,7 @@ public class PowerTests : LevelTest
 		Tap(-1, 1);
 		BatGenerator bat = GameObject.Find("Bat").GetComponent<BatGenerator>();
 		Assert.True(bat.isBatActive);
+		Assert.Equal(0.5f, bat.audio.ShotVolume);
 		Assert.Equal(new Vector3(-1, 1, 1.05f), bat.transform.position);
 		Assert.Equal(LevelGUIManager.COOLTIME[0], gui.coolTime[0], 1);
 		Assert.Equal(-1 - 0.5f - 0.05f, GameObject.Find("LeftBat").transform.position.x, 3);
@@ -34,11 +35,20 @@ public class PowerTests : LevelTest
 	[Fact]
 	public void J24_TeleportRodTakesTheTouchedFurnitureToAPlaceHeldThreeSeconds()
 	{
-		GameObject box = null;
-		Level(() => box = ManipBox("Cupboard", new Vector3(0.5f, 0, 1)));
+		GameObject box = null, vase = null, jug = null;
+		Level(() =>
+		{
+			box = ManipBox("Cupboard", new Vector3(0.5f, 0, 1));
+			vase = Obj("Vase", "manipulableObject", new Vector3(0.4f, 0.4f, 1), box.transform, typeof(Rigidbody));
+			jug = Obj("Jug", "manipulableObject", new Vector3(0.6f, 0.4f, 1), box.transform, typeof(Rigidbody));
+		});
 		Choose((int)BatPowerStatic.TELEPORT_POWER);
 		Tap(0.5f, 0);
 		Assert.Equal(-20f, box.transform.position.z);
+		// What stood on it stays behind, and the blast sounds at the 0.5 default.
+		Assert.Null(vase.transform.parent);
+		Assert.Null(jug.transform.parent);
+		Assert.Equal(0.5f, finger.audio.ShotVolume);
 		Press(-1.5f, 1);
 		Engine.Seconds(3.05f, DT);
 		Assert.Equal(-1.5f, box.transform.position.x, 3);
@@ -135,6 +145,23 @@ public class PowerTests : LevelTest
 		Assert.Null(GameObject.Find("Grenade(Clone)"));
 		Assert.InRange(GameObject.Find("Smoke(Clone)").transform.position.x, ring.x - 0.1f, ring.x + 0.1f);
 		Assert.False(vg.stopFlag);
+		Engine.Seconds(0.3f, DT);
+		Assert.Equal(0.5f, GameObject.Find("Smoke(Clone)").audio.volume);
+	}
+
+	[Fact]
+	public void Grenade_ThrownOverAPitBurnsItsFuseForTheWholeArc()
+	{
+		LaunchManager lm = null;
+		Level(() => lm = Launcher());
+		ground.collider.enabled = false;
+		lm.onSelect();
+		Engine.Frame(DT);
+		Tap(-1, 1);
+		Engine.Seconds(1.4f, DT);
+		Assert.NotNull(GameObject.Find("Grenade(Clone)"));
+		Engine.Seconds(0.2f, DT);
+		Assert.Null(GameObject.Find("Grenade(Clone)"));
 	}
 
 	[Fact]

@@ -106,10 +106,9 @@ public class AnimationHelper : MonoBehaviour
     /// </param>
     public void AnimateSprite(int columnSize, int rowSize, int colFrameStart, int rowFrameStart, int totalFrames, float ratio)
     {
-        // ratio picks a frame by progress instead of clock time. A ratio of 1 gives index
-        // totalFrames, one past the last frame.
+        // ratio picks a frame by progress instead of clock time. A ratio of 1 holds the last frame.
         ratio = Mathf.Clamp01(ratio);
-        int index = (int)(ratio * totalFrames);
+        int index = Mathf.Min((int)(ratio * totalFrames), totalFrames - 1);
 
         //size of every tile (texture size)
         Vector2 size = new Vector2(1.0f / columnSize, 1.0f / rowSize);

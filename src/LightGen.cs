@@ -216,7 +216,7 @@ public class LightGen : MonoBehaviour
                         ++arpa;
                         // Rays appear only above 300 MB. The last argument grows with the ray
                         // count, e.g. 2 existing rays gives 3/5 = 0.6.
-                        if (arpa == rayFlag && SystemInfo.systemMemorySize > 300)
+                        if (arpa - 1 == rayFlag && SystemInfo.systemMemorySize > 300)
                         {
                             addRay(vertices[i], Random.value * RRW + BRW, (getRaysAm()+1)/(float)MAX_RAYS);
                         }

@@ -14,7 +14,7 @@ public class MeshTest : MonoBehaviour {
 		RaycastHit hit;
 		// The original mesh is restored and the body moved only when nothing is hit; on a hit the
 		// generated mesh stays assigned.
-		if (!rigidbody.SweepTest(intendedPos, out hit))
+		if (!rigidbody.SweepTest(intendedPos - transform.position, out hit, Vector3.Distance(intendedPos, transform.position)))
 		{
 			GetComponent<MeshFilter>().mesh = storedMesh;
 			rigidbody.MovePosition(intendedPos);

@@ -35,14 +35,14 @@ public class PickUpItems : MonoBehaviour {
 		bool isVisible = false;
 		int  visibles = 0;
 
-		// Top-left corner offset from the center; rotating it by 90 degree steps gives all four
-		// corners of an unrotated box.
-		Vector3 corner = new Vector3(-collider.bounds.size.x * 0.5f, collider.bounds.size.y * 0.5f, 0);
+		// Top-left corner direction; rotating it by 90 degree steps and scaling it by the half size
+		// gives all four corners of an unrotated box.
+		Vector3 corner = new Vector3(-1f, 1f, 0);
 
 		for(int i=0; i<360; i+=90) {
 			// A corner outside every window trigger counts as visible.
-			if(!ItemTrig.pointInBound(Quaternion.Euler(0f, 0f, i) * corner + transform.position)) {
-				Debug.DrawRay(Quaternion.Euler(0f, 0f, i) * corner + transform.position, Vector3.forward);
+			if(!ItemTrig.pointInBound(Vector3.Scale(Quaternion.Euler(0f, 0f, i) * corner, collider.bounds.extents) + transform.position)) {
+				Debug.DrawRay(Vector3.Scale(Quaternion.Euler(0f, 0f, i) * corner, collider.bounds.extents) + transform.position, Vector3.forward);
 				visibles ++;
 			}
 		}

@@ -34,6 +34,7 @@ public class LevelDecorTests : SceneTest
 		girl.transform.position = new Vector3(5, 1, 0);
 		Lvl.Meet(trig, girl);
 		Assert.True(spark.particleSystem.isPlaying);
+		Assert.Equal(0.5f, trig.audio.ShotVolume);
 		Assert.Equal(10f, trig.transform.position.z);
 		Assert.Same(off, trig.transform.parent.renderer.material.mainTexture);
 		LevelEventManager.TriggerCheckpoint();
@@ -292,8 +293,10 @@ public class LevelDecorTests : SceneTest
 			free = Lvl.Body("Free", 0, 0, 1, 1, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshTest));
 			stuck = Lvl.Body("Stuck", 0, 5, 1, 1, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshTest));
 			free.rigidbody.useGravity = stuck.rigidbody.useGravity = false;
-			wall = Lvl.Body("Wall", -2, 5, 0.2f, 1);
+			// The wall stands on Stuck's way to (-3, 0); a post beyond that spot is not on Free's way.
+			wall = Lvl.Body("Wall", -1.5f, 2.5f, 0.2f, 1);
 			wall.layer = 10;
+			Lvl.Body("Post", -5, 0, 0.2f, 1);
 			GameObject glow = Lvl.Go("Glow", 0, 0, typeof(MeshFilter), typeof(GlowMath));
 			glow.GetComponent<MeshFilter>().mesh.vertices = new[] { new Vector3(0, 0), new Vector3(1, 2), new Vector3(-1, 1), new Vector3(2, -1) };
 		});

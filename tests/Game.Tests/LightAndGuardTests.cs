@@ -155,11 +155,19 @@ public class LightAndGuardTests : SceneTest
 	[Fact]
 	public void ShadedItemCannotBePickedUntilItShowsAgain()
 	{
-		VampGirl girl = null; GameObject item = null; Collider trig = null, box = null, ribbon = null;
+		VampGirl girl = null; GameObject item = null, scroll = null; Collider trig = null, box = null, ribbon = null, shelves = null;
 		Load(0, () =>
 		{
 			Lvl.Cam();
 			girl = Lvl.Girl(0);
+			// A wide, low item whose four corners stand behind two shelves while its middle shows.
+			scroll = Lvl.Body("Scroll", 0, 3, 2, 0.2f, typeof(MeshRenderer), typeof(PickUpItems));
+			scroll.tag = "pickupitem";
+			scroll.collider.isTrigger = true;
+			shelves = Lvl.Kid(scroll, "Trig", 0, 0, typeof(ItemTrigger)).collider;
+			((BoxCollider)shelves).size = new Vector3(4, 1, 4);
+			Lvl.Body("Shelf0", -1.25f, 3, 1, 1);
+			Lvl.Body("Shelf1", 1.25f, 3, 1, 1);
 			item = Lvl.Body("Crystal", 0, 1, 0.4f, 0.4f, typeof(MeshRenderer), typeof(PickUpItems));
 			item.tag = "pickupitem";
 			item.collider.isTrigger = true;
@@ -170,8 +178,11 @@ public class LightAndGuardTests : SceneTest
 		});
 		Lvl.Meet(trig, box);
 		Lvl.Meet(trig, ribbon);
+		Lvl.Meet(shelves, GameObject.Find("Shelf0"));
+		Lvl.Meet(shelves, GameObject.Find("Shelf1"));
 		Engine.Frame(1 / 30f);
 		Assert.Equal(0.4f, item.renderer.material.color.r, 3);
+		Assert.Equal(0.4f, scroll.renderer.material.color.r, 3);
 		Lvl.Msg(girl, "OnTriggerEnter", item.collider);
 		Assert.True(item.activeSelf);
 

@@ -41,8 +41,9 @@ public class PickUpItems : MonoBehaviour {
 
 		for(int i=0; i<360; i+=90) {
 			// A corner outside every window trigger counts as visible.
-			if(!ItemTrig.pointInBound(Vector3.Scale(Quaternion.Euler(0f, 0f, i) * corner, collider.bounds.extents) + transform.position)) {
-				Debug.DrawRay(Vector3.Scale(Quaternion.Euler(0f, 0f, i) * corner, collider.bounds.extents) + transform.position, Vector3.forward);
+			Vector3 p = Vector3.Scale(Quaternion.Euler(0f, 0f, i) * corner, collider.bounds.extents) + transform.position;
+			if(!ItemTrig.pointInBound(p)) {
+				Debug.DrawRay(p, Vector3.forward);
 				visibles ++;
 			}
 		}

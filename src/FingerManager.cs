@@ -96,10 +96,12 @@ public class FingerManager : MonoBehaviour
 			switch (Input.touchCount)
 			{
 			// With two fingers only zoom happens. The object is put back at camera depth, which
-			// ends any press in progress, and no target is picked.
+			// ends any press in progress, and no target is picked. The pinch is a per-frame delta,
+			// so it zooms on the frame's one Repaint event only.
 			case 2:
 				transform.position = new Vector3(transform.position.x , transform.position.y, CameraLayerDepth);
-				TriggerCameraZoom(GetZoomFactor());
+				if (Event.current.type == EventType.Repaint)
+					TriggerCameraZoom(GetZoomFactor());
 				return;
 			case 1:
 				

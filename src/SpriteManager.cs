@@ -16,12 +16,14 @@ public class SpriteManager : MonoBehaviour {
 	void Update () {
         setSprite();
 	}
+    Material editMaterial;
     protected Material getMyMaterial() {
-        // Outside play mode the shared material is cloned on every call, so each edit-mode frame
-        // makes new materials.
+        // Outside play mode the shared material is cloned once, and again only when another
+        // material is put on the renderer.
         if (Application.isPlaying)
             return renderer.material;
-        renderer.sharedMaterial = new Material(renderer.sharedMaterial);
+        if (renderer.sharedMaterial != editMaterial)
+            renderer.sharedMaterial = editMaterial = new Material(renderer.sharedMaterial);
         return renderer.sharedMaterial;
     }
      

@@ -18,21 +18,21 @@ public class DeserializationTest : MonoBehaviour
 
     public void Start()
     {
-        FileStream FS1 = null;
+        FileStream fileStream = null;
         try
         {
-            FS1 = new FileStream("C:\\Users\\devuser\\Desktop\\converted.uvtddir ", FileMode.Open, FileAccess.Read);
+            fileStream = new FileStream("C:\\Users\\devuser\\Desktop\\converted.uvtddir ", FileMode.Open, FileAccess.Read);
 
             IList<Chapter> chapters;
 
-            BinaryFormatter B1F = new BinaryFormatter();
+            BinaryFormatter binaryFormatter = new BinaryFormatter();
             // Restricts which types the formatter may create.
-            B1F.Binder = new ModelTypesBinder();
+            binaryFormatter.Binder = new ModelTypesBinder();
 
             // De-serialize the chapter list from the file and 
             // assign the reference to the local variable.
-            chapters = (IList<Chapter>)B1F.Deserialize(FS1);
-            FS1.Close();
+            chapters = (IList<Chapter>)binaryFormatter.Deserialize(fileStream);
+            fileStream.Close();
             
             foreach (var chapter in chapters)
             {
@@ -54,7 +54,7 @@ public class DeserializationTest : MonoBehaviour
         }
         finally
         {
-            if (FS1 != null) FS1.Close();
+            if (fileStream != null) fileStream.Close();
         }
     }
 

@@ -48,7 +48,6 @@ public class AudioManager : MonoBehaviour {
 	
 		public void OnGUI()
 	{
-		Random random = new Random ();
 
 
 		// A new random clip is chosen every OnGUI call, so the pressed button plays whichever

@@ -322,7 +322,7 @@ public class DialogManager : MonoBehaviour {
 				// Maps the loaded level index onto 1..20 within its chapter, which is how mission
 				// names are stored. For example, level 23 gives 23 - (22/20)*20 = 3, and level 20
 				// gives 20 - (19/20)*20 = 20.
-				if(string.Compare(mis.Name, (Application.loadedLevel - (Application.loadedLevel - 1)/ 20 * 20).ToString()) == 0)
+				if(string.Compare(mis.Name, (Application.loadedLevel - (Application.loadedLevel - 1)/ DataConst.CHAPTERS_SIZE * DataConst.CHAPTERS_SIZE).ToString()) == 0)
 				{
 					foreach(Conversation c in mis.Conversations)
 					{

@@ -21,7 +21,7 @@ public class GUIPCHUDBlocker : MonoBehaviour {
 		transform.localScale = vect * (Camera.main.orthographicSize / START_S);
 		
 		// Horizontally centred, 10% up from the bottom of the screen.
-		Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3 (Screen.width * 0.5f, Screen.height * POS_Y));
+		Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3 (Screen.width * POS_X, Screen.height * POS_Y));
 		pos.z = transform.parent.position.z + 1;
 		transform.position = pos;
 	}

@@ -22,8 +22,8 @@ public class GUIPowerBlocker : MonoBehaviour {
 	{
 		transform.localScale = vect * (Camera.main.orthographicSize / START_S);
 		
-		// Pinned at 8% width and mid-height. The constant POS_Y is not used here.
-		Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3 (Screen.width * POS_X, Screen.height * 0.5f));
+		// Pinned at 8% width and mid-height.
+		Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3 (Screen.width * POS_X, Screen.height * POS_Y));
 		pos.z = transform.parent.position.z + 1;
 		transform.position = pos;
 	}

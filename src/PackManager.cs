@@ -24,7 +24,7 @@ public class PackManager : MonoBehaviour
 			{
 				child.parent = Camera.main.transform;
 				Vector3 pos = child.parent.position;
-				pos.z = 12f;
+				pos.z = GamePreferences.BACKGROUND_Z_POS;
 				child.transform.position = pos;
 			}
 		}

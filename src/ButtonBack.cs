@@ -88,6 +88,6 @@ public class ButtonBack : EchoButton
 	{
 		GameObject newMapBoard = GameObject.FindWithTag(s);
 		// z of -10 keeps the camera in front of the boards.
-		mc.transform.position = new Vector3 (newMapBoard.transform.position.x,newMapBoard.transform.position.y,-10.0f);
+		mc.transform.position = new Vector3 (newMapBoard.transform.position.x,newMapBoard.transform.position.y,GamePreferences.CAMERA_Z_NORMAL_POSITION);
 	}
 }

@@ -7,6 +7,6 @@ public class ButtonCredits : EchoButton
 		// Moves the camera onto the credits board, keeping it at z of -10.
 		GameObject newMapBoard = GameObject.FindWithTag("creditboard");
 		GameObject mc = GameObject.FindWithTag("MainCamera");
-		mc.transform.position = new Vector3 (newMapBoard.transform.position.x,newMapBoard.transform.position.y,-10.0f);
+		mc.transform.position = new Vector3 (newMapBoard.transform.position.x,newMapBoard.transform.position.y,GamePreferences.CAMERA_Z_NORMAL_POSITION);
 	}
 }

@@ -8,7 +8,7 @@ public class ButtonPlay : EchoButton
 		GameObject mc = GameObject.FindWithTag("MainCamera");
 		// Refreshes the chapters before the camera moves onto the map board.
 		MapBoard.Instance.setChapters();
-		mc.transform.position = new Vector3 (chs.transform.position.x,chs.transform.position.y,-10.0f);
+		mc.transform.position = new Vector3 (chs.transform.position.x,chs.transform.position.y,GamePreferences.CAMERA_Z_NORMAL_POSITION);
 		
 	}
 }

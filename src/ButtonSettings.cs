@@ -10,6 +10,6 @@ public class ButtonSettings : EchoButton
     {
         GameObject sb = GameObject.FindWithTag("settingboard");
         GameObject mainCamera = GameObject.FindWithTag("MainCamera");
-        mainCamera.transform.position = new Vector3(sb.transform.position.x, sb.transform.position.y, -10);
+        mainCamera.transform.position = new Vector3(sb.transform.position.x, sb.transform.position.y, GamePreferences.CAMERA_Z_NORMAL_POSITION);
     }
 }

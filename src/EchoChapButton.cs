@@ -50,7 +50,7 @@ public class EchoChapButton : MonoBehaviour
         GameObject lb = GameObject.FindWithTag("levelsboard");
         GameObject mainCamera = GameObject.FindWithTag("MainCamera");
         // z of -10 keeps the camera in front of the board.
-        mainCamera.transform.position = new Vector3(lb.transform.position.x, lb.transform.position.y, -10);
+        mainCamera.transform.position = new Vector3(lb.transform.position.x, lb.transform.position.y, GamePreferences.CAMERA_Z_NORMAL_POSITION);
         
       
         GameObject levelsmanag = GameObject.FindWithTag("levelsmanager");

@@ -9,6 +9,6 @@ public class PCButtonSettings : EchoButton
     {
         GameObject sb = GameObject.Find("PCSettingsBoard");
         GameObject mainCamera = GameObject.FindWithTag("MainCamera");
-        mainCamera.transform.position = new Vector3(sb.transform.position.x, sb.transform.position.y, -10);
+        mainCamera.transform.position = new Vector3(sb.transform.position.x, sb.transform.position.y, GamePreferences.CAMERA_Z_NORMAL_POSITION);
     }
 }

@@ -16,7 +16,7 @@ public class SplashMenu : MonoBehaviour {
         {
             if (Camera.main.transform.position.y == 0f)
             {
-                if (Camera.main.transform.position.z == -10f)
+                if (Camera.main.transform.position.z == GamePreferences.CAMERA_Z_NORMAL_POSITION)
                 {
                     waitTime -= Time.deltaTime;
                     // Any key skips the rest of the three-second wait.
@@ -29,7 +29,7 @@ public class SplashMenu : MonoBehaviour {
                     {
                         // Moving the camera away from x -30 ends the countdown on later frames,
                         // unless this board itself sits at x -30.
-                        Camera.main.transform.position = new Vector3(pcTitleBoard.transform.position.x, pcTitleBoard.transform.position.y, -10f);
+                        Camera.main.transform.position = new Vector3(pcTitleBoard.transform.position.x, pcTitleBoard.transform.position.y, GamePreferences.CAMERA_Z_NORMAL_POSITION);
                         music.GetComponent<AudioSource>().enabled = true;
                         music.GetComponent<MusicSwitch>().enabled = true;
 

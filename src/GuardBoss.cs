@@ -149,7 +149,7 @@ public class GuardBoss : MonoBehaviour, IInteractiveObject {
 		foreach (ContactPoint point in collision.contacts) {
 			// A layer 12 collider touching from above stomps the guard, and it stays disabled
 			// after that.
-			if (point.otherCollider.gameObject.layer == 12) {
+			if (point.otherCollider.gameObject.layer == LayerConts.LEVEL_MAIN) {
 				if (point.otherCollider.transform.position.y > transform.position.y) {
 					isDestroyed = true;
 					disableEnemy();
@@ -160,7 +160,7 @@ public class GuardBoss : MonoBehaviour, IInteractiveObject {
 	
 	public void killEnemy() {
 		em.setEmote(EmoteStatus.EMBARRASSMENT, 3f);
-		gameObject.layer = 11;
+		gameObject.layer = LayerConts.DEAD;
 		isDead = true;
 		disableEnemy();
 	}

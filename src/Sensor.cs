@@ -45,7 +45,7 @@ public class Sensor : MonoBehaviour {
     {
         // Layer 10 is the ground layer; raycasts against it stop enemies from spotting a target
         // through walls.
-        groundMask = 1 << 10;
+        groundMask = 1 << LayerConts.LEVEL_GROUND;
 
         vg = GameObject.FindGameObjectWithTag("Player").GetComponent<VampGirl>();
         enemy = transform.parent;

@@ -53,7 +53,7 @@ public class Witcher : MonoBehaviour, IBagHarvester, IInteractiveObject {
 
     private List<Collider> groundsList = new List<Collider>();
     private Transform trap;
-    private int turnMask = 1 << 10;
+    private int turnMask = 1 << LayerConts.LEVEL_GROUND;
 
     private bool wantPush;
 
@@ -281,7 +281,7 @@ public class Witcher : MonoBehaviour, IBagHarvester, IInteractiveObject {
     protected void addGround(Collider g)
     {
         // Only ground-layer colliders are tracked.
-        if (g.gameObject.layer == 10)
+        if (g.gameObject.layer == LayerConts.LEVEL_GROUND)
         {
             groundsList.Add(g);
         }
@@ -289,7 +289,7 @@ public class Witcher : MonoBehaviour, IBagHarvester, IInteractiveObject {
 
     protected void removeGround(Collider g)
     {
-        if (g.gameObject.layer == 10)
+        if (g.gameObject.layer == LayerConts.LEVEL_GROUND)
         {
             groundsList.Remove(g);
         }

@@ -497,7 +497,7 @@ public class Knight : MonoBehaviour, IInteractiveObject {
     // Emoticons 
     protected void checkEmote(){
         if(fearGhost){
-            em.setEmote(EmoteStatus.FEAR, R_D);
+            em.setEmote(EmoteStatus.FEAR, 0.2f);
         }else
         if(sensor.target!=null && isDisable == false){
             em.setEmote(EmoteStatus.EXCLAMATION, 0.15f);

@@ -341,10 +341,10 @@ public class Knight : MonoBehaviour, IInteractiveObject {
 
         if(isSheep){
             if(isTroll){
-                ah.AnimateSprite(8,WALK_FPS,0,12,10,WALK_FPS);
+                ah.AnimateSprite(8,16,0,12,10,WALK_FPS);
             }else
                 if(isHunter){
-                ah.AnimateSprite(8,WALK_FPS,0,12,10,WALK_FPS);
+                ah.AnimateSprite(8,16,0,12,10,WALK_FPS);
             }
         }
         // This is important, when enemt disabled 
@@ -445,16 +445,16 @@ public class Knight : MonoBehaviour, IInteractiveObject {
 
     protected void stopAnim(){
         if(isKnight){
-            ah.AnimateSprite(8,WALK_FPS,0,0,WALK_FPS,WALK_FPS);
+            ah.AnimateSprite(8,16,0,0,16,WALK_FPS);
         }else
         if(isTroll){
-            ah.AnimateSprite(8,WALK_FPS,0,0,24,WALK_FPS);
+            ah.AnimateSprite(8,16,0,0,24,WALK_FPS);
         }else
         if(isHunter){
-            ah.AnimateSprite(8,WALK_FPS,0,0,WALK_FPS,WALK_FPS);        
+            ah.AnimateSprite(8,16,0,0,16,WALK_FPS);        
         }else
 		if(isGolem){
-            ah.AnimateSprite(8,WALK_FPS,0,0,32,WALK_FPS);        
+            ah.AnimateSprite(8,16,0,0,32,WALK_FPS);        
         }
     }
 
@@ -465,16 +465,16 @@ public class Knight : MonoBehaviour, IInteractiveObject {
             float timeBuf = sensor.strBuf;            
 
             if(isKnight){
-                ah.AnimateSprite(8,WALK_FPS,0,6,15,timeBuf/STRIKE_TIME);            
+                ah.AnimateSprite(8,16,0,6,15,timeBuf/STRIKE_TIME);            
             }else
             if(isTroll){
-                ah.AnimateSprite(8,WALK_FPS,0,7,9,timeBuf/STRIKE_TIME);            
+                ah.AnimateSprite(8,16,0,7,9,timeBuf/STRIKE_TIME);            
             }else
             if(isHunter){
-                ah.AnimateSprite(8,WALK_FPS,0,6,15,timeBuf/STRIKE_TIME);            
+                ah.AnimateSprite(8,16,0,6,15,timeBuf/STRIKE_TIME);            
             }else
 			if(isGolem){
-                ah.AnimateSprite(8,WALK_FPS,0,4,15,timeBuf/STRIKE_TIME);            
+                ah.AnimateSprite(8,16,0,4,15,timeBuf/STRIKE_TIME);            
             }
            
         }
@@ -757,47 +757,47 @@ public class Knight : MonoBehaviour, IInteractiveObject {
 	
     private void animateRun(){
         if(isKnight){
-            ah.AnimateSprite(8,WALK_FPS,0,4,14,WALK_FPS);
+            ah.AnimateSprite(8,16,0,4,14,WALK_FPS);
         }else
         if(isTroll){
-            ah.AnimateSprite(8,WALK_FPS,0,5,14,WALK_FPS);
+            ah.AnimateSprite(8,16,0,5,14,WALK_FPS);
         }else
         if(isHunter){
-            ah.AnimateSprite(8,WALK_FPS,0,4,14,WALK_FPS);
+            ah.AnimateSprite(8,16,0,4,14,WALK_FPS);
         }else
 		if(isGolem){
-            ah.AnimateSprite(8,WALK_FPS,0,0,32,RUN_FPS);
+            ah.AnimateSprite(8,16,0,0,32,RUN_FPS);
         }
     }
 
     private void animateWalk(){
         if(isKnight){
-            ah.AnimateSprite(8,WALK_FPS,0,2,WALK_FPS,WALK_FPS);
+            ah.AnimateSprite(8,16,0,2,16,WALK_FPS);
         }else
         if(isTroll){
-            ah.AnimateSprite(8,WALK_FPS,0,3,WALK_FPS,WALK_FPS);
+            ah.AnimateSprite(8,16,0,3,16,WALK_FPS);
         }else
         if(isHunter){
-            ah.AnimateSprite(8,WALK_FPS,0,2,WALK_FPS,WALK_FPS);
+            ah.AnimateSprite(8,16,0,2,16,WALK_FPS);
         }
 		else
 		if(isGolem){
-            ah.AnimateSprite(8,WALK_FPS,0,0,32,WALK_FPS);
+            ah.AnimateSprite(8,16,0,0,32,WALK_FPS);
         }
     }
 
     private void failAnim(){
         if(isKnight){
-            ah.AnimateSprite(8,WALK_FPS,0,8,7,WALK_FPS);
+            ah.AnimateSprite(8,16,0,8,7,WALK_FPS);
         }else
         if(isTroll){
-            ah.AnimateSprite(8,WALK_FPS,0,9,7,WALK_FPS);
+            ah.AnimateSprite(8,16,0,9,7,WALK_FPS);
         }else
         if(isHunter){
-            ah.AnimateSprite(8,WALK_FPS,0,8,10,WALK_FPS);
+            ah.AnimateSprite(8,16,0,8,10,WALK_FPS);
         }else
 		if(isGolem){
-            ah.AnimateSprite(8,WALK_FPS,0,0,32,WALK_FPS);
+            ah.AnimateSprite(8,16,0,0,32,WALK_FPS);
         }
     }
 
@@ -805,17 +805,17 @@ public class Knight : MonoBehaviour, IInteractiveObject {
         if(isKnight){
             // The last argument is a normalised progress value, from deadBuf over the death length
             // of each type.
-            ah.AnimateSprite(8,WALK_FPS,0,9,4,deadBuf/DIE_TIME*2);
+            ah.AnimateSprite(8,16,0,9,4,deadBuf/DIE_TIME*2);
         }else
         if(isTroll){
-            ah.AnimateSprite(8,WALK_FPS,0,10,13,deadBuf/1.2f);
+            ah.AnimateSprite(8,16,0,10,13,deadBuf/1.2f);
         }else
         if(isHunter){
-            ah.AnimateSprite(8,WALK_FPS,0,10,7,deadBuf/DIE_TIME);
+            ah.AnimateSprite(8,16,0,10,7,deadBuf/DIE_TIME);
         }else
 		if(isGolem){
             //Attention this must be GOLEM!!!
-            ah.AnimateSprite(8,WALK_FPS,0,6,31,deadBuf/2.4f);
+            ah.AnimateSprite(8,16,0,6,31,deadBuf/2.4f);
         }
     }
 }

@@ -561,14 +561,14 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
         {
             // Top surface of whatever lies below; the restored centre goes half a capsule above
             // it.
-            float obj = hit.collider.bounds.center.y + hit.collider.bounds.size.y * 0.5f;
-            h = obj + (colHeiBuf * ys * 0.5f);
+            float groundTop = hit.collider.bounds.center.y + hit.collider.bounds.size.y * 0.5f;
+            h = groundTop + (colHeiBuf * ys * 0.5f);
             // If the gap from the ground up to the sphere top is less than a full capsule, the
             // body must grow upward, so the space above is checked too. If something blocks it,
             // false is returned and the bat form stays.
-            if (pos.y + r - obj < colHeiBuf * ys)
+            if (pos.y + r - groundTop < colHeiBuf * ys)
             {
-                if (!Physics.SphereCast(pos, r, Vector3.up, out hit, (obj + colHeiBuf * ys) - (pos.y + r), layerMask))
+                if (!Physics.SphereCast(pos, r, Vector3.up, out hit, (groundTop + colHeiBuf * ys) - (pos.y + r), layerMask))
                 {
                     setByThis = true;
                 }

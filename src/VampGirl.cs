@@ -681,7 +681,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
         startVamPos = transform.position;
 
         ForwardMove = true;
-        startBuf = 3;
+        startBuf = START_TIME;
 
     }
     public void Checkpoint()
@@ -1402,7 +1402,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
                     {
                         // Two-second fade-out before the teleport; it runs only when not already
                         // fading back in from an exit.
-                        wStairsBuf = 2;						//Буфер при переходе на лестниту
+                        wStairsBuf = STAIRS_TEL_TIME;						//Буфер при переходе на лестниту
                     }
                     enterStairs = true;
                 }
@@ -1413,7 +1413,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
                     StairsTrigTar = tran;
                     if (!exitStairs)
                     {
-                        wStairsBuf = 2;						//Буфер при переходе на лестниту
+                        wStairsBuf = STAIRS_TEL_TIME;						//Буфер при переходе на лестниту
                     }
                     enterStairs = true;
                 }
@@ -1424,7 +1424,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
     {
         wStairsBuf -= Time.deltaTime;
         // The alpha follows the remaining buffer: 2 s gives 1, 1 s gives 0.5, 0 gives fully clear.
-        renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, wStairsBuf / 2);
+        renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, wStairsBuf / STAIRS_TEL_TIME);
         if (wStairsBuf <= 0)
         {
             // Left just above zero so the _moveManager check (wStairsBuf > 0) keeps running
@@ -1448,8 +1448,8 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
     public void exitFromStairs()
     {
         wStairsBuf += Time.deltaTime;
-        renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, wStairsBuf / 2);
-        if (wStairsBuf >= 2)
+        renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, wStairsBuf / STAIRS_TEL_TIME);
+        if (wStairsBuf >= STAIRS_TEL_TIME)
         {
             if (!enterStairs)
             {

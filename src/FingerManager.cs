@@ -134,7 +134,7 @@ public class FingerManager : MonoBehaviour
 		RaycastHit hitInfo;
 		
 		// Layers 10 and 11 are masked out, so colliders on them are never picked as targets.
-		int layerMask = ~((1 << 11) | (1 << 10));
+		int layerMask = ~((1 << LayerConts.DEAD) | (1 << LayerConts.LEVEL_GROUND));
 		
 		//Get the target you are pressing
 		if ((target==null) && inputEvent.type == EventType.MouseDown)

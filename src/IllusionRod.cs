@@ -68,7 +68,7 @@ public class IllusionRod : MonoBehaviour
     {
         fm = (FingerManager)this.GetComponent<FingerManager>();
         // Only layer 10, the ground reference, is hit by both casts.
-        mask = 1 << 10;
+        mask = 1 << LayerConts.LEVEL_GROUND;
 
         // Three crystals sit 120° apart.
         dgJump = 360f / C_NR;

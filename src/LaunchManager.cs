@@ -62,7 +62,7 @@ public class LaunchManager : MonoBehaviour {
 		balls     = new Transform[P_MAX];	
 		aimRing   = Instantiate (aimRing, safePos, Quaternion.identity) as Transform;
 		// Sphere casts only hit layer 10.
-		mask      = 1 << 10;
+		mask      = 1 << LayerConts.LEVEL_GROUND;
 
 		LevelEventManager.OnCheckpoint += onCheckpoint;
 		LevelEventManager.OnLevelFinish += onFinish;

@@ -160,7 +160,7 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
                 if(!findE || cHit.distance < targHit.distance)
                 {
                     //---------------Global values-----------------
-                    if(cHit.transform.gameObject.CompareTag("manipulableObject") || cHit.transform.gameObject.layer == 10)
+                    if(cHit.transform.gameObject.CompareTag("manipulableObject") || cHit.transform.gameObject.layer == LayerConts.LEVEL_GROUND)
                     {
                         // Together with the next test, this accepts only hits whose bounds overlap
                         // this box vertically by more than JUMP_TOL, so objects it rests on or
@@ -180,7 +180,7 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
                 {
                     // Once one blocking hit is found, a nearer hit replaces it only through the
                     // overlap test above.
-                    if(cHit.distance < targHit.distance && (cHit.transform.gameObject.CompareTag("manipulableObject") || cHit.transform.gameObject.layer == 10))
+                    if(cHit.distance < targHit.distance && (cHit.transform.gameObject.CompareTag("manipulableObject") || cHit.transform.gameObject.layer == LayerConts.LEVEL_GROUND))
                     {
                         targHit = cHit;
                     }

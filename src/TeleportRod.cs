@@ -105,7 +105,7 @@ public class TeleportRod : MonoBehaviour
         Vector3 mouse = Camera.main.ScreenToWorldPoint(eve.mousePosition);
         // Casts from z -10 forward 10 units on layer 10. A blocked destination aborts.
         mouse.z = -10;
-        if(Physics.Raycast(mouse, Vector3.forward, 10, 1<<10))
+        if(Physics.Raycast(mouse, Vector3.forward, 10, 1<<LayerConts.LEVEL_GROUND))
             return;
 
         // The destination goes in the z 1 plane.

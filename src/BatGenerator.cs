@@ -15,7 +15,7 @@ public class BatGenerator : MonoBehaviour {
 	/// <summary>
 	/// The cooldown is read once, from the first COOLTIME entry, when the object is created.
 	/// </summary>
-	private float BAT_COOLDOWN = LevelGUIManager.COOLTIME[0];
+	private float BAT_COOLDOWN = LevelGUIManager.COOLTIME[(int)BatPowerDynamic.BAT_POWER];
 	private float batMargin = BAT_MARGIN;
 
 	private float SFX_volume;

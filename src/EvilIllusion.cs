@@ -12,7 +12,7 @@ public class EvilIllusion : MonoBehaviour {
 	/// <summary>
 	/// Taken from the cooldown table entry 2 when the component is created.
 	/// </summary>
-	private 			float		  SCARE_TIME = LevelGUIManager.COOLTIME[2];
+	private 			float		  SCARE_TIME = LevelGUIManager.COOLTIME[LevelGUIManager.ILLUSION_CODE];
 	
 	private				bool		  isActive = false;
 	
@@ -51,7 +51,7 @@ public class EvilIllusion : MonoBehaviour {
 		isActive = true; 
 		bufTime = SCARE_TIME;
 		// Restarts the GUI cooldown for slot 2 when the skill fires.
-		Camera.main.transform.GetComponent<LevelGUIManager>().coolTime[2] = LevelGUIManager.COOLTIME[2];
+		Camera.main.transform.GetComponent<LevelGUIManager>().coolTime[LevelGUIManager.ILLUSION_CODE] = LevelGUIManager.COOLTIME[LevelGUIManager.ILLUSION_CODE];
 		
 		Vector3 clickPlace = Camera.main.ScreenToWorldPoint(e.mousePosition);
 		clickPlace.z = EVIL_Z_POS;

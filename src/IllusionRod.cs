@@ -66,7 +66,7 @@ public class IllusionRod : MonoBehaviour
     /** Called when the level starts. */
     void Start()
     {
-        fm = (FingerManager)this.GetComponent<FingerManager>();
+        fm = this.GetComponent<FingerManager>();
         // Only layer 10, the ground reference, is hit by both casts.
         mask = 1 << LayerConts.LEVEL_GROUND;
 

@@ -40,7 +40,7 @@ public class ManipulationWagon : MonoBehaviour, IManipulableObject , IBatManipul
         for(int i = 0; i < wheelAm; i++)
         {
             wt[i] = w[i].FindChild("wheeltex");
-            wc[i] = w[i].GetComponent<WheelCollider>() as WheelCollider;
+            wc[i] = w[i].GetComponent<WheelCollider>();
         }
         if (!PlayerPrefs.HasKey("SFX_VOL"))
         {

@@ -82,7 +82,7 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
             Vector3 newPos = transform.position;
             newPos.x = Camera.main.ScreenToWorldPoint(mousePos).x;
             targetPos = newPos;
-            variant8();
+            dragToTarget();
         }
     }
 
@@ -126,7 +126,7 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
             inMove = true;
             break;
         case(EventType.mouseDrag):
-            variant8();
+            dragToTarget();
             break;
         case(EventType.mouseUp):
             abandonObject();
@@ -136,9 +136,9 @@ public class ManipulationBox : ManipulableObject, IBatManipulableStatic
     }
 
     /// <summary>
-    /// Variant 8.
+    /// Drags the box to targetPos, stopping it short of a box or ground it would run into.
     /// </summary>
-    protected void variant8()
+    protected void dragToTarget()
     {
 		setParentInBox(transform);
 

@@ -81,14 +81,14 @@ public class ManipulationChal : MonoBehaviour, IManipulableObject, IBatManipulab
 
 			if(e.type == EventType.mouseUp && CLICK_TIME> clicktime)
 			{
-				float up_c_offset = 0.1f;
-				float down_c_offset = 0.1f;
+				float x_c_offset = 0.1f;
+				float y_c_offset = 0.1f;
 				// The object's bounds grown by 0.1 on each side, so a tap slightly outside still
 				// counts.
-				Rect inRect = new Rect(	transform.collider.bounds.center.x-transform.collider.bounds.size.x*0.5f - up_c_offset, 
-				                       	transform.collider.bounds.center.y-transform.collider.bounds.size.y*0.5f - down_c_offset, 
-				                       	transform.collider.bounds.size.x + up_c_offset*2, 
-				                       	transform.collider.bounds.size.y + down_c_offset*2);
+				Rect inRect = new Rect(	transform.collider.bounds.center.x-transform.collider.bounds.size.x*0.5f - x_c_offset, 
+				                       	transform.collider.bounds.center.y-transform.collider.bounds.size.y*0.5f - y_c_offset, 
+				                       	transform.collider.bounds.size.x + x_c_offset*2, 
+				                       	transform.collider.bounds.size.y + y_c_offset*2);
 				Vector2 targetV2 = new Vector2(targetPosition.x,targetPosition.y);
 				if (inRect.Contains(targetV2))
 				{

@@ -143,10 +143,10 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
 
     public static VampGirl Instance =  null; 															//Инстантный объект, обращение согласно синглтону.
     /// <summary>
-    /// Illusion and bat durations are read from the GUI cooldown table, indexes 2 and 1.
+    /// Illusion and bat durations are read from the GUI cooldown table, by their powers' indexes.
     /// </summary>
-    private float ILL_TIME = LevelGUIManager.COOLTIME[2]; 											//Время призрака
-    private float TB_TIME = LevelGUIManager.COOLTIME[1];											//Время транасформации.
+    private float ILL_TIME = LevelGUIManager.COOLTIME[LevelGUIManager.ILLUSION_CODE]; 											//Время призрака
+    private float TB_TIME = LevelGUIManager.COOLTIME[(int)BatPowerDynamic.TRANSFORMATION_POWER];											//Время транасформации.
     #endregion
     float SFX_volume;
 
@@ -274,7 +274,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
             // A fall faster than MAX_VFALL arms waitOnCrush; the next collision then counts as a
             // deadly landing through EnterLight.
             waitOnCrush = true;
-            em.setEmote(EmoteStatus.FEAR, TB_HEIGHT);
+            em.setEmote(EmoteStatus.FEAR, 0.2f);
         }
         
         
@@ -301,10 +301,10 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
         switch (selectedDynamicPower)
         {
             case BatPowerDynamic.TRANSFORMATION_POWER:
-                // coolTime[1] at or below zero means the bat power is ready. Changing back is
+                // Its coolTime at or below zero means the bat power is ready. Changing back is
                 // allowed only once half a second has passed since the cooldown was set, which
                 // keeps one tap from entering and leaving bat form at once.
-                if (!isTrans && gm.coolTime[1] <= 0)
+                if (!isTrans && gm.coolTime[(int)BatPowerDynamic.TRANSFORMATION_POWER] <= 0)
                 {
                     if (isGhost)
                     {
@@ -312,7 +312,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
                     }
                     trIntoBat();
                 }
-                else if ((gm.coolTime[1] < LevelGUIManager.COOLTIME[1] - 0.5f))
+                else if ((gm.coolTime[(int)BatPowerDynamic.TRANSFORMATION_POWER] < LevelGUIManager.COOLTIME[(int)BatPowerDynamic.TRANSFORMATION_POWER] - 0.5f))
                 {
 
                     if(isTrans){
@@ -331,7 +331,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
                 break;
 
             case BatPowerDynamic.ILLUSION_POWER:
-                if(!isGhost && gm.coolTime[2] <= 0){
+                if(!isGhost && gm.coolTime[LevelGUIManager.ILLUSION_CODE] <= 0){
                     if(isTrans){
                         backToVamp();
                     }

@@ -50,7 +50,7 @@ public class LightGen : MonoBehaviour
 
         // Only layer 10 counts as ground. A ground collider must lie within gDetectDis below the
         // window, because Start reads ground's collider bounds.
-        int mask = 1 << 10;
+        int mask = 1 << LayerConts.LEVEL_GROUND;
         RaycastHit hit;
         Vector3 dir = Vector3.down;
 	    if (Physics.Raycast(transform.parent.transform.position, dir, out hit, gDetectDis, mask))

@@ -48,7 +48,7 @@ public abstract class SceneObject : MonoBehaviour
 	public virtual void OnCollisionEnter (Collision collisionInfo)
 	{
 		// Only layer-10 objects and other SceneObjects count for the ground checks.
-		if(collisionInfo.gameObject.layer == 10 ||
+		if(collisionInfo.gameObject.layer == LayerConts.LEVEL_GROUND ||
 		  null != collisionInfo.gameObject.GetComponent<SceneObject>())
 		{
 			gobjects.Add(collisionInfo.gameObject);
@@ -72,7 +72,7 @@ public abstract class SceneObject : MonoBehaviour
 	public void isUp(GameObject go)
 	{
 
-		if(go.layer == 10)
+		if(go.layer == LayerConts.LEVEL_GROUND)
 		{
 			if(go.collider.bounds.center.y > this.gameObject.collider.bounds.center.y)
 			{

@@ -135,7 +135,7 @@ public class LightGen : MonoBehaviour
         if (sunPos < 0) px += wh*sunPos;
         transform.position = new Vector3(px, gy + gh/2, -2.1f);
 
-        boxCollider = (BoxCollider) gameObject.AddComponent<BoxCollider>();
+        boxCollider = gameObject.AddComponent<BoxCollider>();
         boxCollider.isTrigger = true;
         boxCollider.size = new Vector3(sw, 0.3f, 1.0f);
         // Offset by sw/2 so the strip spans from the object origin to origin + sw.
@@ -272,7 +272,7 @@ public class LightGen : MonoBehaviour
         GameObject myRay = new GameObject();
         myRay.transform.parent = transform.parent;
         myRay.name = "Ray";
-        LightRay lightRay = (LightRay) myRay.AddComponent<LightRay>();
+        LightRay lightRay = myRay.AddComponent<LightRay>();
         // The fourth argument is the point's height above the ground's top surface.
         lightRay.addRay(p, w, lr, p.y - (gy + gh / 2), renderer.material.shader);
     }

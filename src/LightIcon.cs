@@ -49,10 +49,10 @@ public class LightIcon : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        float shipAngle = Mathf.Clamp01(lg.shadowRatio);
+        float ratio = Mathf.Clamp01(lg.shadowRatio);
 
         // Textures swap only on a change; the ring shows onTex only at full shade.
-        if (shipAngle == 1.0f) //Anti spam switch ON
+        if (ratio == 1.0f) //Anti spam switch ON
         {
             if (sunRing.renderer.material.mainTexture == offTex)
             {
@@ -72,9 +72,9 @@ public class LightIcon : MonoBehaviour {
 
         // Incremental turn of -50° per unit of ratio, e.g. 0.5 → 1.0 turns -25°. prevRatio starts
         // at 0.5, matching the needle's spawn pose.
-        float rot = ((shipAngle - prevRatio)) * -50f;
+        float rot = ((ratio - prevRatio)) * -50f;
         sunInd.RotateAround(position, Vector3.forward, rot);
-        prevRatio = shipAngle;
+        prevRatio = ratio;
 
 	}
 }

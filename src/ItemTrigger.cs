@@ -16,17 +16,17 @@ public class ItemTrigger : WindowTrig {
 		for(int i = 0; i < maxCol; i++) {
 			if(colliders[i] != null) {
 
-				bool isBlocker = false;
+				bool isIgnored = false;
 
 				foreach(string tag in ignoreItem) {
 					// Tags are compared with exact, case-sensitive string equality, so
 					// "IgnoreItem" would still block.
 					if(tag == colliders[i].transform.tag) {
-						isBlocker = true;
+						isIgnored = true;
 					}
 				}
 
-				if(colliders[i].bounds.Contains(v) && !isBlocker) {
+				if(colliders[i].bounds.Contains(v) && !isIgnored) {
 					return true;
 				}
 			}

@@ -362,9 +362,9 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
         bool checkBox = false;
         lightCollider.enabled = false;
 
-        // Layer mask 0x400 is layer 10. A blocking "unpass" object in the dash path cuts the dash
+        // The cast is on the ground layer. A blocking "unpass" object in the dash path cuts the dash
         // short at the hit point.
-        if (Physics.SphereCast(cen, sizes.x * 0.5f, forwardMove ? Vector3.right : Vector3.left , out hit, DASH_DIS, 0x400))
+        if (Physics.SphereCast(cen, sizes.x * 0.5f, forwardMove ? Vector3.right : Vector3.left , out hit, DASH_DIS, 1 << LayerConts.LEVEL_GROUND))
         {	
             if (hit.collider.tag == "unpass")
             {	
@@ -382,7 +382,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
             float fDes = cen.x + (forwardMove ? DASH_DIS : -DASH_DIS);
             cen.x = fDes;
             cen.z = -5;
-            if (Physics.SphereCast(cen, sizes.x * 0.5f, Vector3.forward, out hit, 5, 0x400))
+            if (Physics.SphereCast(cen, sizes.x * 0.5f, Vector3.forward, out hit, 5, 1 << LayerConts.LEVEL_GROUND))
             {
                 Vector3 tBou = hit.collider.bounds.center;
                 Vector3 tSize = hit.collider.bounds.size;
@@ -554,7 +554,7 @@ public class VampGirl: MonoBehaviour, IEnemyInteract, IInteractiveObject
 
         bool setByThis = false;
         RaycastHit hit;
-        int layerMask = 0x400;
+        int layerMask = 1 << LayerConts.LEVEL_GROUND;
         // Casts down far enough to cover the lift from bat form (TB_HEIGHT) and half the restored
         // capsule height, both in world units through the Y scale.
         if (Physics.SphereCast(pos, r, Vector3.down, out hit, TB_HEIGHT + (colHeiBuf * ys * 0.5f), layerMask))
